@@ -1,0 +1,32 @@
+using LitJson;
+
+namespace LitJson.Extensions
+{
+	public static class Extensions
+	{
+		
+		/// <summary>
+		/// Writes a name and value pair. The writer must be inside an object when this is called.
+		/// </summary>
+		public static void WriteProperty(this JsonWriter w, string name, long value) {
+			w.WritePropertyName(name);
+			w.Write(value);
+		}
+		
+		public static void WriteProperty(this JsonWriter w, string name, string value) { 
+			w.WritePropertyName(name);
+			w.Write(value);
+		}
+		
+		public static void WriteProperty(this JsonWriter w, string name, bool value) { 
+			w.WritePropertyName(name);
+			w.Write(value);
+		}
+
+		public static void WriteProperty(this JsonWriter w, string name, double value)
+		{
+			w.WritePropertyName(name);
+			w.Write(value);
+		}
+	}
+}
