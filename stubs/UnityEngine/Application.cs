@@ -1,0 +1,30 @@
+// Stand-in for UnityEngine.Application: the data folder, the loaded scene, quitting.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        /// <summary>The folder in GAME_DATA_DIR, else a folder under the user's home.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                return string.IsNullOrEmpty(dir) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".retroracers") : dir;
+            }
+        }
+
+        public static string loadedLevelName
+        {
+            get { return Engine.s_sceneName; }
+        }
+
+        public static void LoadLevel(string p_name)
+        {
+            Engine.LoadScene(p_name);
+        }
+
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.SceneManagement.SceneManager: scenes are the builders that the host registered.
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        /// <summary>Loads at the end of the current frame, or at once between frames.</summary>
+        public static void LoadScene(string p_name)
+        {
+            Engine.LoadScene(p_name);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.ScriptableObject: a data asset.
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)CreateInstance(typeof(T));
+        }
+
+        public static ScriptableObject CreateInstance(Type p_type)
+        {
+            return (ScriptableObject)Activator.CreateInstance(p_type, true);
+        }
+    }
+}
