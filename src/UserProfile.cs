@@ -6,8 +6,6 @@ using com.branevia.retroracers.model.item.player.city;
 using com.branevia.retroracers.model.item.player.cup;
 using com.branevia.retroracers.model.item.player.race;
 using com.branevia.retroracers.model.item.player.upgrade;
-using RetroRacers.Unlockables;
-using Fenbetor;
 using UnityEngine;
 
 [Serializable]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -16,7 +17,22 @@ namespace Game.Tests
         {
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+            Environment.SetEnvironmentVariable("SIGNIN", null);
             Player.Reset();
+            ForgetSingletons();
+        }
+
+        /// <summary>A new launch of the game: its singletons are made again on first use.</summary>
+        protected static void ForgetSingletons()
+        {
+            foreach (Type type in typeof(UserProfile).Assembly.GetTypes())
+            {
+                FieldInfo instance = type.GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic);
+                if (instance != null && !type.ContainsGenericParameters)
+                {
+                    instance.SetValue(null, null);
+                }
+            }
         }
 
         public void Dispose()

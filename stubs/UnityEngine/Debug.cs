@@ -23,6 +23,16 @@ namespace UnityEngine
             Write("Error: ", p_message);
         }
 
+        public static void LogFormat(string p_format, params object[] p_args)
+        {
+            Log(string.Format(p_format, p_args));
+        }
+
+        public static void LogErrorFormat(string p_format, params object[] p_args)
+        {
+            LogError(string.Format(p_format, p_args));
+        }
+
         public static void LogException(Exception p_exception)
         {
             Write("Error: ", p_exception);

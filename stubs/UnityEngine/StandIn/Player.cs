@@ -132,13 +132,15 @@ namespace UnityEngine.StandIn
             PlayerPrefs.Save();
         }
 
-        /// <summary>Forgets every object, scene, key, log line and stored preference read, and restarts the clock.</summary>
+        /// <summary>Forgets every object, scene, key, log line, stored preference read and social sign-in, and restarts the clock.</summary>
         public static void Reset()
         {
             Engine.Reset();
             Time.Reset();
             PlayerPrefs.Reset();
             InputState.Reset();
+            Social.Reset();
+            GooglePlayGames.PlayGamesPlatform.Reset();
             Debug.s_lines.Clear();
             Random.seed = 0;
         }

@@ -1,0 +1,11 @@
+/// <summary>
+/// The units a speed is shown in.
+/// </summary>
+public static class SpeedConverterUtils
+{
+	public enum SpeedUnity
+	{
+		KilometersPerHour,
+		MilesPerHour
+	}
+}

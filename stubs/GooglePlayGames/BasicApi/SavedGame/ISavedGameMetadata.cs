@@ -1,0 +1,8 @@
+// Stand-in for GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata: an opened saved game.
+namespace GooglePlayGames.BasicApi.SavedGame
+{
+    public interface ISavedGameMetadata
+    {
+        string Filename { get; }
+    }
+}
