@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using System.IO;
+using Branevia.hcapi;
+using LeaderboardServerStandIn;
 using UnityEngine.StandIn;
 
 namespace Host
@@ -26,8 +28,10 @@ namespace Host
                         return 2;
                 }
             }
+            LeaderboardServer server = LeaderboardServer.Start(GoogleCloudSettingsProvider.Settings.Port);
             Launcher.Start(scene, add);
             Run(Console.In, Console.Out);
+            server.Stop();
             return 0;
         }
 

@@ -4,7 +4,6 @@ using LitJson;
 using Branevia.Utilities;
 using Branevia.hcapi.services.util;
 using System.Collections.Generic;
-using com.branevia.platform;
 using Facebook.Unity;
 using com.branevia.retroracers.model.item.game;
 using Branevia.hcapi.services;

@@ -8,7 +8,6 @@ using com.branevia.retroracers.model.item.player.city;
 using com.branevia.retroracers.model.item.player.race;
 using com.branevia.retroracers.model.item.player.upgrade;
 using com.branevia.retroracers.model.item.game.upgrade;
-using com.branevia.platform;
 
 
 /// <summary>

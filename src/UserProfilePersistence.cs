@@ -1,4 +1,10 @@
 using System;
+using System.Collections.Generic;
+using com.branevia.retroracers.model.item.player;
+using com.branevia.retroracers.model.item.player.city;
+using com.branevia.retroracers.model.item.player.cup;
+using com.branevia.retroracers.model.item.player.race;
+using com.branevia.retroracers.model.item.player.upgrade;
 
 /// <summary>
 /// The game's access to the player's profile: holds the current profile, changes it for its callers,
@@ -22,6 +28,21 @@ public class UserProfilePersistence
 			return m_instance;
 		}
 	}
+
+	/// <summary>
+	/// Raised with the new count when the token count is set with notification.
+	/// </summary>
+	public event Action<int> OnNumberOfTokensChange;
+
+	/// <summary>
+	/// Raised with the amount when tokens are added.
+	/// </summary>
+	public event Action<int> OnNumberOfTokensIncreased;
+
+	/// <summary>
+	/// The id of the car added last; the game clears it before checking for new cars.
+	/// </summary>
+	public string LastCarUnlockedId { get; set; }
 
 	/// <summary>
 	/// The current profile; until the first load it is the device copy.
@@ -91,15 +112,181 @@ public class UserProfilePersistence
 		m_dirty = false;
 	}
 
+	/// <summary>
+	/// Changes the current profile; the change is stored at the next commit.
+	/// </summary>
+	private void Change(Action<UserProfile> p_change)
+	{
+		p_change(UserProfile);
+		m_dirty = true;
+	}
+
 	public void SetShouldDoSocialLogin(bool p_value)
 	{
-		UserProfile.ShouldDoSocialLogin = p_value;
-		m_dirty = true;
+		Change(p => p.ShouldDoSocialLogin = p_value);
 	}
 
 	public void IncreaseNumberOfTokens(int p_amount)
 	{
-		UserProfile.NumberOfTokens += p_amount;
-		m_dirty = true;
+		Change(p => p.NumberOfTokens += p_amount);
+		OnNumberOfTokensIncreased.SafeCall(p_amount);
 	}
+
+	public void SetNumberOfTokens(int p_numberOfTokens, bool p_notifyChanges)
+	{
+		Change(p => p.NumberOfTokens = p_numberOfTokens);
+		if (p_notifyChanges)
+		{
+			OnNumberOfTokensChange.SafeCall(p_numberOfTokens);
+		}
+	}
+
+	#region Player items
+
+	/// <summary>
+	/// Adds the item unless the profile has it; p_save marks the profile to be stored at the next commit.
+	/// </summary>
+	private void AddPlayerItem<T>(List<T> p_items, T p_item, bool p_save) where T : PlayerItem
+	{
+		if (!p_items.Contains(p_item))
+		{
+			p_items.Add(p_item);
+		}
+		m_dirty |= p_save;
+	}
+
+	/// <summary>
+	/// A new cup, but a silent one, has the map play its unlock animation again.
+	/// </summary>
+	public void AddPlayerCupToUserProfile(PlayerCup p_cup, bool p_silent, bool p_save)
+	{
+		if (!p_silent && !UserProfile.Cups.Contains(p_cup))
+		{
+			UserProfile.HasSeenUnlockAnimation = false;
+		}
+		AddPlayerItem(UserProfile.Cups, p_cup, p_save);
+	}
+
+	public void AddPlayerCityToUserProfile(PlayerCity p_city, bool p_save)
+	{
+		AddPlayerItem(UserProfile.Cities, p_city, p_save);
+	}
+
+	public void AddPlayerRaceToUserProfile(PlayerRace p_race, bool p_save)
+	{
+		AddPlayerItem(UserProfile.Races, p_race, p_save);
+	}
+
+	public void AddPlayerCarModelToUserProfile(PlayerCarModel p_carModel, bool p_save)
+	{
+		LastCarUnlockedId = p_carModel.BaseGameItemId;
+		AddPlayerItem(UserProfile.Cars, p_carModel, p_save);
+	}
+
+	public void AddPlayerUpgradeToUserProfile(PlayerUpgrade p_upgrade, bool p_save)
+	{
+		AddPlayerItem(UserProfile.Upgrades, p_upgrade, p_save);
+	}
+
+	#endregion
+
+	#region Unlocks
+
+	public void SetPendingUpgrade(bool p_value, bool p_save)
+	{
+		UserProfile.HasPendingUpgrade = p_value;
+		m_dirty |= p_save;
+	}
+
+	public void SetClassicTuneUnlocked(bool p_value)
+	{
+		Change(p => p.ClassicTuneUnlockable.Unlocked = p_value);
+	}
+
+	public void SetFinalCarUnlocked(bool p_value)
+	{
+		Change(p => p.FinalCarUnlockable.Unlocked = p_value);
+	}
+
+	public void SetPixelCameraUnlocked(bool p_value)
+	{
+		Change(p => p.PixelCameraUnlockable.Unlocked = p_value);
+	}
+
+	public void SetUnlockedFullGame(bool p_value, UserProfile.UnlockMode p_unlockMode)
+	{
+		Change(p =>
+		{
+			p.UnlockedFullGame = p_value;
+			p.UnlockedGameMode |= (byte)p_unlockMode;
+		});
+	}
+
+	public void SetShownCreditsBeforeGameOver(bool p_value)
+	{
+		Change(p => p.ShownCreditsBeforeGameOver = p_value);
+	}
+
+	public void SetHasFinishedFirstRace(bool p_value)
+	{
+		Change(p => p.HasFinishedFirstRace = p_value);
+	}
+
+	#endregion
+
+	#region Facebook
+
+	public void SetLoggedToFacebook(bool p_value)
+	{
+		Change(p => p.IsLoggedToFacebook = p_value);
+	}
+
+	public void SetFacebookAutoLogin(bool p_value)
+	{
+		Change(p => p.FacebookAutoLogin = p_value);
+	}
+
+	#endregion
+
+	#region Session
+
+	public bool GetSessionRunning()
+	{
+		return UserProfile.TelemetryData.SessionRunning;
+	}
+
+	public long GetSessionStarted()
+	{
+		return UserProfile.TelemetryData.SessionStartedTicks;
+	}
+
+	public long GetSessionStopped()
+	{
+		return UserProfile.TelemetryData.SessionStoppedTicks;
+	}
+
+	public int GetSessionRaceCount()
+	{
+		return UserProfile.TelemetryData.SessionRaceCount;
+	}
+
+	/// <summary>
+	/// Starts a new session at that time (UTC ticks), with no race in it yet.
+	/// </summary>
+	public void SetSessionStarted(long p_ticks)
+	{
+		Change(p =>
+		{
+			p.TelemetryData.SessionStartedTicks = p_ticks;
+			p.TelemetryData.SessionRunning = true;
+			p.TelemetryData.SessionRaceCount = 0;
+		});
+	}
+
+	public void SetSessionStopped(long p_ticks)
+	{
+		Change(p => p.TelemetryData.SessionStoppedTicks = p_ticks);
+	}
+
+	#endregion
 }

@@ -141,6 +141,7 @@ namespace UnityEngine.StandIn
             InputState.Reset();
             Social.Reset();
             GooglePlayGames.PlayGamesPlatform.Reset();
+            Facebook.Unity.FB.Reset();
             Debug.s_lines.Clear();
             Random.seed = 0;
         }

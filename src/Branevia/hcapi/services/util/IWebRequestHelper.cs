@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace Branevia.hcapi.services.util
+{
+	/// <summary>
+	/// Sends one web request and tells its listeners when it is done.
+	/// </summary>
+	public interface IWebRequestHelper
+	{
+		event Action<IWebRequestHelper> OnRequestComplete;
+		event Action<IWebRequestHelper, string> OnPictureRequestComplete;
+
+		void StartRequest(string p_url);
+
+		void StartRequest(string p_url, WWWForm p_data);
+
+		void StartRequest(string p_url, byte[] p_data, string headerName, string headerValue);
+
+		/// <summary>
+		/// The request in flight or done; null before a start call.
+		/// </summary>
+		UnityWebRequestAsyncOperation GetRequest();
+	}
+}

@@ -1,0 +1,83 @@
+using com.branevia.retroracers.model.item.game.city;
+using com.branevia.retroracers.model.item.game.cup;
+using com.branevia.retroracers.model.item.game.upgrade;
+using com.branevia.retroracers.model.item.player.race;
+
+/// <summary>
+/// Questions about the player's progress, answered from the game items and the player items. A race
+/// is golden when won, and finished when its best place is within the first five; a city or cup is
+/// golden when all its races are.
+/// </summary>
+public static class PlayerItemUtils
+{
+	private static PlayerRace GetPlayerRace(string p_raceId)
+	{
+		return PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(p_raceId);
+	}
+
+	private static bool AllRaces(City p_city, System.Predicate<PlayerRace> p_condition)
+	{
+		return p_city.RacesIds.TrueForAll(id => GetPlayerRace(id) != null && p_condition(GetPlayerRace(id)));
+	}
+
+	private static bool IsGolden(PlayerRace p_race)
+	{
+		return p_race.BestPosition == 1;
+	}
+
+	private static bool IsFinished(PlayerRace p_race)
+	{
+		return p_race.BestPosition != 0 && p_race.BestPosition <= PlayerItemValidator.MIN_RACE_POSITION_REQUIREMENT;
+	}
+
+	public static bool IsCityGolden(City p_city)
+	{
+		return AllRaces(p_city, IsGolden);
+	}
+
+	/// <summary>
+	/// Every city of the cup but its bonus city is golden.
+	/// </summary>
+	public static bool IsCupGolden(Cup p_cup)
+	{
+		return GameItemUtils.GetCities(p_cup).TrueForAll(city => city.IsBonus || IsCityGolden(city));
+	}
+
+	/// <summary>
+	/// False for a cup with no bonus city.
+	/// </summary>
+	public static bool IsBonusCityGolden(Cup p_cup)
+	{
+		City bonusCity = GameItemUtils.GetCities(p_cup).Find(city => city.IsBonus);
+		return bonusCity != null && IsCityGolden(bonusCity);
+	}
+
+	/// <summary>
+	/// Every race of every cup's cities, bonus cities aside, is finished.
+	/// </summary>
+	public static bool HasFinishedGame()
+	{
+		return GameItemContainer.Instance.GetValidCups().TrueForAll(cup => GameItemUtils.GetCities(cup).TrueForAll(city => city.IsBonus || AllRaces(city, IsFinished)));
+	}
+
+	/// <summary>
+	/// Every race of every cup, bonus cities included, has the pro stamp.
+	/// </summary>
+	public static bool HasCompletedGameWithProStamp()
+	{
+		return GameItemContainer.Instance.GetValidCups().TrueForAll(cup => GameItemUtils.GetCities(cup).TrueForAll(city => AllRaces(city, race => race.HasProScore)));
+	}
+
+	/// <summary>
+	/// One upgrade for each golden city of the cups, bonus cities aside, as far as there are upgrades.
+	/// </summary>
+	public static int GetNumberOfDeservedUpgrades()
+	{
+		int goldenCities = 0;
+		foreach (Cup cup in GameItemContainer.Instance.GetValidCups())
+		{
+			goldenCities += GameItemUtils.GetCities(cup).FindAll(city => !city.IsBonus && IsCityGolden(city)).Count;
+		}
+		return System.Math.Min(goldenCities, GameItemContainer.Instance.GetItemsOfType<Upgrade>().Count);
+	}
+}
