@@ -39,7 +39,7 @@ namespace Host
         public static void Run(TextReader p_input, TextWriter p_output)
         {
             string line;
-            while ((line = p_input.ReadLine()) != null)
+            while (!Player.HasQuit && (line = p_input.ReadLine()) != null)
             {
                 string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0)

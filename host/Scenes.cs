@@ -1,13 +1,20 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 
 namespace Host
 {
     /// <summary>The builders of the game's scenes: each creates the scene's root objects with the game's components.</summary>
     public static class Scenes
     {
-        private static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
+        private static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>
+        {
+            { "title", Title },
+            { "loading", Loading },
+        };
 
         public static void Register()
         {
@@ -21,6 +28,51 @@ namespace Host
         public static Action Builder(string p_scene)
         {
             return s_builders.TryGetValue(p_scene, out Action builder) ? builder : () => { };
+        }
+
+        /// <summary>An object with the components, under the parent, its scene references filled with placeholders.</summary>
+        private static GameObject Add(string p_name, Transform p_parent, params Type[] p_components)
+        {
+            GameObject go = new GameObject(p_name, p_components);
+            go.transform.SetParent(p_parent, false);
+            foreach (Component component in go.GetComponents<Component>())
+            {
+                Player.Fill(component);
+            }
+            return go;
+        }
+
+        private static Text AddText(string p_name, Transform p_parent, string p_text)
+        {
+            Text text = Add(p_name, p_parent, typeof(Text)).GetComponent<Text>();
+            text.text = p_text;
+            return text;
+        }
+
+        /// <summary>The splash (signing in, loading the profile) that gives way to the title menu with its start button.</summary>
+        private static void Title()
+        {
+            Add("EventSystem", null, typeof(EventSystem));
+            Add("Localization", null, typeof(LocalizationInitializer));
+            Add("Telemetry", null, typeof(TelemetryManager));
+            Add("AppPause", null, typeof(AppPauseChecker));
+            Transform canvas = Add("Canvas", null).transform;
+            GameObject splash = Add("Splash", canvas);
+            AddText("Logo", splash.transform, "BRANEVIA");
+            GameObject menu = Add("TitleMenu", canvas);
+            AddText("Title", menu.transform, "RETRO RACERS");
+            AddText("PressStart", menu.transform, "PRESS START");
+            GameObject start = Add("Start", menu.transform, typeof(Button), typeof(TitleScreenFunctions));
+            start.GetComponent<Button>().onClick.AddListener(() => start.GetComponent<TitleScreenFunctions>().LoadMapDelayed(0.5f));
+            menu.SetActive(false);
+            SplashScreenManager manager = Add("SplashScreen", null, typeof(SplashScreenManager)).GetComponent<SplashScreenManager>();
+            manager.DisableList.Add(splash);
+            manager.EnableList.Add(menu);
+        }
+
+        private static void Loading()
+        {
+            AddText("Loading", Add("Canvas", null).transform, "LOADING...");
         }
     }
 }

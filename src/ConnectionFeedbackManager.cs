@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public static class ConnectionFeedbackManager
 {
+	public static void ShowFullscreenFeedback()
+	{
+		Debug.Log("[ConnectionFeedback] Connecting (full screen)...");
+	}
+
 	public static void ShowSmallFeedback()
 	{
 		Debug.Log("[ConnectionFeedback] Connecting...");

@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Branevia.HorizonChase.ShopFramework;
-using Branevia.HorizonChase.Persistence;
 using UnityEngine;
 
 public class SplashScreenManager : MonoBehaviour

@@ -227,6 +227,11 @@ public class UserProfilePersistence
 		Change(p => p.ShownCreditsBeforeGameOver = p_value);
 	}
 
+	public void SetLastPlayedCup(string p_cupId)
+	{
+		Change(p => p.LastPlayedCup = p_cupId);
+	}
+
 	public void SetHasFinishedFirstRace(bool p_value)
 	{
 		Change(p => p.HasFinishedFirstRace = p_value);

@@ -23,17 +23,28 @@ namespace Game.Tests
             ForgetSingletons();
         }
 
-        /// <summary>A new launch of the game: its singletons are made again on first use.</summary>
+        /// <summary>A new launch of the game: its singletons are made again on first use, and what a run remembers is forgotten.</summary>
         protected static void ForgetSingletons()
         {
             foreach (Type type in typeof(UserProfile).Assembly.GetTypes())
             {
-                FieldInfo instance = type.GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic);
-                if (instance != null && !type.ContainsGenericParameters)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    instance.SetValue(null, null);
+                    bool runState = field.FieldType == type || type == typeof(StaticData) || field.Name == "m_played";
+                    if (runState && !field.IsInitOnly && !field.IsLiteral && !type.ContainsGenericParameters)
+                    {
+                        field.SetValue(null, null);
+                    }
                 }
             }
+        }
+
+        /// <summary>The game is quit and started again from the same saved data.</summary>
+        protected static void Relaunch()
+        {
+            Player.Quit();
+            Player.Reset();
+            ForgetSingletons();
         }
 
         public void Dispose()

@@ -13,7 +13,7 @@ namespace Game.Tests
             Launcher.Start("title", "TelemetryTests");
             Player.Run(12f);
 
-            string[] events = Player.Log.Where(l => l.StartsWith("Analytics event ")).Select(l => l.Substring("Analytics event ".Length)).ToArray();
+            string[] events = Player.Log.Where((l, i) => i > 0 && Player.Log[i - 1].StartsWith("Submiting ")).Select(l => l.Substring("Analytics event ".Length)).ToArray();
             Assert.Equal(new[]
             {
                 "SessionStarted {}",

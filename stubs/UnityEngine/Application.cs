@@ -21,6 +21,12 @@ namespace UnityEngine
             get { return Engine.s_sceneName; }
         }
 
+        /// <summary>Quits the game as the host's quit command does.</summary>
+        public static void Quit()
+        {
+            StandIn.Player.Quit();
+        }
+
         public static void LoadLevel(string p_name)
         {
             Engine.LoadScene(p_name);

@@ -17,7 +17,6 @@ namespace UnityEngine
         private static readonly HashSet<Component> s_started = new HashSet<Component>();
         internal static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
         private static int s_loading;
-        private static bool s_inFrame;
         private static string s_pendingScene;
         internal static string s_sceneName = string.Empty;
 
@@ -178,10 +177,15 @@ namespace UnityEngine
 
         #region Frames
 
-        /// <summary>One frame: Start for new scripts, Update, coroutines, LateUpdate, end-of-frame coroutines, destruction, scene loading.</summary>
+        /// <summary>One frame: a scene load asked for, Start for new scripts, Update, coroutines, LateUpdate, end-of-frame coroutines, destruction.</summary>
         internal static void Frame()
         {
-            s_inFrame = true;
+            if (s_pendingScene != null)
+            {
+                string scene = s_pendingScene;
+                s_pendingScene = null;
+                LoadSceneNow(scene);
+            }
             Time.Advance();
             List<Component> live = LiveComponents();
             foreach (Component component in live.Where(c => s_started.Add(c)))
@@ -203,13 +207,6 @@ namespace UnityEngine
                 Object target = s_destroyQueue[0];
                 s_destroyQueue.RemoveAt(0);
                 DestroyNow(target);
-            }
-            s_inFrame = false;
-            if (s_pendingScene != null)
-            {
-                string scene = s_pendingScene;
-                s_pendingScene = null;
-                LoadScene(scene);
             }
         }
 
@@ -382,13 +379,14 @@ namespace UnityEngine
 
         #region Scenes
 
+        /// <summary>Loads at the start of the next frame, as the engine does.</summary>
         internal static void LoadScene(string p_name)
         {
-            if (s_inFrame)
-            {
-                s_pendingScene = p_name;
-                return;
-            }
+            s_pendingScene = p_name;
+        }
+
+        internal static void LoadSceneNow(string p_name)
+        {
             if (!s_scenes.TryGetValue(p_name, out Action builder))
             {
                 Debug.LogError("Scene '" + p_name + "' couldn't be loaded because it has not been added to the build settings.");
@@ -399,6 +397,7 @@ namespace UnityEngine
                 DestroyNow(root);
             }
             s_sceneName = p_name;
+            Time.s_levelLoadTime = Time.s_time;
             s_loading++;
             try
             {
@@ -433,7 +432,6 @@ namespace UnityEngine
             s_started.Clear();
             s_scenes.Clear();
             s_loading = 0;
-            s_inFrame = false;
             s_pendingScene = null;
             s_sceneName = string.Empty;
             Coroutines.Reset();

@@ -8,6 +8,7 @@ namespace UnityEngine
         private static float s_timeScale = 1f;
         internal static double s_time;
         internal static double s_unscaledTime;
+        internal static double s_levelLoadTime;
 
         public static float timeScale
         {
@@ -21,6 +22,12 @@ namespace UnityEngine
         public static float time
         {
             get { return (float)s_time; }
+        }
+
+        /// <summary>Game time since the last scene was loaded.</summary>
+        public static float timeSinceLevelLoad
+        {
+            get { return (float)(s_time - s_levelLoadTime); }
         }
 
         public static float realtimeSinceStartup
@@ -39,7 +46,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_timeScale = 1f;
-            s_time = s_unscaledTime = 0;
+            s_time = s_unscaledTime = s_levelLoadTime = 0;
             deltaTime = 0f;
             frameCount = 0;
         }

@@ -3,7 +3,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>Loads at the end of the current frame, or at once between frames.</summary>
+        /// <summary>Loads at the start of the next frame.</summary>
         public static void LoadScene(string p_name)
         {
             Engine.LoadScene(p_name);

@@ -18,7 +18,7 @@ namespace UnityEngine.StandIn
 
         public static void Start(string p_scene)
         {
-            Engine.LoadScene(p_scene);
+            Engine.LoadSceneNow(p_scene);
         }
 
         public static void Frame()
@@ -82,9 +82,9 @@ namespace UnityEngine.StandIn
             }
             foreach (Component component in target.m_components.ToArray())
             {
-                if (component is Behaviour behaviour && behaviour.isActiveAndEnabled)
+                if (component is EventSystems.IPointerClickHandler handler && ((Behaviour)component).isActiveAndEnabled)
                 {
-                    Engine.Send(component, "OnPointerClick", null);
+                    handler.OnPointerClick(new EventSystems.PointerEventData(Object.FindObjectOfType<EventSystems.EventSystem>()));
                 }
             }
             return true;
@@ -126,8 +126,16 @@ namespace UnityEngine.StandIn
             Engine.Broadcast("OnApplicationPause", p_paused);
         }
 
+        /// <summary>The game has quit (the host's quit or the game's own Application.Quit).</summary>
+        public static bool HasQuit { get; private set; }
+
         public static void Quit()
         {
+            if (HasQuit)
+            {
+                return;
+            }
+            HasQuit = true;
             Engine.Broadcast("OnApplicationQuit");
             PlayerPrefs.Save();
         }
@@ -136,6 +144,7 @@ namespace UnityEngine.StandIn
         public static void Reset()
         {
             Engine.Reset();
+            HasQuit = false;
             Time.Reset();
             PlayerPrefs.Reset();
             InputState.Reset();

@@ -1,0 +1,45 @@
+// Stand-in for the DoctorAudio middleware: plays named sounds through the engine stand-in's AudioSources, logs what it plays, stops them.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Branevia.DoctorAudio
+{
+    public static class DoctorAudio
+    {
+        /// <summary>Every sound lasts this long here: the stand-in has no sound bank.</summary>
+        private const float SOUND_LENGTH = 1f;
+
+        private static GameObject s_player;
+
+        /// <summary>Plays the sound group; with p_restart a copy already playing is stopped first, else copies overlap.</summary>
+        public static void Play(string p_group, bool p_restart = true)
+        {
+            if (s_player == null)
+            {
+                s_player = new GameObject("DoctorAudio");
+                Object.DontDestroyOnLoad(s_player);
+            }
+            List<AudioSource> sources = new List<AudioSource>(s_player.GetComponents<AudioSource>());
+            if (p_restart)
+            {
+                sources.FindAll(s => s.isPlaying && s.clip.name == p_group).ForEach(s => s.Stop());
+            }
+            AudioSource source = sources.Find(s => !s.isPlaying) ?? s_player.AddComponent<AudioSource>();
+            source.clip = new AudioClip(p_group, SOUND_LENGTH);
+            source.Play();
+            Debug.Log("[DoctorAudio] Play " + p_group);
+        }
+
+        public static void StopAllSounds()
+        {
+            if (s_player != null)
+            {
+                foreach (AudioSource source in s_player.GetComponents<AudioSource>())
+                {
+                    source.Stop();
+                }
+            }
+            Debug.Log("[DoctorAudio] Stop all sounds");
+        }
+    }
+}

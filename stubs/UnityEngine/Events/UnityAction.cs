@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Events.UnityAction: the callbacks of a UnityEvent.
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 p_arg0);
+}
