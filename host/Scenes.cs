@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace Host
 {
     /// <summary>The builders of the game's scenes: each creates the scene's root objects with the game's components.</summary>
-    public static class Scenes
+    public static partial class Scenes
     {
         private static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>
         {
