@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
@@ -14,6 +15,7 @@ namespace Host
         {
             { "title", Title },
             { "loading", Loading },
+            { "easter_egg", EasterEgg },
         };
 
         public static void Register()
@@ -40,6 +42,12 @@ namespace Host
                 Player.Fill(component);
             }
             return go;
+        }
+
+        /// <summary>Sets a serialized field, as the scene's data does.</summary>
+        private static void Wire(object p_target, string p_field, object p_value)
+        {
+            p_target.GetType().GetField(p_field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(p_target, p_value);
         }
 
         private static Text AddText(string p_name, Transform p_parent, string p_text)
