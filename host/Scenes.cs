@@ -15,6 +15,8 @@ namespace Host
         {
             { "title", Title },
             { "loading", Loading },
+            { "congratulations", Congratulations },
+            { "obb_check", ObbCheck },
             { "easter_egg", EasterEgg },
         };
 

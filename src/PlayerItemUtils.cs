@@ -53,11 +53,19 @@ public static class PlayerItemUtils
 	}
 
 	/// <summary>
-	/// Every race of every cup's cities, bonus cities aside, is finished.
+	/// Every race of the cup's cities, its bonus city aside, is finished.
+	/// </summary>
+	public static bool IsCupFinished(Cup p_cup)
+	{
+		return GameItemUtils.GetCities(p_cup).TrueForAll(city => city.IsBonus || AllRaces(city, IsFinished));
+	}
+
+	/// <summary>
+	/// Every cup is finished.
 	/// </summary>
 	public static bool HasFinishedGame()
 	{
-		return GameItemContainer.Instance.GetValidCups().TrueForAll(cup => GameItemUtils.GetCities(cup).TrueForAll(city => city.IsBonus || AllRaces(city, IsFinished)));
+		return GameItemContainer.Instance.GetValidCups().TrueForAll(IsCupFinished);
 	}
 
 	/// <summary>
@@ -66,6 +74,53 @@ public static class PlayerItemUtils
 	public static bool HasCompletedGameWithProStamp()
 	{
 		return GameItemContainer.Instance.GetValidCups().TrueForAll(cup => GameItemUtils.GetCities(cup).TrueForAll(city => AllRaces(city, race => race.HasProScore)));
+	}
+
+	/// <summary>
+	/// The cup's gold trophies and pro scores over its races, its prize cars owned (the cup's and
+	/// its cities') and the upgrades earned by its golden cities, bonus city aside.
+	/// </summary>
+	public static CupProgress GetPlayerProgress(Cup p_cup)
+	{
+		CupProgress progress = new CupProgress();
+		foreach (City city in GameItemUtils.GetCities(p_cup))
+		{
+			foreach (string raceId in city.RacesIds)
+			{
+				PlayerRace race = GetPlayerRace(raceId);
+				progress.RaceCount++;
+				progress.FirstPlaces += (race != null && IsGolden(race)) ? 1 : 0;
+				progress.ProScores += (race != null && race.HasProScore) ? 1 : 0;
+			}
+
+			if (!city.IsBonus)
+			{
+				progress.UpgradesTotal++;
+				progress.UpgradesUnlocked += IsCityGolden(city) ? 1 : 0;
+			}
+			CountPrizeCar(progress, city.PrizeCar);
+		}
+		progress.ProScoreTotal = progress.RaceCount;
+		CountPrizeCar(progress, p_cup.PrizeCar);
+		return progress;
+	}
+
+	private static void CountPrizeCar(CupProgress p_progress, string p_carId)
+	{
+		if (!string.IsNullOrEmpty(p_carId))
+		{
+			p_progress.CarsTotal++;
+			p_progress.CarsUnlocked += PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerCarModel>(p_carId) != null ? 1 : 0;
+		}
+	}
+
+	/// <summary>
+	/// A cup is completed 100% when every count of its progress has reached its total: a gold
+	/// trophy and a pro score on each race, every prize car and every upgrade.
+	/// </summary>
+	public static bool HasCompletedCupPro(int p_raceCount, int p_goldTrophies, int p_proScores, int p_proScoresTotal, int p_carsUnlocked, int p_carsTotal, int p_upgradesUnlocked, int p_upgradesTotal)
+	{
+		return p_goldTrophies >= p_raceCount && p_proScores >= p_proScoresTotal && p_carsUnlocked >= p_carsTotal && p_upgradesUnlocked >= p_upgradesTotal;
 	}
 
 	/// <summary>

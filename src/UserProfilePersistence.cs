@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using com.branevia.retroracers.model.item.game.cup;
 using com.branevia.retroracers.model.item.player;
 using com.branevia.retroracers.model.item.player.city;
 using com.branevia.retroracers.model.item.player.cup;
@@ -235,6 +236,73 @@ public class UserProfilePersistence
 	public void SetHasFinishedFirstRace(bool p_value)
 	{
 		Change(p => p.HasFinishedFirstRace = p_value);
+	}
+
+	#endregion
+
+	#region Congratulations
+
+	/// <summary>
+	/// After a race of the cup: once the cup is newly finished, golden or completed 100%, its
+	/// congratulations are pending in the profile until shown, and the cup is handed to the
+	/// congratulations screen through StaticData. Time-trial events are not congratulated.
+	/// </summary>
+	public void UpdateCongratulations(string p_cupId)
+	{
+		Cup cup = GameItemContainer.Instance.GetGameItem<Cup>(p_cupId);
+		if (cup == null || !GameItemContainer.Instance.GetValidCups().Contains(cup))
+		{
+			return;
+		}
+
+		bool due = (PlayerItemUtils.IsCupFinished(cup) && !UserProfile.CongratsFinished.Contains(p_cupId))
+			|| (PlayerItemUtils.IsCupGolden(cup) && !UserProfile.CongratsGolden.Contains(p_cupId))
+			|| (IsCupCompletedPro(cup) && !UserProfile.CongratsCompleted.Contains(p_cupId));
+		if (due && !UserProfile.CongratsPending.Contains(p_cupId))
+		{
+			Change(p => p.CongratsPending.Add(p_cupId));
+		}
+
+		if (UserProfile.CongratsPending.Contains(p_cupId))
+		{
+			StaticData.CongratulationsCupId = p_cupId;
+		}
+	}
+
+	/// <summary>
+	/// The cup's congratulations were shown: it is no longer pending, and what it has reached
+	/// (finished, golden, completed 100%) is not congratulated again. Stored at once, as the screen
+	/// commits nothing after it.
+	/// </summary>
+	public void SetCongratsGiven(string p_cupId)
+	{
+		Cup cup = GameItemContainer.Instance.GetGameItem<Cup>(p_cupId);
+		Change(p =>
+		{
+			p.CongratsPending.Remove(p_cupId);
+			if (cup != null)
+			{
+				AddOnce(p.CongratsFinished, p_cupId, PlayerItemUtils.IsCupFinished(cup));
+				AddOnce(p.CongratsGolden, p_cupId, PlayerItemUtils.IsCupGolden(cup));
+				AddOnce(p.CongratsCompleted, p_cupId, IsCupCompletedPro(cup));
+			}
+		});
+		CommitProfile();
+	}
+
+	private static bool IsCupCompletedPro(Cup p_cup)
+	{
+		CupProgress progress = PlayerItemUtils.GetPlayerProgress(p_cup);
+		return PlayerItemUtils.HasCompletedCupPro(progress.RaceCount, progress.FirstPlaces, progress.ProScores, progress.ProScoreTotal,
+			progress.CarsUnlocked, progress.CarsTotal, progress.UpgradesUnlocked, progress.UpgradesTotal);
+	}
+
+	private static void AddOnce(List<string> p_list, string p_cupId, bool p_reached)
+	{
+		if (p_reached && !p_list.Contains(p_cupId))
+		{
+			p_list.Add(p_cupId);
+		}
 	}
 
 	#endregion

@@ -21,6 +21,12 @@ namespace UnityEngine
             get { return Engine.s_sceneName; }
         }
 
+        /// <summary>The game runs as a player's build, never in the editor.</summary>
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
         /// <summary>Quits the game as the host's quit command does.</summary>
         public static void Quit()
         {

@@ -8,7 +8,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
-        internal readonly IEnumerator m_routine;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_waitingOn;
         internal double m_resumeAt;
@@ -19,7 +18,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour p_owner, IEnumerator p_routine)
         {
             m_owner = p_owner;
-            m_routine = p_routine;
             m_stack.Push(p_routine);
         }
     }
@@ -37,19 +35,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        internal static void Stop(MonoBehaviour p_owner, Coroutine p_coroutine)
-        {
-            if (p_coroutine != null && p_coroutine.m_owner == p_owner)
-            {
-                p_coroutine.m_done = true;
-            }
-        }
-
-        internal static void Stop(MonoBehaviour p_owner, IEnumerator p_routine)
-        {
-            s_running.ForEach(c => c.m_done |= c.m_owner == p_owner && c.m_routine == p_routine);
-        }
-
         internal static void StopAll(Component p_owner)
         {
             s_running.ForEach(c => c.m_done |= c.m_owner == (object)p_owner);
@@ -60,7 +45,7 @@ namespace UnityEngine
             s_running.Clear();
         }
 
-        /// <summary>Resumes what waits on a frame, on time or on a condition (after Update), or on the end of the frame.</summary>
+        /// <summary>Resumes what waits on a frame, on time or on an operation (after Update), or on the end of the frame.</summary>
         internal static void Step(bool p_endOfFrame)
         {
             s_inEndOfFrame = p_endOfFrame;
@@ -95,8 +80,8 @@ namespace UnityEngine
             {
                 case WaitForSeconds _:
                     return earlierFrame && Time.s_time >= p_coroutine.m_resumeAt - 1e-4;
-                case CustomYieldInstruction custom:
-                    return !custom.keepWaiting;
+                case AsyncOperation operation:
+                    return operation.isDone;
                 case Coroutine other:
                     return other.m_done;
                 default:

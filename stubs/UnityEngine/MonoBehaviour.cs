@@ -15,16 +15,6 @@ namespace UnityEngine
             return Coroutines.Start(this, p_routine);
         }
 
-        public void StopCoroutine(Coroutine p_routine)
-        {
-            Coroutines.Stop(this, p_routine);
-        }
-
-        public void StopCoroutine(IEnumerator p_routine)
-        {
-            Coroutines.Stop(this, p_routine);
-        }
-
         public void StopAllCoroutines()
         {
             Coroutines.StopAll(this);

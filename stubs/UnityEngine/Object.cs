@@ -115,11 +115,6 @@ namespace UnityEngine
             return FindObjectsOfType(p_type).FirstOrDefault();
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        }
-
         public static Object[] FindObjectsOfType(Type p_type)
         {
             List<Object> found = new List<Object>();

@@ -7,7 +7,6 @@ namespace UnityEngine
 
         private static float s_timeScale = 1f;
         internal static double s_time;
-        internal static double s_unscaledTime;
         internal static double s_levelLoadTime;
 
         public static float timeScale
@@ -30,23 +29,17 @@ namespace UnityEngine
             get { return (float)(s_time - s_levelLoadTime); }
         }
 
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_unscaledTime; }
-        }
-
         internal static void Advance()
         {
             frameCount++;
             deltaTime = FrameLength * s_timeScale;
-            s_unscaledTime += FrameLength;
             s_time += deltaTime;
         }
 
         internal static void Reset()
         {
             s_timeScale = 1f;
-            s_time = s_unscaledTime = s_levelLoadTime = 0;
+            s_time = s_levelLoadTime = 0;
             deltaTime = 0f;
             frameCount = 0;
         }

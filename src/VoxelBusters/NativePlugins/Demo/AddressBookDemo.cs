@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using VoxelBusters.Utility;
-using VoxelBusters.Utility.UnityGUI.MENU;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.Internal;
 
 namespace VoxelBusters.NativePlugins.Demo
 {
