@@ -8,13 +8,6 @@ namespace InControl
     {
         private readonly List<InputControlType> m_bindings = new List<InputControlType>();
 
-        internal PlayerAction(string p_name)
-        {
-            Name = p_name;
-        }
-
-        public string Name { get; }
-
         public void AddDefaultBinding(InputControlType p_control)
         {
             m_bindings.Add(p_control);

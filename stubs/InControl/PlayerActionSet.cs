@@ -5,7 +5,7 @@ namespace InControl
     {
         protected PlayerAction CreatePlayerAction(string p_name)
         {
-            return new PlayerAction(p_name);
+            return new PlayerAction();
         }
     }
 }

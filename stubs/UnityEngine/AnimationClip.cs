@@ -3,10 +3,6 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        public AnimationClip()
-        {
-        }
-
         /// <summary>The stand-in's way to give a clip its length (the engine reads it from the curves).</summary>
         public AnimationClip(string p_name, float p_length)
         {

@@ -11,11 +11,6 @@ namespace UnityEngine
             get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
 
-        public static Object Load(string p_path)
-        {
-            return Load(p_path, typeof(TextAsset));
-        }
-
         public static T Load<T>(string p_path) where T : Object
         {
             return Load(p_path, typeof(T)) as T;

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Transform: the hierarchy, positions, rotations and scales.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> m_children = new List<Transform>();
         private Transform m_parent;
@@ -70,11 +69,6 @@ namespace UnityEngine
                 }
             }
             return current;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_children.ToArray().GetEnumerator();
         }
 
         public Vector3 position
