@@ -28,10 +28,18 @@ namespace Host
                         return 2;
                 }
             }
-            LeaderboardServer server = LeaderboardServer.Start(GoogleCloudSettingsProvider.Settings.Port);
+            LeaderboardServer server = null;
+            try
+            {
+                server = LeaderboardServer.Start(GoogleCloudSettingsProvider.Settings.Port);
+            }
+            catch (System.Net.HttpListenerException e)
+            {
+                Console.Error.WriteLine("The leaderboard server could not start: " + e.Message);
+            }
             Launcher.Start(scene, add);
             Run(Console.In, Console.Out);
-            server.Stop();
+            server?.Stop();
             return 0;
         }
 
