@@ -57,7 +57,8 @@ public class UserProfilePersistence
 	}
 
 	/// <summary>
-	/// Loads the profile from the device and the cloud copy; the result becomes the current profile.
+	/// Loads the profile from the device and the cloud copy; the result becomes the current profile,
+	/// keeping the running session's telemetry data, which belong to this device.
 	/// </summary>
 	public void Load(Action<UserProfile> p_profileLoadedCallback = null)
 	{
@@ -65,8 +66,8 @@ public class UserProfilePersistence
 		{
 			if (p_profile != null)
 			{
+				p_profile.TelemetryData = UserProfile.TelemetryData;
 				UserProfile = p_profile;
-				m_dirty = false;
 			}
 			p_profileLoadedCallback.SafeCall(p_profile);
 		});

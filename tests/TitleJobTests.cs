@@ -48,6 +48,7 @@ namespace Game.Tests
             Player.Run(1.5f);
 
             Assert.Equal(2, DeviceCopy().Races.Find(r => r.BaseGameItemId == "san_francisco_01").BestPosition);
+            Assert.DoesNotContain("Analytics event SessionStarted {}", Player.Log);
             Assert.Contains("san_francisco_02", DeviceCopy().Races.Select(r => r.BaseGameItemId));
         }
 
