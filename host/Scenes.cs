@@ -72,7 +72,7 @@ namespace Host
             GameObject menu = Add("TitleMenu", canvas);
             AddText("Title", menu.transform, "RETRO RACERS");
             AddText("PressStart", menu.transform, "PRESS START");
-            GameObject start = Add("Start", menu.transform, typeof(Button), typeof(TitleScreenFunctions));
+            GameObject start = Add("Start", menu.transform, typeof(Button), typeof(TitleScreenFunctions), typeof(ControllerPressToStart));
             start.GetComponent<Button>().onClick.AddListener(() => start.GetComponent<TitleScreenFunctions>().LoadMapDelayed(0.5f));
             menu.SetActive(false);
             SplashScreenManager manager = Add("SplashScreen", null, typeof(SplashScreenManager)).GetComponent<SplashScreenManager>();

@@ -24,4 +24,9 @@ public class CarModel : GameItem
 	public float TurningStrength;
 
 	public float TankCapacity;
+
+	/// <summary>
+	/// The car's own nitro.
+	/// </summary>
+	public NitroEngineData NitroData = new NitroEngineData();
 }

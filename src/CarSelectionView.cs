@@ -1,5 +1,4 @@
 using com.branevia.platform;
-using com.branevia.retroracers.model.item.player.car;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using com.branevia.retroracers.model.item.game.city;
 using com.branevia.retroracers.model.item.game.race;
 using UnityEngine.Events;
-using com.branevia.retroracers.model.item.profile;
 using com.branevia.retroracers.model.item.player.race;
 using com.branevia.platform;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.branevia.retroracers.util;
 using com.branevia.retroracers;
 
 public class EnvironmentManager : MonoBehaviour, IWeatherEventHandler {

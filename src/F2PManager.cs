@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using com.branevia.retroracers.model.item.game.city;
-using com.branevia.retroracers.util;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using ADM.AModel;
 using Branevia.DoctorAudio;
 using Branevia.Utilities;
 using com.branevia.platform;

@@ -28,7 +28,7 @@ public interface ICarTrackView
 	/// </summary>
 	void ApplyLateralImpact( float p_force, float p_sign );
 	void SetTurningDirection( float p_direction );
-	void SetBrakeLightOn( bool p_on );
+	void SetBrakeLightOn( bool p_state );
 	void SetNitroOn( bool p_on );
 	void PlayNitroSmoke();
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.branevia.retroracers.controller.race.race;
 using com.branevia.retroracers.model.item.game.race;
 
 /// <summary>

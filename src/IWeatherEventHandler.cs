@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using com.branevia.retroracers.controller;
-using com.branevia.retroracers.view;
 
 /// <summary>
 /// Each call carries its own transition length in seconds, which lets rain and snow fade in and out

@@ -17,6 +17,14 @@ public static class LogglyOutputHandler
 		}
 	}
 
+	/// <summary>
+	/// Logs a message under the current operation.
+	/// </summary>
+	public static void Log(string p_message)
+	{
+		Debug.Log("[Loggly] " + m_currentOperation + ": " + p_message);
+	}
+
 	public static void FinishOperation(bool p_success)
 	{
 		Debug.Log("[Loggly] " + m_currentOperation + (p_success ? " succeeded." : " failed."));

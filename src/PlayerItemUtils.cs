@@ -1,7 +1,11 @@
+using System.Collections.Generic;
 using com.branevia.retroracers.model.item.game.city;
 using com.branevia.retroracers.model.item.game.cup;
+using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.game.upgrade;
+using com.branevia.retroracers.model.item.player.city;
 using com.branevia.retroracers.model.item.player.race;
+using UnityEngine;
 
 /// <summary>
 /// Questions about the player's progress, answered from the game items and the player items. A race
@@ -121,6 +125,64 @@ public static class PlayerItemUtils
 	public static bool HasCompletedCupPro(int p_raceCount, int p_goldTrophies, int p_proScores, int p_proScoresTotal, int p_carsUnlocked, int p_carsTotal, int p_upgradesUnlocked, int p_upgradesTotal)
 	{
 		return p_goldTrophies >= p_raceCount && p_proScores >= p_proScoresTotal && p_carsUnlocked >= p_carsTotal && p_upgradesUnlocked >= p_upgradesTotal;
+	}
+
+	/// <summary>
+	/// Per race of the city, in its order: finished or not.
+	/// </summary>
+	public static List<bool> GetCityCompletionList(City p_city)
+	{
+		return p_city.RacesIds.ConvertAll(id => GetPlayerRace(id) != null && IsFinished(GetPlayerRace(id)));
+	}
+
+	/// <summary>
+	/// Per race of the city, in its order: the best place, 0 when never finished.
+	/// </summary>
+	public static List<int> GetCityPositionList(City p_city)
+	{
+		return p_city.RacesIds.ConvertAll(id => GetPlayerRace(id) != null ? GetPlayerRace(id).BestPosition : 0);
+	}
+
+	/// <summary>
+	/// x: the city's finished races, y: its races.
+	/// </summary>
+	public static Vector2 GetCityCompletionRatio(City p_city)
+	{
+		return new Vector2(GetCityCompletionList(p_city).FindAll(finished => finished).Count, p_city.NumberOfRaces);
+	}
+
+	/// <summary>
+	/// Share, from 0 to 1, of the cup's races (bonus city included) that are finished.
+	/// </summary>
+	public static float GetCupCompletionPercentage(Cup p_cup)
+	{
+		List<Race> races = GameItemUtils.GetAllRacesInCup(p_cup);
+		if (races.Count == 0)
+		{
+			return 0f;
+		}
+		int finished = races.FindAll(race => race != null && GetPlayerRace(race.ItemId) != null && IsFinished(GetPlayerRace(race.ItemId))).Count;
+		return (float)finished / races.Count;
+	}
+
+	/// <summary>
+	/// The player has unlocked a bonus city.
+	/// </summary>
+	public static bool HasAtLeastOneBonusCity()
+	{
+		return PlayerItemContainer.Instance.GetPlayerItemsByType<PlayerCity>().Exists(playerCity =>
+		{
+			City city = GameItemContainer.Instance.GetGameItem<City>(playerCity.BaseGameItemId);
+			return city != null && city.IsBonus;
+		});
+	}
+
+	/// <summary>
+	/// A city other than the tutorial is golden.
+	/// </summary>
+	public static bool HasAtLeastOneGoldenCity()
+	{
+		return GameItemContainer.Instance.GetItemsOfType<City>().Exists(city => !city.ItemId.Contains("tutorial") && IsCityGolden(city));
 	}
 
 	/// <summary>

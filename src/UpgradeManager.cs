@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.branevia.platform.model.item.game;
 using com.branevia.retroracers.model.item.game.upgrade;
 using com.branevia.platform;
 using com.branevia.retroracers.model.item.player.upgrade;

@@ -143,6 +143,14 @@ public class UserProfilePersistence
 		}
 	}
 
+	/// <summary>
+	/// Tells the token listeners the current count again.
+	/// </summary>
+	public void NotifyNumberOfTokensRefresh()
+	{
+		OnNumberOfTokensChange.SafeCall(UserProfile.NumberOfTokens);
+	}
+
 	#region Player items
 
 	/// <summary>
@@ -222,6 +230,18 @@ public class UserProfilePersistence
 			p.UnlockedFullGame = p_value;
 			p.UnlockedGameMode |= (byte)p_unlockMode;
 		});
+	}
+
+	/// <summary>
+	/// True when a bought full game counts on this platform: a mobile unlock anywhere, a TV unlock
+	/// on a TV.
+	/// </summary>
+	public bool IsGameUnlocked()
+	{
+		UserProfile.UnlockMode mode = (UserProfile.UnlockMode)UserProfile.UnlockedGameMode;
+		return UserProfile.UnlockedFullGame
+			&& ((mode & UserProfile.UnlockMode.MobileUnlock) != 0
+				|| (PlatformUtils.IsTV && (mode & UserProfile.UnlockMode.TvUnlock) != 0));
 	}
 
 	public void SetShownCreditsBeforeGameOver(bool p_value)
@@ -308,6 +328,93 @@ public class UserProfilePersistence
 
 	#endregion
 
+	#region Options
+
+	public void SetMusic(bool p_value)
+	{
+		Change(p => p.MusicOn = p_value);
+	}
+
+	public void SetSFX(bool p_value)
+	{
+		Change(p => p.SFXOn = p_value);
+	}
+
+	public void SetSpeech(bool p_value)
+	{
+		Change(p => p.SpeechOn = p_value);
+	}
+
+	public void SetClassicTuneOn(bool p_value)
+	{
+		Change(p => p.ClassicTuneOn = p_value);
+	}
+
+	public void SetPixelCameraEnabled(bool p_value)
+	{
+		Change(p => p.PixelCameraOn = p_value);
+	}
+
+	public void SetSelectedLanguage(string p_language)
+	{
+		Change(p => p.SelectedLanguage = p_language);
+	}
+
+	public EInputType GetInputType()
+	{
+		return UserProfile.InputType;
+	}
+
+	public void SetInputType(EInputType p_inputType)
+	{
+		Change(p => p.InputType = p_inputType);
+	}
+
+	#endregion
+
+	#region Map
+
+	/// <summary>
+	/// True when every flag of the step has been seen.
+	/// </summary>
+	public bool HasSeenTutorialStep(TutorialSteps p_step)
+	{
+		return (UserProfile.Tutorial & p_step) == p_step;
+	}
+
+	/// <summary>
+	/// Stored at once, so the step's pop-up is not shown again after a restart.
+	/// </summary>
+	public void SetSeenTutorialStep(TutorialSteps p_step)
+	{
+		Change(p => p.Tutorial |= p_step);
+		CommitProfile();
+	}
+
+	/// <summary>
+	/// Stored at once, like the tutorial steps.
+	/// </summary>
+	public void SetSeenUnlockAnimation()
+	{
+		Change(p => p.HasSeenUnlockAnimation = true);
+		CommitProfile();
+	}
+
+	/// <summary>
+	/// Empty or null while no owned car is chosen.
+	/// </summary>
+	public string GetLastChosenCar()
+	{
+		return UserProfile.LastChosenCar;
+	}
+
+	public void SetLastChosenCar(string p_carId)
+	{
+		Change(p => p.LastChosenCar = p_carId);
+	}
+
+	#endregion
+
 	#region Facebook
 
 	public void SetLoggedToFacebook(bool p_value)
@@ -360,6 +467,42 @@ public class UserProfilePersistence
 	public void SetSessionStopped(long p_ticks)
 	{
 		Change(p => p.TelemetryData.SessionStoppedTicks = p_ticks);
+	}
+
+	/// <summary>
+	/// Counts a race start in the game's and the session's totals and in the current race's record.
+	/// </summary>
+	public void RegisterRaceStarted()
+	{
+		PlayerRace race = StaticData.Race == null ? null : PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(StaticData.Race.ItemId);
+		Change(p =>
+		{
+			p.TotalRaceCount++;
+			p.TelemetryData.SessionRaceCount++;
+			if (race != null)
+			{
+				race.TimesRaced++;
+			}
+		});
+	}
+
+	/// <summary>
+	/// Adds a race's seconds to the total time raced, whether it was finished or ran out of fuel.
+	/// </summary>
+	public void RegisterRaceFinishedTime(float p_seconds, bool p_outOfFuel)
+	{
+		Change(p => p.TotalRaceTime += p_seconds);
+	}
+
+	/// <summary>
+	/// Points gained in a race count towards the play-services event for reaching 100 points.
+	/// </summary>
+	public void CheckHasToSendIncrease100TokensEvent(int p_pointsDiff)
+	{
+		if (p_pointsDiff > 0)
+		{
+			SocialManager.Instance.ReportEvent(HCAndroidConstants.event_reach_100_points, (uint)p_pointsDiff);
+		}
 	}
 
 	#endregion

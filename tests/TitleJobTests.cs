@@ -70,18 +70,35 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStartButtonPlaysItsSoundAndLoadsTheMapAfterItsDelay()
+        public void ReturnPressesTheStartButtonWhichPlaysItsSoundAndLoadsTheMapAfterItsDelay()
         {
             Player.Register("map", () => new GameObject("WorldMap"));
             Launcher.Start();
             Player.Run(1.5f);
 
-            Assert.True(Player.Click("Canvas/TitleMenu/Start"));
+            Player.Press("Return");
             Assert.Contains("[DoctorAudio] Play sfx_ui_touchtostart", Player.Log);
             Player.Run(0.4f);
             Assert.Equal("title", Application.loadedLevelName);
             Player.Run(0.2f);
             Assert.Equal("map", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void OnlyConfirmOptionExtraAndStartPressTheStartButton()
+        {
+            Launcher.Start();
+            Player.Run(1.5f);
+
+            foreach (string ignored in new[] { "Escape", "UpArrow", "pad:DPadLeft", "pad:LeftBumper" })
+            {
+                Player.Press(ignored);
+                Player.Run(0.3f);
+            }
+            Assert.DoesNotContain("[DoctorAudio] Play sfx_ui_touchtostart", Player.Log);
+
+            Player.Press("pad:Action1");
+            Assert.Contains("[DoctorAudio] Play sfx_ui_touchtostart", Player.Log);
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animation: a played clip runs for its length in game time; nothing is drawn.
+// Stand-in for UnityEngine.Animation: a played clip runs for its length in game time (looping with WrapMode.Loop); nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,6 +6,17 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         private readonly List<AnimationState> m_states = new List<AnimationState>();
+
+        /// <summary>The default clip, played by Play() and, with playAutomatically, when the component is enabled.</summary>
+        public AnimationClip clip { get; set; }
+
+        public bool playAutomatically { get; set; } = true;
+
+        public WrapMode wrapMode { get; set; }
+
+        public AnimationCullingType cullingType { get; set; }
+
+        public bool animatePhysics { get; set; }
 
         public AnimationState this[string p_name]
         {
@@ -16,6 +27,25 @@ namespace UnityEngine
         {
             m_states.RemoveAll(s => s.name == p_name);
             m_states.Add(new AnimationState(p_clip, p_name));
+        }
+
+        public AnimationClip GetClip(string p_name)
+        {
+            return this[p_name]?.clip;
+        }
+
+        /// <summary>Plays the default clip; false when there is none.</summary>
+        public bool Play()
+        {
+            if (clip == null)
+            {
+                return false;
+            }
+            if (this[clip.name] == null)
+            {
+                AddClip(clip, clip.name);
+            }
+            return Play(clip.name);
         }
 
         /// <summary>Plays the clip from where its state stands, stopping the others; false when there is no such clip.</summary>
@@ -31,10 +61,32 @@ namespace UnityEngine
             return true;
         }
 
+        public bool Play(string p_name, PlayMode p_mode)
+        {
+            return Play(p_name);
+        }
+
+        public void Rewind(string p_name)
+        {
+            AnimationState state = this[p_name];
+            if (state != null)
+            {
+                state.time = 0f;
+            }
+        }
+
         public bool IsPlaying(string p_name)
         {
             AnimationState state = this[p_name];
             return state != null && state.m_playing;
+        }
+
+        private void OnEnable()
+        {
+            if (playAutomatically)
+            {
+                Play();
+            }
         }
 
         private void Update()
@@ -46,7 +98,12 @@ namespace UnityEngine
                     continue;
                 }
                 state.time += Time.deltaTime * state.speed;
-                if ((state.speed >= 0f && state.time >= state.length) || (state.speed < 0f && state.time <= 0f))
+                bool ended = (state.speed >= 0f && state.time >= state.length) || (state.speed < 0f && state.time <= 0f);
+                if (ended && wrapMode == WrapMode.Loop && state.length > 0f)
+                {
+                    state.time = ((state.time % state.length) + state.length) % state.length;
+                }
+                else if (ended)
                 {
                     state.m_playing = false;
                     state.time = 0f;

@@ -16,6 +16,11 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public float time { get; set; }
 
+        /// <summary>Blending layer and weight, kept as plain state.</summary>
+        public int layer { get; set; }
+
+        public float weight { get; set; }
+
         public float length
         {
             get { return clip.length; }

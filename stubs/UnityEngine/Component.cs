@@ -45,5 +45,10 @@ namespace UnityEngine
         {
             return m_gameObject.GetComponentsInChildren<T>(p_includeInactive);
         }
+
+        public void GetComponentsInChildren<T>(bool p_includeInactive, System.Collections.Generic.List<T> p_result)
+        {
+            m_gameObject.GetComponentsInChildren(p_includeInactive, p_result);
+        }
     }
 }

@@ -16,6 +16,7 @@ namespace UnityEngine
         private static readonly HashSet<Component> s_live = new HashSet<Component>();
         private static readonly HashSet<Component> s_started = new HashSet<Component>();
         internal static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
+        private static readonly List<Action> s_later = new List<Action>();
         private static int s_loading;
         private static string s_pendingScene;
         internal static string s_sceneName = string.Empty;
@@ -28,6 +29,11 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Roots()
         {
             return s_objects.Where(go => !go.m_destroyed && go.transform.parent == null).ToArray();
+        }
+
+        internal static IEnumerable<GameObject> AllObjects()
+        {
+            return s_objects.Where(go => !go.m_destroyed).ToArray();
         }
 
         /// <summary>Every live object, roots in creation order, each followed by its children.</summary>
@@ -192,6 +198,8 @@ namespace UnityEngine
             {
                 Send(component, "Start");
             }
+            RunLater();
+            Collider.Step();
             foreach (Component component in live.Where(c => s_live.Contains(c) && c))
             {
                 Send(component, "Update");
@@ -207,6 +215,29 @@ namespace UnityEngine
                 Object target = s_destroyQueue[0];
                 s_destroyQueue.RemoveAt(0);
                 DestroyNow(target);
+            }
+        }
+
+        /// <summary>Runs the action in the next frame, before Update: an outside library's answer that comes asynchronously.</summary>
+        internal static void Later(Action p_action)
+        {
+            s_later.Add(p_action);
+        }
+
+        private static void RunLater()
+        {
+            List<Action> due = new List<Action>(s_later);
+            s_later.Clear();
+            foreach (Action action in due)
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
 
@@ -271,7 +302,7 @@ namespace UnityEngine
         }
 
         /// <summary>Clones a GameObject tree (or the tree of a component) with its components' serialized fields, references inside the tree pointing at the clones.</summary>
-        internal static Object Clone(Object p_original, Transform p_parent)
+        internal static Object Clone(Object p_original, Transform p_parent, bool p_worldPositionStays = false)
         {
             GameObject source = p_original as GameObject ?? (p_original as Component)?.gameObject;
             if (source == null)
@@ -294,7 +325,7 @@ namespace UnityEngine
             }
             if (p_parent != null)
             {
-                clone.transform.SetParent(p_parent, false);
+                clone.transform.SetParent(p_parent, p_worldPositionStays);
             }
             if (s_loading == 0 && clone.activeInHierarchy)
             {
@@ -310,6 +341,10 @@ namespace UnityEngine
             clone.layer = p_source.layer;
             p_map[p_source] = clone;
             Transform from = p_source.transform;
+            if (from is RectTransform rect)
+            {
+                clone.AddComponent<RectTransform>().sizeDelta = rect.sizeDelta;
+            }
             clone.transform.localPosition = from.localPosition;
             clone.transform.localRotation = from.localRotation;
             clone.transform.localScale = from.localScale;
@@ -427,6 +462,8 @@ namespace UnityEngine
             }
             s_objects.Clear();
             s_destroyQueue.Clear();
+            s_later.Clear();
+            Collider.Reset();
             s_awoken.Clear();
             s_live.Clear();
             s_started.Clear();

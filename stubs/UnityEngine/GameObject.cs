@@ -52,14 +52,14 @@ namespace UnityEngine
             }
         }
 
-        public void SetActive(bool p_value)
+        public void SetActive(bool value)
         {
-            if (m_activeSelf == p_value)
+            if (m_activeSelf == value)
             {
                 return;
             }
             bool wasActive = activeInHierarchy;
-            m_activeSelf = p_value;
+            m_activeSelf = value;
             if (wasActive != activeInHierarchy)
             {
                 Engine.ActiveChanged(this, !wasActive);
@@ -73,8 +73,15 @@ namespace UnityEngine
 
         public Component AddComponent(Type p_type)
         {
-            if (p_type == typeof(Transform) && m_components.Count > 0)
+            if (typeof(Transform).IsAssignableFrom(p_type) && m_components.Count > 0)
             {
+                if (!p_type.IsInstanceOfType(transform))
+                {
+                    Transform replacement = (Transform)Activator.CreateInstance(p_type, true);
+                    replacement.Attach(this);
+                    replacement.TakeOver(transform);
+                    m_components[0] = replacement;
+                }
                 return transform;
             }
             foreach (RequireComponent required in p_type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -116,6 +123,23 @@ namespace UnityEngine
             List<T> found = new List<T>();
             Collect(transform, p_includeInactive, found);
             return found.ToArray();
+        }
+
+        /// <summary>Fills the list (emptied first) with the components of the object and its descendants.</summary>
+        public void GetComponentsInChildren<T>(bool p_includeInactive, List<T> p_result)
+        {
+            p_result.Clear();
+            p_result.AddRange(GetComponentsInChildren<T>(p_includeInactive));
+        }
+
+        /// <summary>An active object by name, or by a path from a root ("Canvas/Menu").</summary>
+        public static GameObject Find(string p_name)
+        {
+            if (p_name.Contains("/"))
+            {
+                return StandIn.Player.Find(p_name);
+            }
+            return Engine.HierarchyOrder().FirstOrDefault(g => g.activeInHierarchy && g.name == p_name);
         }
 
         private static void Collect<T>(Transform p_transform, bool p_includeInactive, List<T> p_found)

@@ -88,6 +88,11 @@ namespace UnityEngine
             return (T)Engine.Clone(p_original, p_parent);
         }
 
+        public static T Instantiate<T>(T p_original, Transform p_parent, bool p_instantiateInWorldSpace) where T : Object
+        {
+            return (T)Engine.Clone(p_original, p_parent, p_instantiateInWorldSpace);
+        }
+
         public static T Instantiate<T>(T p_original, Vector3 p_position, Quaternion p_rotation) where T : Object
         {
             T clone = (T)Engine.Clone(p_original, null);

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Transform: the hierarchy, positions, rotations and scales.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -41,6 +42,23 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Takes the place of the object's old Transform (a RectTransform added to an object), with its hierarchy and local values.</summary>
+        internal void TakeOver(Transform p_old)
+        {
+            localPosition = p_old.localPosition;
+            localRotation = p_old.localRotation;
+            localScale = p_old.localScale;
+            m_parent = p_old.m_parent;
+            if (m_parent != null)
+            {
+                m_parent.m_children[m_parent.m_children.IndexOf(p_old)] = this;
+            }
+            m_children.AddRange(p_old.m_children);
+            m_children.ForEach(c => c.m_parent = this);
+            p_old.m_children.Clear();
+            p_old.m_destroyed = true;
+        }
+
         public Transform root
         {
             get { return m_parent == null ? this : m_parent.root; }
@@ -54,6 +72,29 @@ namespace UnityEngine
         public Transform GetChild(int p_index)
         {
             return m_children[p_index];
+        }
+
+        public int GetSiblingIndex()
+        {
+            return m_parent == null ? Engine.Roots().ToList().IndexOf(gameObject) : m_parent.m_children.IndexOf(this);
+        }
+
+        public void SetAsFirstSibling()
+        {
+            if (m_parent != null)
+            {
+                m_parent.m_children.Remove(this);
+                m_parent.m_children.Insert(0, this);
+            }
+        }
+
+        /// <summary>Unparents every child, keeping their world places.</summary>
+        public void DetachChildren()
+        {
+            foreach (Transform child in m_children.ToArray())
+            {
+                child.SetParent(null);
+            }
         }
 
         /// <summary>A descendant by name or by a path of names ("a/b").</summary>

@@ -51,4 +51,28 @@ namespace UnityEngine.Events
             }
         }
     }
+
+    [Serializable]
+    public class UnityEvent<T0, T1>
+    {
+        private readonly List<UnityAction<T0, T1>> m_calls = new List<UnityAction<T0, T1>>();
+
+        public void AddListener(UnityAction<T0, T1> p_call)
+        {
+            m_calls.Add(p_call);
+        }
+
+        public void RemoveListener(UnityAction<T0, T1> p_call)
+        {
+            m_calls.Remove(p_call);
+        }
+
+        public void Invoke(T0 p_arg0, T1 p_arg1)
+        {
+            foreach (UnityAction<T0, T1> call in m_calls.ToArray())
+            {
+                call(p_arg0, p_arg1);
+            }
+        }
+    }
 }

@@ -17,6 +17,11 @@ namespace UnityEngine.Networking
             url = p_url;
         }
 
+        public static UnityWebRequest Get(string p_url)
+        {
+            return new UnityWebRequest(p_url) { downloadHandler = new DownloadHandlerBuffer() };
+        }
+
         public static UnityWebRequest Post(string p_url, WWWForm p_form)
         {
             return new UnityWebRequest(p_url) { method = "POST", m_form = p_form, downloadHandler = new DownloadHandlerBuffer() };

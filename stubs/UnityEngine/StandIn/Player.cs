@@ -151,6 +151,7 @@ namespace UnityEngine.StandIn
             Social.Reset();
             GooglePlayGames.PlayGamesPlatform.Reset();
             Facebook.Unity.FB.Reset();
+            VoxelBusters.NativePlugins.Billing.Reset();
             Debug.s_lines.Clear();
             Random.seed = 0;
         }

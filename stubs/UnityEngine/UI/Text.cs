@@ -3,9 +3,11 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine.UI
 {
-    public class Text : MonoBehaviour, IShownOnScreen
+    public class Text : Graphic, IShownOnScreen
     {
         public string text { get; set; } = string.Empty;
+
+        public Font font { get; set; }
 
         string IShownOnScreen.ScreenLine(string p_path)
         {

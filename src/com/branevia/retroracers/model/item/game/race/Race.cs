@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 namespace com.branevia.retroracers.model.item.game.race
 {
 	/// <summary>
@@ -21,5 +24,27 @@ namespace com.branevia.retroracers.model.item.game.race
 		/// Set from the cup that lists this race's city when the content is loaded.
 		/// </summary>
 		public string CupId;
+
+		public int NumberOfLaps = 3;
+
+		/// <summary>
+		/// Length of one race in kilometres.
+		/// </summary>
+		public float RaceDistance;
+
+		/// <summary>
+		/// The track's outline for the minimap of the race panel, in panel units.
+		/// </summary>
+		public List<Vector2> MinimapPoints = new List<Vector2>();
+
+		/// <summary>
+		/// Degrees the minimap is turned by.
+		/// </summary>
+		public float MinimapRotation;
+
+		/// <summary>
+		/// Share of the track, from 0 to 1, where the finish line lies.
+		/// </summary>
+		public float FinishLinePercentage;
 	}
 }

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's mix: music and sound effects switched on or off from the options, and the snapshot
+/// the mix is in (the race, or the results after it).
+/// </summary>
+public class AudioManager : MonoBehaviour
+{
+    public static AudioManager Instance { get; private set; }
+
+    public static bool MusicOn { get; private set; } = true;
+    public static bool SFXOn { get; private set; } = true;
+
+    public string Snapshot { get; private set; } = "race";
+
+    private void Awake()
+    {
+        if (Instance != null && Instance != this)
+        {
+            Destroy(this);
+            return;
+        }
+        Instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    public static void SetMusic(bool p_on)
+    {
+        MusicOn = p_on;
+        Debug.Log("[AudioManager] Music " + (p_on ? "on" : "off"));
+    }
+
+    public static void SetSFX(bool p_on)
+    {
+        SFXOn = p_on;
+        Debug.Log("[AudioManager] SFX " + (p_on ? "on" : "off"));
+    }
+
+    public void SetResultsSnapshot()
+    {
+        Snapshot = "results";
+        Debug.Log("[AudioManager] Snapshot " + Snapshot);
+    }
+}

@@ -1,0 +1,12 @@
+namespace Branevia.HorizonChase.UINavigation.Context
+{
+    /// <summary>
+    /// Names a UINavContext, so the manager can switch to it.
+    /// </summary>
+    public enum UINavContextId
+    {
+        None,
+        WorldMap,
+        PopupGeneric
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What a confirmation modal asks the player to confirm.
+/// </summary>
+public enum ConfirmationType
+{
+    None,
+    Retry,
+    Quit
+}

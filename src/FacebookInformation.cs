@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The Facebook part of a race panel: the player's own row while logged in, the connect button
+/// otherwise.
+/// </summary>
+[Serializable]
+public class FacebookInformation
+{
+    public GameObject Leaderboard;
+    public GameObject ConnectButton;
+    public Text PlayerName;
+    public FacebookScoreComponent PlayerScore;
+}

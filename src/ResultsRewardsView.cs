@@ -1,0 +1,75 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Results and rewards screen: the player's tokens, the race rewards and the share balloon. A race
+/// time kept while not logged in to Facebook is posted once the player logs in from here.
+/// </summary>
+public class ResultsRewardsView : BaseView
+{
+	[SerializeField] private RewardsComponent m_rewardsComponent;
+	[SerializeField] private Text m_tokensText;
+	[SerializeField] private GameObject m_shareBaloon;
+
+	private double m_pendingFacebookScore = -1;
+
+	protected new ResultsRewardsController m_controller
+	{
+		get { return base.m_controller as ResultsRewardsController; }
+	}
+
+	public RewardsComponent RewardsComponent
+	{
+		get { return m_rewardsComponent; }
+	}
+
+	private void OnEnable()
+	{
+		// Opening the screen after the finish marks the results as shown.
+		if (RRApplication.Instance != null && RRApplication.Instance.Game.HasGameFinished && !RRApplication.Instance.Game.HasResultShown)
+		{
+			RRApplication.Instance.Game.NotifyResultsShown();
+		}
+	}
+
+	private void OnDestroy()
+	{
+		if (FacebookManager.Instance != null)
+		{
+			FacebookManager.Instance.OnLogin -= HandleFacebookLogin;
+		}
+	}
+
+	public void SetNumberOfTokens(int p_numberOfTokens)
+	{
+		m_tokensText.text = p_numberOfTokens.ToString();
+	}
+
+	public void StoreFacebookScore(double p_seconds)
+	{
+		m_pendingFacebookScore = p_seconds;
+	}
+
+	public void SetShareBaloonVisibility(bool p_visible)
+	{
+		m_shareBaloon.SetActive(p_visible);
+	}
+
+	public void OnFacebookClick()
+	{
+		FacebookManager.Instance.OnLogin -= HandleFacebookLogin;
+		FacebookManager.Instance.OnLogin += HandleFacebookLogin;
+		m_controller.OnFacebookClick();
+	}
+
+	private void HandleFacebookLogin()
+	{
+		FacebookManager.Instance.OnLogin -= HandleFacebookLogin;
+		if (m_pendingFacebookScore >= 0)
+		{
+			double seconds = m_pendingFacebookScore;
+			m_pendingFacebookScore = -1;
+			m_controller.StoreFacebookScore(seconds);
+		}
+	}
+}

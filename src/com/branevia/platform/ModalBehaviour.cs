@@ -1,0 +1,12 @@
+namespace com.branevia.platform
+{
+	/// <summary>
+	/// Buttons a modal offers; a modal's priority is queued by this value.
+	/// </summary>
+	public enum ModalBehaviour
+	{
+		NoButton = 0,
+		OneButton = 1,
+		TwoButtons = 2
+	}
+}

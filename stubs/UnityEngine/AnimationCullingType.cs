@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.AnimationCullingType: when an Animation stops off screen; kept as plain state.
+namespace UnityEngine
+{
+    public enum AnimationCullingType
+    {
+        AlwaysAnimate = 0,
+        BasedOnRenderers = 1
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.DeviceOrientation: how the device is held.
+namespace UnityEngine
+{
+    public enum DeviceOrientation
+    {
+        Unknown = 0,
+        LandscapeLeft = 3
+    }
+}
