@@ -92,6 +92,7 @@ namespace UnityEngine
                 }
             }
             Component component = (Component)Activator.CreateInstance(p_type, true);
+            SerializedFields.InitializeEmpty(component);
             component.Attach(this);
             m_components.Add(component);
             Engine.ComponentAdded(component);

@@ -19,6 +19,36 @@ namespace UnityEngine
                 && (p_field.IsPublic || p_field.IsDefined(typeof(SerializeField), true));
         }
 
+        /// <summary>
+        /// Gives null serialized strings, arrays, lists and serializable classes an empty value, as the engine's
+        /// serializer does for a new component (to a depth of 7).
+        /// </summary>
+        internal static void InitializeEmpty(object p_target, int p_depth = 0)
+        {
+            foreach (FieldInfo field in Fields(p_target.GetType()))
+            {
+                Type type = field.FieldType;
+                if (field.GetValue(p_target) != null || typeof(Object).IsAssignableFrom(type) || type.IsValueType || type.IsAbstract || type.IsInterface)
+                {
+                    continue;
+                }
+                if (type == typeof(string))
+                {
+                    field.SetValue(p_target, string.Empty);
+                }
+                else if (type.IsArray)
+                {
+                    field.SetValue(p_target, Array.CreateInstance(type.GetElementType(), 0));
+                }
+                else if ((typeof(System.Collections.IList).IsAssignableFrom(type) || type.IsSerializable) && type.GetConstructor(Type.EmptyTypes) != null && p_depth < 7)
+                {
+                    object value = Activator.CreateInstance(type);
+                    field.SetValue(p_target, value);
+                    InitializeEmpty(value, p_depth + 1);
+                }
+            }
+        }
+
         /// <summary>The serialized fields of a type, its base types' first, up to the engine's base classes.</summary>
         internal static List<FieldInfo> Fields(Type p_type)
         {
