@@ -18,6 +18,8 @@ namespace Host
             { "congratulations", Congratulations },
             { "obb_check", ObbCheck },
             { "easter_egg", EasterEgg },
+            { "map", Map },
+            { "game", Game },
         };
 
         public static void Register()

@@ -79,6 +79,20 @@ public class HudController : BaseController
 		}
 	}
 
+	/// <summary>
+	/// Keeps the race time and the fuel gauge up to date once the player's car has its tank.
+	/// </summary>
+	private void Update()
+	{
+		PlayerCar car = RRApplication.Instance.Game.PlayerCar;
+		if (m_view == null || car == null || car.FuelTank == null)
+		{
+			return;
+		}
+		m_view.SetTime(car.LapTimes.TotalTime);
+		m_view.SetFuel(car.FuelTank.FuelLevelNormalized);
+	}
+
 	public void SetTotalLaps(int p_totalLaps)
 	{
 		m_totalLaps = p_totalLaps;

@@ -7,6 +7,8 @@ using UnityEngine.UI;
 public class HudView : BaseView
 {
 	[SerializeField] private Text m_lapText;
+	[SerializeField] private Text m_timeText;
+	[SerializeField] private Text m_fuelText;
 	[SerializeField] private PositionSuffixView m_positionText;
 	[SerializeField] private Animation m_positionAnimation;
 	[SerializeField] private Text m_countdownText;
@@ -27,6 +29,23 @@ public class HudView : BaseView
 	public void SetLap(int p_lap, int p_totalLaps)
 	{
 		m_lapText.text = p_lap + "/" + p_totalLaps;
+	}
+
+	/// <summary>
+	/// The race time as minutes'seconds"hundredths, as the share message writes it.
+	/// </summary>
+	public void SetTime(float p_seconds)
+	{
+		System.TimeSpan time = System.TimeSpan.FromSeconds(p_seconds);
+		m_timeText.text = string.Format("{0:00}'{1:00}\"{2:00}", (int)time.TotalMinutes, time.Seconds, time.Milliseconds / 10);
+	}
+
+	/// <summary>
+	/// The fuel left, in percent of the tank.
+	/// </summary>
+	public void SetFuel(float p_normalized)
+	{
+		m_fuelText.text = Mathf.CeilToInt(p_normalized * 100f) + "%";
 	}
 
 	public void SetPosition(int p_position, bool p_animate)

@@ -21,4 +21,12 @@ class SpecialEventView : MonoBehaviour
     {
         EventData = p_eventData;
     }
+
+    /// <summary>
+    /// The decoration's button: opens the race selection of the event's city.
+    /// </summary>
+    public void OpenEventCity()
+    {
+        RRMap.Instance.WorldMap.RaceSelection.SetupTracks(GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.city.City>(EventData.EventCityId));
+    }
 }

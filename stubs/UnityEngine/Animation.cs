@@ -7,6 +7,10 @@ namespace UnityEngine
     {
         private readonly List<AnimationState> m_states = new List<AnimationState>();
 
+        /// <summary>The clips the component holds, serialized (so a clone has them); their states are made on first use.</summary>
+        [SerializeField]
+        private List<AnimationClip> m_clips = new List<AnimationClip>();
+
         /// <summary>The default clip, played by Play() and, with playAutomatically, when the component is enabled.</summary>
         public AnimationClip clip { get; set; }
 
@@ -20,13 +24,25 @@ namespace UnityEngine
 
         public AnimationState this[string p_name]
         {
-            get { return m_states.Find(s => s.name == p_name); }
+            get
+            {
+                AnimationState state = m_states.Find(s => s.name == p_name);
+                AnimationClip clip = state == null ? m_clips.Find(c => c.name == p_name) : null;
+                if (clip != null)
+                {
+                    state = new AnimationState(clip, p_name);
+                    m_states.Add(state);
+                }
+                return state;
+            }
         }
 
         public void AddClip(AnimationClip p_clip, string p_name)
         {
             m_states.RemoveAll(s => s.name == p_name);
             m_states.Add(new AnimationState(p_clip, p_name));
+            m_clips.RemoveAll(c => c.name == p_name);
+            m_clips.Add(p_clip);
         }
 
         public AnimationClip GetClip(string p_name)

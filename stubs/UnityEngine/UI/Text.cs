@@ -7,7 +7,10 @@ namespace UnityEngine.UI
     {
         public string text { get; set; } = string.Empty;
 
-        public Font font { get; set; }
+        private static readonly Font s_defaultFont = new Font { name = "Arial" };
+
+        /// <summary>The engine's built-in font until the scene gives another, as a new Text has.</summary>
+        public Font font { get; set; } = s_defaultFont;
 
         string IShownOnScreen.ScreenLine(string p_path)
         {

@@ -7,6 +7,12 @@ namespace Branevia.HorizonChase.UINavigation.Context
     {
         None,
         WorldMap,
-        PopupGeneric
+        PopupGeneric,
+        RaceSelection,
+        RaceSelectionTwoRaces,
+        RaceSelectionBonus,
+        RaceSelectionTutorial,
+        RaceSelectionEvent,
+        CarSelection
     }
 }

@@ -24,7 +24,23 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
             get { return m_currentRow >= 0 && m_currentRow < m_rows.Count ? m_rows[m_currentRow] : null; }
         }
 
+        /// <summary>
+        /// A selection that has become unavailable since (its object hidden) gives way to the first
+        /// available control when it is next used.
+        /// </summary>
         public UINavControl ActiveControl
+        {
+            get
+            {
+                Initialize();
+                return Current;
+            }
+        }
+
+        /// <summary>
+        /// The selection as it stands, available or not.
+        /// </summary>
+        private UINavControl Current
         {
             get { return CurrentRow != null ? CurrentRow.CurrentControl : null; }
         }
@@ -34,7 +50,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
         /// </summary>
         public void Initialize()
         {
-            if (ActiveControl != null && ActiveControl.IsAvailable)
+            if (Current != null && Current.IsAvailable)
             {
                 return;
             }
@@ -55,7 +71,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
         /// </summary>
         public void ClearGrid()
         {
-            UINavControl oldControl = ActiveControl;
+            UINavControl oldControl = Current;
             m_rows.Clear();
             m_currentRow = 0;
             CheckControlChange(oldControl);
@@ -67,7 +83,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
         /// </summary>
         public void AddRow(List<UINavControl> p_controls)
         {
-            UINavControl oldControl = ActiveControl;
+            UINavControl oldControl = Current;
             m_rows.Add(new UINavControlRow(p_controls));
 
             int width = 0;
@@ -121,7 +137,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
                 int index = m_rows[i].Controls.IndexOf(p_control);
                 if (index >= 0)
                 {
-                    UINavControl oldControl = ActiveControl;
+                    UINavControl oldControl = Current;
                     m_currentRow = i;
                     m_rows[i].CurrentIndex = index;
                     CheckControlChange(oldControl);
@@ -189,7 +205,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
         /// </summary>
         protected void CheckControlChange(UINavControl p_oldControl)
         {
-            UINavControl newControl = ActiveControl;
+            UINavControl newControl = Current;
             if (newControl == p_oldControl)
             {
                 return;
@@ -212,7 +228,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
                 return null;
             }
 
-            UINavControl oldControl = ActiveControl;
+            UINavControl oldControl = Current;
             if (p_backwards)
             {
                 CurrentRow.NavigateBackwards();
@@ -237,7 +253,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
                 return null;
             }
 
-            UINavControl oldControl = ActiveControl;
+            UINavControl oldControl = Current;
             int column = CurrentRow.CurrentIndex;
             int count = m_rows.Count;
             for (int i = 1; i < count; i++)

@@ -1,0 +1,191 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using com.branevia.retroracers.model.item.game.race;
+using com.branevia.retroracers.model.item.player.race;
+using Branevia.HorizonChase.UINavigation.Context;
+using Branevia.HorizonChase.UINavigation.UIAction;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        /// <summary>The placeholder track: a long, narrow loop of nodes, two straights joined by hairpins.</summary>
+        private const int c_trackNodes = 24;
+        private const float c_trackNodeSpacing = 30f;
+        private const float c_trackHalfWidth = 5f;
+
+        /// <summary>
+        /// A race: the track (a blank loop of spline nodes), the application with its managers and the race data, and the
+        /// in-game UI. The map hands the race over; started on its own, the scene gets the profile's first race.
+        /// </summary>
+        private static void Game()
+        {
+            if (StaticData.Race == null)
+            {
+                PlayerRace first = PlayerItemContainer.Instance.GetPlayerItemsByType<PlayerRace>().FirstOrDefault();
+                StaticData.Race = first != null ? GameItemContainer.Instance.GetGameItem<Race>(first.BaseGameItemId) : GameItemContainer.Instance.GetItemsOfType<Race>().First();
+                if (first == null)
+                {
+                    UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(new PlayerRace(StaticData.Race), true);
+                }
+            }
+            Add("EventSystem", null, typeof(EventSystem));
+            Add("Localization", null, typeof(LocalizationInitializer));
+            Add("AppPause", null, typeof(AppPauseChecker));
+            Transform track = Add("Track", null).transform;
+            for (int i = 0; i < c_trackNodes; i++)
+            {
+                int side = i < c_trackNodes / 2 ? 1 : -1;
+                int step = i < c_trackNodes / 2 ? i : c_trackNodes - 1 - i;
+                Add("Node" + i.ToString("00"), track).transform.position = new Vector3(side * c_trackHalfWidth, 0f, step * c_trackNodeSpacing);
+            }
+            IngameUI();
+            GameObject app = new GameObject("RRApplication");
+            app.SetActive(false);
+            foreach (Type type in new[] { typeof(StandaloneInputModule), typeof(RRApplication), typeof(SplineManager), typeof(RaceDataManager),
+                typeof(Animation), typeof(EnvironmentManager), typeof(ResourceMapper), typeof(GlobalConfiguration), typeof(EnemyCarManager), typeof(TrackManager) })
+            {
+                Player.Fill(app.AddComponent(type));
+            }
+            Wire(app.GetComponent<SplineManager>(), "m_trackToBake", track);
+            foreach (string mesh in new[] { "m_backgroundMesh", "m_SkyMesh", "m_CloudMesh" })
+            {
+                ((Renderer)typeof(EnvironmentManager).GetField(mesh, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(app.GetComponent<EnvironmentManager>())).sharedMaterial = new Material();
+            }
+            RaceData data = ScriptableObject.CreateInstance<RaceData>();
+            data.NumberOfLaps = 2;
+            GameObject sign = Hidden(Add("Sign", app.transform));
+            GameObject coin = Hidden(Add("Coin", app.transform, typeof(BoxCollider), typeof(CoinProp)));
+            coin.GetComponent<BoxCollider>().isTrigger = true;
+            for (int i = 1; i <= 4; i++)
+            {
+                data.PropData.Add(new PropData { Prefab = i % 2 == 0 ? sign : coin, SplinePercentage = i * 0.2f, LateralOffset = i % 2 == 0 ? 6f : 0f });
+            }
+            data.TextureInfos.Add(new SplineTextureInfo { TrackInfo = new TrackInfo { NumberOfLanes = 3 } });
+            app.GetComponent<RaceDataManager>().Data = data;
+            app.SetActive(true);
+        }
+
+        /// <summary>The in-game UI: the HUD, the speech bubbles, the pause menu, the confirmation, the controls and the results.</summary>
+        private static void IngameUI()
+        {
+            Transform ui = Add("IngameUI", null).transform;
+            HudView hud = View<HudView>(UIManager.ViewPath.HUD, ui);
+            Wire(hud, "m_positionText", Add("Position", hud.transform, typeof(Text), typeof(PositionSuffixView)).GetComponent<PositionSuffixView>());
+            Wire(hud, "m_lapText", AddText("Lap", hud.transform, string.Empty));
+            Wire(hud, "m_timeText", AddText("Time", hud.transform, string.Empty));
+            Wire(hud, "m_fuelText", AddText("Fuel", hud.transform, string.Empty));
+            Wire(hud, "m_countdownText", AddText("Countdown", hud.transform, string.Empty));
+            GameObject outOfFuel = Hidden(Add("OutOfFuel", hud.transform));
+            AddText("Text", outOfFuel.transform, "OUT OF FUEL");
+            MapButton(outOfFuel.transform);
+            Wire(hud, "m_outOfFuel", outOfFuel);
+            GameObject nitro = Add("Nitro", hud.transform, typeof(Button));
+            nitro.GetComponent<Button>().onClick.AddListener(() => hud.OnNitroPress(true));
+            Wire(hud, "m_nitroButton", nitro);
+            Wire(hud, "m_nitroCountText", AddText("Count", nitro.transform, string.Empty));
+            GameObject pause = Add("Pause", hud.transform, typeof(EventTrigger), typeof(AutoPauseComponent), typeof(UINavTriggerAction));
+            Trigger(pause.GetComponent<EventTrigger>(), () => RRApplication.Instance.UI.Pause.Pause());
+            Wire(pause.GetComponent<UINavTriggerAction>(), "m_trigger", pause.GetComponent<EventTrigger>());
+            UINavContext hudContext = hud.gameObject.AddComponent<UINavContext>();
+            Player.Fill(hudContext);
+            hudContext.DefaultActions.CancelAction = hudContext.DefaultActions.StartAction = pause.GetComponent<UINavTriggerAction>();
+            Show(hud, true);
+
+            SpeechView speech = View<SpeechView>(UIManager.ViewPath.SpeechView, ui);
+            Wire(speech, "m_leftBubble", Hidden(Add("Left", speech.transform)));
+            Wire(speech, "m_leftText", AddText("Text", speech.transform.Find("Left"), string.Empty));
+            Wire(speech, "m_rightBubble", Hidden(Add("Right", speech.transform)));
+            Wire(speech, "m_rightText", AddText("Text", speech.transform.Find("Right"), string.Empty));
+            Show(speech, true);
+
+            PauseView pauseView = View<PauseView>(UIManager.ViewPath.Pause, ui);
+            AddText("Title", pauseView.transform, "PAUSED");
+            Click(pauseView.transform, "Resume", pauseView.OnResumeClick);
+            Click(pauseView.transform, "Retry", pauseView.OnRetryClick);
+            Click(pauseView.transform, "Controls", pauseView.OnControlsClick);
+            Click(pauseView.transform, "Quit", pauseView.OnQuitClick);
+            SoundToggle(pauseView.transform, "Music", UserProfilePersistence.Instance.UserProfile.MusicOn, pauseView.OnToggleSoundOn, pauseView.OnToggleSoundOff);
+            SoundToggle(pauseView.transform, "Effects", UserProfilePersistence.Instance.UserProfile.SFXOn, pauseView.OnToggleEffectsOn, pauseView.OnToggleEffectsOff);
+            Show(pauseView, false);
+
+            ConfirmationModal confirmation = View<ConfirmationModal>(UIManager.ViewPath.Confirmation, ui);
+            confirmation.m_title = AddText("Title", confirmation.transform, string.Empty);
+            Click(confirmation.transform, "Yes", confirmation.OnYesClick);
+            Click(confirmation.transform, "No", confirmation.OnNoClick);
+            Show(confirmation, false);
+
+            ControlsView controls = View<ControlsView>(UIManager.ViewPath.Controls, ui);
+            AddText("Keys", controls.transform, "ACCELERATE UP  STEER LEFT/RIGHT  NITRO BUTTON  PAUSE ESC");
+            Click(controls.transform, "Back", () => controls.gameObject.SetActive(false));
+            Show(controls, false);
+
+            ResultsRewardsView results = View<ResultsRewardsView>("ResultsAndRewards", ui);
+            AddText("Title", results.transform, "RESULTS");
+            RewardsComponent rewards = Add("Rewards", results.transform, typeof(RewardsComponent)).GetComponent<RewardsComponent>();
+            foreach (string name in new[] { "PositionPrize", "Coins", "Fuel", "Total" })
+            {
+                AddText(name + "Label", rewards.transform, name == "PositionPrize" ? "POSITION" : name.ToUpperInvariant());
+                Wire(rewards, "m_" + char.ToLowerInvariant(name[0]) + name.Substring(1) + "Text", AddText(name, rewards.transform, "0"));
+            }
+            Wire(rewards, "m_newRecord", Hidden(AddText("NewRecord", rewards.transform, "NEW RECORD").gameObject));
+            Wire(results, "m_rewardsComponent", rewards);
+            AddText("TokensLabel", results.transform, "TOKENS");
+            Wire(results, "m_tokensText", AddText("Tokens", results.transform, string.Empty));
+            MapButton(results.transform);
+            Show(results, false);
+
+            Wire(Add("Navigation", ui, typeof(UIInitializer)).AddComponent<UINavContextManager>(), "m_initialContext", hudContext);
+        }
+
+        /// <summary>A view on an inactive object under the in-game UI, so that it wakes only once wired (Show).</summary>
+        private static T View<T>(string p_name, Transform p_parent) where T : Component
+        {
+            GameObject go = Add(p_name, p_parent);
+            go.SetActive(false);
+            return go.AddComponent<T>();
+        }
+
+        private static void Show(Component p_view, bool p_active)
+        {
+            Player.Fill(p_view);
+            p_view.gameObject.SetActive(p_active);
+        }
+
+        private static void MapButton(Transform p_parent)
+        {
+            GameObject map = Add("Map", p_parent, typeof(Button), typeof(LoadingAssist));
+            map.GetComponent<Button>().onClick.AddListener(() => map.GetComponent<LoadingAssist>().GoToMap());
+        }
+
+        private static GameObject Hidden(GameObject p_object)
+        {
+            p_object.SetActive(false);
+            return p_object;
+        }
+
+        private static void Click(Transform p_parent, string p_name, UnityEngine.Events.UnityAction p_action)
+        {
+            Add(p_name, p_parent, typeof(Button)).GetComponent<Button>().onClick.AddListener(p_action);
+        }
+
+        private static void Trigger(EventTrigger p_trigger, Action p_action)
+        {
+            EventTrigger.Entry entry = new EventTrigger.Entry();
+            entry.callback.AddListener(e => p_action());
+            p_trigger.triggers.Add(entry);
+        }
+
+        private static void SoundToggle(Transform p_parent, string p_name, bool p_isOn, Action p_on, Action p_off)
+        {
+            Toggle toggle = Add(p_name, p_parent, typeof(Toggle)).GetComponent<Toggle>();
+            toggle.isOn = p_isOn;
+            toggle.onValueChanged.AddListener(on => (on ? p_on : p_off)());
+        }
+    }
+}

@@ -1,0 +1,230 @@
+using System.Linq;
+using com.branevia.retroracers.model.item.game.upgrade;
+using com.branevia.retroracers.model.item.player.race;
+using com.branevia.retroracers.model.item.player.upgrade;
+using Host;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J3, J4, J8 (map side), J13 (map menus), J14 (on the map) and J16 (map HUD): the world map scene.</summary>
+    public class MapJobTests : GameTest
+    {
+        private const string c_california = "Canvas/WorldMap/Cups/Content/01_california/";
+        private const string c_tracks = "Canvas/WorldMap/RaceSelection/Tracks/";
+        private const string c_cars = "Canvas/WorldMap/RaceSelection/CarSelection/";
+
+        /// <summary>The map after the title's profile check; with p_seen, its first visit's pop-ups were already seen.</summary>
+        private static void StartMap(bool p_seen = true)
+        {
+            PlayerItemValidator.Validate();
+            if (p_seen)
+            {
+                UserProfilePersistence.Instance.SetSeenUnlockAnimation();
+                UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FinishedTutorialRace);
+                UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FirstClickedCity);
+            }
+            Launcher.Start("map");
+            Player.Register("game", () => new GameObject("Race"));
+            Player.Run(1f);
+        }
+
+        private static void Click(string p_path, float p_wait = 0.5f)
+        {
+            Assert.True(Player.Click(p_path), p_path);
+            Player.Run(p_wait);
+        }
+
+        /// <summary>A pad button or key, then time for the nav context to take it and change.</summary>
+        private static void Nav(string p_input)
+        {
+            Player.Press(p_input);
+            Player.Run(0.5f);
+        }
+
+        #region Jobs
+
+        [Fact]
+        public void TheMapShowsTheCupsCitiesAndTokensAndClicksPickACityARaceAndACarThenGoRacing()
+        {
+            StartMap();
+
+            string screen = Player.Screen();
+            Assert.Contains("\"0\"  (Canvas/Hud/Tokens)", screen);
+            Assert.Contains("\"California cup\"  (Canvas/WorldMap/CupTitle/Title)", screen);
+            Assert.Contains("\"San Francisco\"  (" + c_california + "city_1/Name)\n\"0/3\"", screen);
+            Assert.Contains("[button] " + c_california + "city_2/city_button_select", screen);
+            Assert.Contains("\"60\"  (" + c_california + "bonus_1/LockedBonus/Tokens)", screen);
+
+            Click(c_california + "city_1/city_button_select");
+            Assert.Contains("\"San Francisco 3\"  (" + c_tracks + "ThreeRaces/Race3/Name)", Player.Screen());
+            Click(c_tracks + "ThreeRaces/Race2");
+            Click(c_tracks + "Next");
+            Assert.Contains("\"Cruiser\"  (" + c_cars + "Name)", Player.Screen());
+            Click(c_cars + "Race", 0.2f);
+
+            Assert.Equal("game", Application.loadedLevelName);
+            Assert.Equal("san_francisco_02", StaticData.Race.ItemId);
+            Assert.Equal("cruiser", UserProfilePersistence.Instance.GetLastChosenCar());
+        }
+
+        [Fact]
+        public void TheCarSelectionBrowsesTheCarsWithTheirStatsAndALockedCarCannotRace()
+        {
+            StartMap();
+            Click(c_california + "city_2/city_button_select");
+            Click(c_tracks + "TwoRaces/Race1");
+            Click(c_tracks + "Next");
+            Assert.Contains("\"Medium\"  (" + c_cars + "Stats/Nitro/Value)", Player.Screen());
+            Assert.Null(Player.Find(c_cars + "Previous"));
+
+            Click(c_cars + "Next");
+            Assert.Contains("\"LOCKED\"", Player.Screen());
+            Click(c_cars + "Race");
+            Assert.Equal("map", Application.loadedLevelName);
+
+            Click(c_cars + "Previous");
+            Assert.DoesNotContain("\"LOCKED\"", Player.Screen());
+            Click(c_cars + "Race", 0.2f);
+            Assert.Equal("game", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void AnInstalledUpgradeRaisesTheCarsStatAndItsButtonPreviewsItsShare()
+        {
+            PlayerItemValidator.Validate();
+            UserProfilePersistence.Instance.AddPlayerUpgradeToUserProfile(new PlayerUpgrade(GameItemContainer.Instance.GetGameItem<Upgrade>("nitro")), true);
+            StartMap();
+            Click(c_california + "city_1/city_button_select");
+            Click(c_tracks + "Next");
+            Assert.Contains("\"High\"  (" + c_cars + "Stats/Nitro/Value)", Player.Screen());
+
+            Click(c_cars + "Upgrades/nitro");
+            Assert.Contains("\"+33%\"  (" + c_cars + "Stats/Nitro/Upgrade)", Player.Screen());
+            Click(c_cars + "Upgrades/nitro");
+            Assert.DoesNotContain("+33%", Player.Screen());
+        }
+
+        [Fact]
+        public void ThePadAndTheKeysMoveTheSelectionAndConfirmThroughCityRaceAndCar()
+        {
+            StartMap();
+            Nav("pad:DPadRight");
+            Nav("Return");
+            Assert.Contains("\"Sequoia National Park 2\"", Player.Screen());
+
+            Nav("pad:DPadRight");
+            Nav("pad:Action1");
+            Assert.Contains("[x] " + c_tracks + "TwoRaces/Race2", Player.Screen());
+            Nav("DownArrow");
+            Nav("pad:Action1");
+            Assert.Contains("\"Cruiser\"  (" + c_cars + "Name)", Player.Screen());
+
+            Nav("pad:DPadRight");
+            Assert.Contains("\"LOCKED\"", Player.Screen());
+            Nav("pad:DPadLeft");
+            Nav("pad:Action1");
+            Player.Run(0.2f);
+            Assert.Equal("game", Application.loadedLevelName);
+            Assert.Equal("sequoia_national_park_02", StaticData.Race.ItemId);
+        }
+
+        [Fact]
+        public void TheFirstVisitsPopUpsComeByPriorityAndTheCupUnlockWaitsForItsTransition()
+        {
+            StartMap(false);
+            Assert.DoesNotContain("California is open", Player.Screen());
+            Player.Run(1.5f);
+            Assert.Contains("\"California is open: race its cities!\"  (Canvas/Modal/Popup/Description)", Player.Screen());
+            Assert.True(UserProfilePersistence.Instance.UserProfile.HasSeenUnlockAnimation);
+
+            Nav("pad:Action1");
+            Assert.Contains("\"Well done!\"  (Canvas/Modal/Popup/Title)", Player.Screen());
+            Click("Canvas/Modal/Popup/Ok", 1f);
+            Assert.Null(Player.Find("Canvas/Modal/Popup"));
+            Assert.True(UserProfilePersistence.Instance.HasSeenTutorialStep(TutorialSteps.FinishedTutorialRace));
+
+            Nav("pad:Action1");
+            Assert.Contains("\"San Francisco 1\"", Player.Screen());
+        }
+
+        [Fact]
+        public void TheHudButtonsOpenTheAchievementsAndTheLeaderboards()
+        {
+            StartMap();
+            Click("Canvas/Hud/Achievements");
+            Click("Canvas/Hud/Leaderboards");
+            Assert.Contains(Player.Log, l => l.Contains("achievements"));
+            Assert.Contains(Player.Log, l => l.Contains("leaderboard"));
+        }
+
+        #endregion
+
+        #region Rules
+
+        [Fact]
+        public void ACupWithoutTheTokensShowsItsPriceAndNoCities()
+        {
+            StartMap();
+            Click("Canvas/WorldMap/NextCup", 1f);
+            string screen = Player.Screen();
+            Assert.Contains("\"100\"  (Canvas/WorldMap/CupLocked/Tokens)", screen);
+            Assert.DoesNotContain("city_button_select", screen);
+
+            Nav("pad:DPadLeft");
+            Player.Run(0.5f);
+            Assert.Contains("[button] " + c_california + "city_1/city_button_select", Player.Screen());
+            Assert.Null(Player.Find("Canvas/WorldMap/CupLocked"));
+        }
+
+        [Fact]
+        public void AnOpenCupsCityOutsideTheFreeOnesShowsTheUnlockButtonInsteadOfItsRaces()
+        {
+            PlayerItemValidator.Validate();
+            PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>("san_francisco_01").TokensCollected = 120;
+            StartMap();
+            Player.Run(1f);
+            Assert.Contains("\"Bonus city unlocked!\"", Player.Screen());
+            Click("Canvas/Modal/Popup/Ok", 1f);
+            Click("Canvas/WorldMap/NextCup", 1f);
+
+            string screen = Player.Screen();
+            Assert.Contains("\"Brazil cup\"", screen);
+            Assert.Contains("[button] Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock", screen);
+            Assert.DoesNotContain("02_brazil/city_3/city_button_select", screen);
+        }
+
+        [Fact]
+        public void AYesNoModalWaitsBehindALowerPriorityValueAndNoRunsOnlyItsOwnAction()
+        {
+            StartMap();
+            string answer = null;
+            ModalManager.AddModal("Reset?", "All progress is lost.", () => answer = "yes", () => answer = "no", ModalManager.TutorialPriority);
+            ModalManager.AddModal("Hello", "First in the queue.", () => answer = "ok", ModalManager.NormalPriority);
+            Player.Run(1f);
+            Assert.Contains("\"Hello\"", Player.Screen());
+            Assert.Null(Player.Find("Canvas/Modal/Popup/Yes"));
+
+            Click("Canvas/Modal/Popup/Ok", 1f);
+            Assert.Equal("ok", answer);
+            Assert.Contains("\"Reset?\"", Player.Screen());
+            Assert.Null(Player.Find("Canvas/Modal/Popup/Ok"));
+            Click("Canvas/Modal/Popup/No", 1f);
+            Assert.Equal("no", answer);
+            Assert.Null(Player.Find("Canvas/Modal/Popup"));
+        }
+
+        [Fact]
+        public void ABonusCitysContractRaceIsChosenAsItsPanelOpens()
+        {
+            StartMap();
+            Click(c_california + "bonus_1/city_button_select");
+            Assert.Contains("\"Contract race\"  (" + c_tracks + "Bonus/Race1/Name)", Player.Screen());
+            Assert.Equal("death_valley", StaticData.Race.ItemId);
+        }
+
+        #endregion
+    }
+}

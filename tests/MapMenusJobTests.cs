@@ -1,0 +1,222 @@
+using System.Linq;
+using com.branevia.retroracers.model.item.game.race;
+using com.branevia.retroracers.model.item.player.race;
+using Host;
+using LitJson;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using VoxelBusters.NativePlugins;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The map's menus: J11 options, J12 language and fonts, J19 purchase and restore, J20 special events, J18's options part.</summary>
+    public class MapMenusJobTests : GameTest
+    {
+        private static UserProfile DeviceCopy()
+        {
+            return JsonMapper.ToObject<UserProfile>(PlayerPrefs.GetString("user_profile"));
+        }
+
+        private static void StartMap()
+        {
+            Launcher.Start("map");
+            Player.Run(2f);
+        }
+
+        private static void Click(params string[] p_paths)
+        {
+            foreach (string path in p_paths)
+            {
+                Assert.True(Player.Click(path), "nothing active at " + path);
+                Player.Run(0.2f);
+            }
+        }
+
+        /// <summary>The tokens of the tutorial and a race of California open the second cup, whose cities the free game doesn't hold.</summary>
+        private static void OpenSecondCup()
+        {
+            PlayerItemValidator.Validate();
+            foreach (string id in new[] { "tutorial", "san_francisco_01" })
+            {
+                PlayerRace race = PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(id);
+                race.BestPosition = 1;
+                race.TokensCollected = 60;
+            }
+            PlayerItemValidator.Validate();
+            UserProfilePersistence.Instance.SetSeenUnlockAnimation();
+            UserProfilePersistence.Instance.SaveCurrent();
+        }
+
+        #region Jobs
+
+        [Fact]
+        public void OptionsSwitchMusicEffectsAndSpeechAndShowTheSavedStateWhenReopened()
+        {
+            StartMap();
+            Click("Canvas/OptionsButton", "Canvas/Options/Music/On", "Canvas/Options/SFX/On", "Canvas/Options/Speech/On", "Canvas/Options/Back");
+            Assert.False(AudioManager.MusicOn);
+            Assert.False(AudioManager.SFXOn);
+
+            Click("Canvas/OptionsButton");
+            string screen = Player.Screen();
+            Assert.Contains("\"Music\"  (Canvas/Options/Music)", screen);
+            Assert.Contains("[button] Canvas/Options/Music/Off", screen);
+            Assert.Contains("[button] Canvas/Options/Speech/Off", screen);
+            Assert.DoesNotContain("Canvas/Options/Secret", screen);
+            UserProfile saved = DeviceCopy();
+            Assert.False(saved.MusicOn || saved.SFXOn || saved.SpeechOn);
+        }
+
+        [Fact]
+        public void ALanguageChosenGoesBackToTheTitleAndTheMapThenShowsItsTextsAndFont()
+        {
+            StartMap();
+            Click("Canvas/OptionsButton", "Canvas/Options/Language");
+            Assert.Contains("[x] Canvas/LanguageMenu/English", Player.Screen());
+            Click("Canvas/LanguageMenu/Japanese", "Canvas/LanguageMenu/BackToTitle");
+            Assert.Equal("title", Application.loadedLevelName);
+            Assert.Equal("jp", DeviceCopy().SelectedLanguage);
+
+            StartMap();
+            Click("Canvas/OptionsButton");
+            Assert.Contains("\"オプション\"  (Canvas/Options/Title)", Player.Screen());
+            Assert.Equal("Retro_jp", Player.Find("Canvas/Options/Title").GetComponent<Text>().font.name);
+        }
+
+        [Fact]
+        public void ALockedCityOffersTheFullGameWhichTheStoreDoesNotSellUntilBought()
+        {
+            OpenSecondCup();
+            StartMap();
+            Click("Canvas/WorldMap/NextCup", "Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock");
+            int before = Player.Log.Count;
+            Click("Canvas/UnlockPopup/Buy");
+            Assert.Contains("[Billing] Purchase of hc_full_game_unlock: not bought.", Player.Log.Skip(before));
+            Assert.NotNull(Player.Find("Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock"));
+
+            Billing.MarkBought("hc_full_game_unlock");
+            Click("Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock", "Canvas/UnlockPopup/Buy");
+            Assert.Null(Player.Find("Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock"));
+            Assert.True(UserProfilePersistence.Instance.IsGameUnlocked());
+            Assert.NotNull(Player.Find("Canvas/WorldMap/Cups/Content/02_brazil/city_3/city_button_select"));
+        }
+
+        [Fact]
+        public void RestoreFromTheOptionsTellsWhetherTheGameWasBought()
+        {
+            StartMap();
+            Click("Canvas/OptionsButton", "Canvas/Options/RestorePurchase");
+            Assert.Contains("[RestorePurchaseHelper] Game restored: False", Player.Log);
+
+            Billing.MarkBought("hc_full_game_unlock_50off");
+            Click("Canvas/Options/RestorePurchase");
+            Assert.Contains("[RestorePurchaseHelper] Game restored: True", Player.Log);
+            Assert.True(DeviceCopy().UnlockedFullGame || UserProfilePersistence.Instance.IsGameUnlocked());
+        }
+
+        [Fact]
+        public void TheChineseNewYearShowsOnItsCupAndOpensItsEventRace()
+        {
+            OpenSecondCup();
+            StartMap();
+            Assert.Contains("\"Chinese New Year\"  (Canvas/SpecialEvents/ChineseNewYear/Banner)", Player.Screen());
+
+            Click("Canvas/SpecialEvents/ChineseNewYear");
+            Assert.Contains("\"Chinese New Year\"  (Canvas/WorldMap/RaceSelection/Tracks/Event/Race1/Name)", Player.Screen());
+
+            Click("Canvas/WorldMap/RaceSelection/Tracks/Back", "Canvas/WorldMap/NextCup");
+            Player.Run(1f);
+            Assert.Null(Player.Find("Canvas/SpecialEvents/ChineseNewYear"));
+        }
+
+        [Fact]
+        public void TheStartPromoFromTheContentServerShowsItsBannerOnceAndOpensItsLink()
+        {
+            string promo = System.IO.Path.Combine(DataDir, "web", "203.0.113.10", "promo");
+            System.IO.Directory.CreateDirectory(promo);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(promo, "promo_data.json"),
+                "{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"},{\"Image\":\"city.png\",\"Event\":\"city_9\"}]}");
+            byte[] png = new byte[24] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 0, 64 };
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(promo, "spring.png"), png);
+
+            StartMap();
+            RawImage banner = Player.Find("Canvas/Promo").GetComponent<RawImage>();
+            for (int frames = 0; banner.texture == null && frames < 200; frames++)
+            {
+                System.Threading.Thread.Sleep(10);
+                Player.Frame();
+            }
+            Assert.Equal(256, banner.texture.width);
+            Click("Canvas/Promo/Banner");
+            Assert.Contains("[Application] Open URL: https://example.org/spring", Player.Log);
+
+            Relaunch();
+            StartMap();
+            Assert.DoesNotContain(Player.Log, l => l.Contains("spring.png"));
+        }
+
+        [Fact]
+        public void FacebookLogsInAndOutFromTheOptionsAndTheRacePanelShowsFriendsTimesOnlyWhileIn()
+        {
+            StartMap();
+            Click("Canvas/OptionsButton", "Canvas/Options/FacebookConnect");
+            Assert.True(FacebookManager.Instance.IsLoggedIn);
+            Assert.NotNull(Player.Find("Canvas/Options/FacebookDisconnect"));
+
+            Click("Canvas/Options/Back", "Canvas/SpecialEvents/ChineseNewYear", "Canvas/WorldMap/RaceSelection/Friends");
+            Assert.Contains("\"Friends' times\"  (Canvas/WorldMap/RaceSelection/FriendsTimes)", Player.Screen());
+
+            Click("Canvas/WorldMap/RaceSelection/Friends", "Canvas/OptionsButton", "Canvas/Options/FacebookDisconnect");
+            Assert.False(FacebookManager.Instance.IsLoggedIn);
+            Assert.NotNull(Player.Find("Canvas/Options/FacebookConnect"));
+            Click("Canvas/Options/Back", "Canvas/WorldMap/RaceSelection/Friends");
+            Assert.Null(Player.Find("Canvas/WorldMap/RaceSelection/FriendsTimes"));
+        }
+
+        #endregion
+
+        [Fact]
+        public void TheSecretBarShowsOnlyTheUnlockedExtrasInTheirSavedState()
+        {
+            UserProfilePersistence.Instance.SetClassicTuneUnlocked(true);
+            UserProfilePersistence.Instance.SetClassicTuneOn(true);
+            UserProfilePersistence.Instance.SaveCurrent();
+            StartMap();
+            Click("Canvas/OptionsButton");
+
+            string screen = Player.Screen();
+            Assert.Contains("[button] Canvas/Options/Secret/ClassicTune/On", screen);
+            Assert.DoesNotContain("Canvas/Options/Secret/ClassicTune/Off", screen);
+            Assert.DoesNotContain("RetroMode", screen);
+        }
+
+        [Fact]
+        public void ChoosingTheStartingLanguageAgainLeavesThePlainBackWhichStaysOnTheMap()
+        {
+            StartMap();
+            Click("Canvas/OptionsButton", "Canvas/Options/Language", "Canvas/LanguageMenu/French");
+            Assert.NotNull(Player.Find("Canvas/LanguageMenu/BackToTitle"));
+            Assert.Null(Player.Find("Canvas/LanguageMenu/Back"));
+
+            Click("Canvas/LanguageMenu/English", "Canvas/LanguageMenu/Back");
+            Assert.Equal("map", Application.loadedLevelName);
+            Assert.NotNull(Player.Find("Canvas/Options/Title"));
+            Assert.Equal("en", TextLocalization.CurrentLanguage);
+        }
+
+        [Fact]
+        public void ResetDataErasesTheProgressAndGoesBackToTheTitle()
+        {
+            OpenSecondCup();
+            StartMap();
+            Click("Canvas/OptionsButton", "Canvas/Options/ResetData");
+            Player.Run(1f);
+
+            Assert.Equal("title", Application.loadedLevelName);
+            Assert.DoesNotContain("02_brazil", DeviceCopy().Cups.Select(c => c.BaseGameItemId));
+            Assert.Equal(0, DeviceCopy().NumberOfTokens);
+        }
+    }
+}

@@ -1,0 +1,173 @@
+using System.Linq;
+using com.branevia.retroracers.model.item.player.race;
+using Host;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J5, J6, J7 and J10: the race driven from the keyboard, running out of fuel, the results and the pause menu.</summary>
+    public class RaceJobTests : GameTest
+    {
+        private static PlayerRace RaceRecord()
+        {
+            return PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(StaticData.Race.ItemId);
+        }
+
+        [Fact]
+        public void TheRaceCountsDownThenHoldingUpDrivesTheLapsToTheResultsAndBackToTheMap()
+        {
+            Player.Register("map", () => new GameObject("WorldMap"));
+            Launcher.Start("game");
+            Player.Run(2.5f);
+            Assert.Contains("\"3\"  (IngameUI/HUD/Countdown)", Player.Screen());
+            Assert.Contains("\"12th\"  (IngameUI/HUD/Position)", Player.Screen());
+            Player.Run(2.6f);
+
+            Player.Hold("UpArrow");
+            Player.Run(15f);
+            Assert.True(Player.Click("IngameUI/HUD/Nitro"));
+            Player.Frame();
+            Assert.True(RRApplication.Instance.Game.PlayerCar.IsNitroOn);
+            Assert.Contains("\"" + RRApplication.Instance.Game.PlayerCar.PropertyManager.RemainingNitroUses + "\"  (IngameUI/HUD/Nitro/Count)", Player.Screen());
+            Player.Release("UpArrow");
+            Player.Frame();
+            string driving = Player.Screen();
+            Assert.Contains("\"1/2\"  (IngameUI/HUD/Lap)", driving);
+            Assert.DoesNotContain("\"100%\"", driving);
+            Assert.True(RRApplication.Instance.Game.PlayerCar.CurrentTravelled > 0.3f);
+
+            Player.Press("UpArrow", 35f);
+            Player.Run(3f);
+            string results = Player.Screen();
+            Assert.Contains("[button] IngameUI/ResultsAndRewards/Map", results);
+            int tokens = UserProfilePersistence.Instance.UserProfile.NumberOfTokens;
+            Assert.True(tokens > 0);
+            Assert.Contains("\"" + tokens + "\"  (IngameUI/ResultsAndRewards/Tokens)", results);
+            Assert.Equal(RRApplication.Instance.Game.EndPlayerPosition, RaceRecord().BestPosition);
+            Assert.True(RaceRecord().BestTime > 20);
+            Assert.Contains("[DoctorAudio] Play sfx_ui_getcoin", Player.Log);
+            Assert.Contains("\"" + RRApplication.Instance.Game.NumberOfCoinsCollected + "\"  (IngameUI/ResultsAndRewards/Rewards/Coins)", results);
+
+            Player.Click("IngameUI/ResultsAndRewards/Map");
+            Player.Run(0.1f);
+            Assert.Equal("map", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void AWorseFinishKeepsTheStoredRecordsAndScoresTheFuelLeftInTenthsRoundedUp()
+        {
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            Player.Press("UpArrow", 3f);
+            PlayerRace record = RaceRecord();
+            record.BestTime = 1.0;
+            record.BestPosition = 3;
+            record.TokensCollected = 50;
+            GameManager game = RRApplication.Instance.Game;
+            float fuel = game.PlayerCar.FuelTank.FuelLevelNormalized;
+
+            game.PlayerCar.OnLapChange(game.TotalLaps + 1);
+
+            Assert.True(game.HasGameFinished);
+            Assert.Equal(Mathf.CeilToInt(fuel * 10), game.RemainingFuel);
+            Assert.False(game.HasNewTimeRecord);
+            Assert.False(game.HasNewScoreRecord);
+            Assert.Equal(game.RemainingFuel - 50, game.PointsDiff);
+            Assert.Equal(1.0, record.BestTime);
+            Assert.Equal(3, record.BestPosition);
+            Assert.Equal(50, record.TokensCollected);
+            Assert.Equal(0, record.FuelRemaining);
+        }
+
+        [Fact]
+        public void RunningOutOfFuelStopsTheCarAndFailsTheRaceWithoutResults()
+        {
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            RRApplication.Instance.Configuration.FuelDepletionRate = 20f;
+
+            Player.Press("UpArrow", 6f);
+            Assert.Contains("\"0%\"  (IngameUI/HUD/Fuel)", Player.Screen());
+            Assert.DoesNotContain("OUT OF FUEL", Player.Screen());
+            Player.Run(14f);
+
+            Assert.Contains("\"OUT OF FUEL\"  (IngameUI/HUD/OutOfFuel/Text)", Player.Screen());
+            Assert.DoesNotContain("ResultsAndRewards", Player.Screen());
+            Assert.Contains(Player.Log, l => l.StartsWith("Analytics event RaceFailed"));
+            Assert.Equal(0, RaceRecord().BestPosition);
+            Assert.True(Player.Click("IngameUI/HUD/OutOfFuel/Map"));
+        }
+
+        [Fact]
+        public void EscapePausesTheRaceWhoseMenuResumesTogglesSoundAndQuitsAfterConfirming()
+        {
+            Player.Register("map", () => new GameObject("WorldMap"));
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            Player.Press("UpArrow", 2f);
+
+            Player.Press("Escape");
+            float travelled = RRApplication.Instance.Game.PlayerCar.CurrentTravelled;
+            Player.Run(2f);
+            Assert.Contains("\"PAUSED\"  (IngameUI/Pause/Title)", Player.Screen());
+            Assert.Equal(travelled, RRApplication.Instance.Game.PlayerCar.CurrentTravelled);
+
+            Player.Click("IngameUI/Pause/Music");
+            Player.Click("IngameUI/Pause/Resume");
+            Player.Run(1f);
+            Assert.DoesNotContain("PAUSED", Player.Screen());
+            Assert.True(RRApplication.Instance.Game.PlayerCar.CurrentTravelled > travelled);
+            Assert.False(LitJson.JsonMapper.ToObject<UserProfile>(PlayerPrefs.GetString("user_profile")).MusicOn);
+
+            Player.Press("Escape");
+            Player.Click("IngameUI/Pause/Quit");
+            Assert.Contains("\"QUIT\"  (IngameUI/Confirmation/Title)", Player.Screen());
+            Player.Click("IngameUI/Confirmation/No");
+            Assert.DoesNotContain("QUIT", Player.Screen());
+            Player.Click("IngameUI/Pause/Quit");
+            Player.Click("IngameUI/Confirmation/Yes");
+            Player.Frame();
+            Assert.Equal("map", Application.loadedLevelName);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void RetryFromThePauseMenuStartsTheSameRaceAgainFromTheGrid()
+        {
+            Launcher.Start("game");
+            string race = StaticData.Race.ItemId;
+            Player.Run(5.2f);
+            Player.Press("UpArrow", 3f);
+            Player.Press("Escape");
+            Player.Click("IngameUI/Pause/Retry");
+            Assert.Contains("\"RETRY\"  (IngameUI/Confirmation/Title)", Player.Screen());
+            Player.Click("IngameUI/Confirmation/Yes");
+            Player.Frame();
+
+            Assert.Equal("game", Application.loadedLevelName);
+            Assert.Equal(race, StaticData.Race.ItemId);
+            Assert.False(TimeManager.IsPaused);
+            Player.Run(2.5f);
+            Assert.Contains("\"3\"  (IngameUI/HUD/Countdown)", Player.Screen());
+            Assert.Contains("\"100%\"  (IngameUI/HUD/Fuel)", Player.Screen());
+        }
+
+        [Fact]
+        public void SuspendingTheAppPausesTheRaceOnceItIsSetUp()
+        {
+            Launcher.Start("game");
+            Player.Frame();
+            Player.Pause(true);
+            Player.Frame();
+            Assert.DoesNotContain("PAUSED", Player.Screen());
+
+            Player.Run(1f);
+            Player.Pause(true);
+            Assert.Contains("\"PAUSED\"  (IngameUI/Pause/Title)", Player.Screen());
+            Assert.True(TimeManager.IsPaused);
+            TimeManager.Reset();
+        }
+    }
+}
