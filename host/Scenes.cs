@@ -28,6 +28,10 @@ namespace Host
             {
                 Player.Register(scene.Key, scene.Value);
             }
+            foreach (com.branevia.retroracers.model.item.game.race.Race race in GameItemContainer.Instance.GetItemsOfType<com.branevia.retroracers.model.item.game.race.Race>())
+            {
+                Player.Register(race.ItemId, Game);
+            }
         }
 
         /// <summary>The scene's builder; an empty scene for one the game has not built yet.</summary>

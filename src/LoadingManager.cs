@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Loads the game's scenes by their EProjectScene, after the delay given; the loading screen scene
+/// Loads the game's scenes by their EProjectScene (a race by its own scene), after the delay given; the loading screen scene
 /// is shown between the two unless asked otherwise.
 /// </summary>
 public static class LoadingManager
@@ -25,6 +25,12 @@ public static class LoadingManager
 			SceneManager.LoadScene(EProjectScene.Loading.GetSceneName());
 			yield return null;
 		}
-		SceneManager.LoadScene(p_scene.GetSceneName());
+		SceneManager.LoadScene(SceneName(p_scene));
+	}
+
+	/// <summary>A race is the scene named after it, as GameManager and GetCurrentScene read it back; "game" when none is chosen.</summary>
+	private static string SceneName(EProjectScene p_scene)
+	{
+		return p_scene == EProjectScene.Game && StaticData.Race != null ? StaticData.Race.ItemId : p_scene.GetSceneName();
 	}
 }

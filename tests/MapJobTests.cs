@@ -1,4 +1,5 @@
 using System.Linq;
+using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.game.upgrade;
 using com.branevia.retroracers.model.item.player.race;
 using com.branevia.retroracers.model.item.player.upgrade;
@@ -27,7 +28,10 @@ namespace Game.Tests
                 UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FirstClickedCity);
             }
             Launcher.Start("map");
-            Player.Register("game", () => new GameObject("Race"));
+            foreach (Race race in GameItemContainer.Instance.GetItemsOfType<Race>())
+            {
+                Player.Register(race.ItemId, () => new GameObject("Race"));
+            }
             Player.Run(1f);
         }
 
@@ -65,7 +69,7 @@ namespace Game.Tests
             Assert.Contains("\"Cruiser\"  (" + c_cars + "Name)", Player.Screen());
             Click(c_cars + "Race", 0.2f);
 
-            Assert.Equal("game", Application.loadedLevelName);
+            Assert.Equal(StaticData.Race.ItemId, Application.loadedLevelName);
             Assert.Equal("san_francisco_02", StaticData.Race.ItemId);
             Assert.Equal("cruiser", UserProfilePersistence.Instance.GetLastChosenCar());
         }
@@ -88,7 +92,7 @@ namespace Game.Tests
             Click(c_cars + "Previous");
             Assert.DoesNotContain("\"LOCKED\"", Player.Screen());
             Click(c_cars + "Race", 0.2f);
-            Assert.Equal("game", Application.loadedLevelName);
+            Assert.Equal(StaticData.Race.ItemId, Application.loadedLevelName);
         }
 
         [Fact]
@@ -127,7 +131,7 @@ namespace Game.Tests
             Nav("pad:DPadLeft");
             Nav("pad:Action1");
             Player.Run(0.2f);
-            Assert.Equal("game", Application.loadedLevelName);
+            Assert.Equal(StaticData.Race.ItemId, Application.loadedLevelName);
             Assert.Equal("sequoia_national_park_02", StaticData.Race.ItemId);
         }
 

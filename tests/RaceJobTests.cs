@@ -146,7 +146,7 @@ namespace Game.Tests
             Player.Click("IngameUI/Confirmation/Yes");
             Player.Frame();
 
-            Assert.Equal("game", Application.loadedLevelName);
+            Assert.Equal(race, Application.loadedLevelName);
             Assert.Equal(race, StaticData.Race.ItemId);
             Assert.False(TimeManager.IsPaused);
             Player.Run(2.5f);
