@@ -68,6 +68,7 @@ namespace Host
             }
             data.TextureInfos.Add(new SplineTextureInfo { TrackInfo = new TrackInfo { NumberOfLanes = 3 } });
             app.GetComponent<RaceDataManager>().Data = data;
+            GameExtras(app);
             app.SetActive(true);
         }
 
