@@ -9,7 +9,7 @@ namespace Host
 {
     /// <summary>
     /// dotnet run --project host [-- --scene NAME] [--add TYPE], then commands on standard input:
-    /// key NAME [SECONDS], pad BUTTON, click PATH, wait SECONDS, screen, quit.
+    /// key NAME[+NAME] [SECONDS], pad BUTTON, click PATH, wait SECONDS, screen, quit.
     /// </summary>
     public static class Program
     {
@@ -60,7 +60,11 @@ namespace Host
                 {
                     case "key":
                         string[] key = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                        Player.Press(key[0], key.Length > 1 ? Seconds(key[1]) : 0f);
+                        string[] held = key[0].Split('+');
+                        Array.ForEach(held, Player.Hold);
+                        Player.Run(key.Length > 1 ? Seconds(key[1]) : 0f);
+                        Array.ForEach(held, Player.Release);
+                        Player.Frame();
                         break;
                     case "pad":
                         Player.Press("pad:" + argument);

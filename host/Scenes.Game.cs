@@ -21,11 +21,12 @@ namespace Host
 
         /// <summary>
         /// A race: the track (a blank loop of spline nodes), the application with its managers and the race data, and the
-        /// in-game UI. The map hands the race over; started on its own, the scene gets the profile's first race.
+        /// in-game UI. The map hands the race over; started on its own, a race's scene is that race (GameManager finds it), and
+        /// `game` gets the profile's first race.
         /// </summary>
         private static void Game()
         {
-            if (StaticData.Race == null)
+            if (StaticData.Race == null && Application.loadedLevelName == "game")
             {
                 PlayerRace first = PlayerItemContainer.Instance.GetPlayerItemsByType<PlayerRace>().FirstOrDefault();
                 StaticData.Race = first != null ? GameItemContainer.Instance.GetGameItem<Race>(first.BaseGameItemId) : GameItemContainer.Instance.GetItemsOfType<Race>().First();
@@ -47,6 +48,11 @@ namespace Host
             IngameUI();
             GameObject app = new GameObject("RRApplication");
             app.SetActive(false);
+            GameObject models = Hidden(Add("CarModels", app.transform));
+            foreach (CarModel model in GameItemContainer.Instance.GetItemsOfType<CarModel>().Where(m => m.ModelPrefab == null))
+            {
+                model.ModelPrefab = Add(model.ItemId, models.transform);
+            }
             foreach (Type type in new[] { typeof(StandaloneInputModule), typeof(RRApplication), typeof(SplineManager), typeof(RaceDataManager),
                 typeof(Animation), typeof(EnvironmentManager), typeof(ResourceMapper), typeof(GlobalConfiguration), typeof(EnemyCarManager), typeof(TrackManager) })
             {
@@ -124,6 +130,7 @@ namespace Host
             ControlsView controls = View<ControlsView>(UIManager.ViewPath.Controls, ui);
             AddText("Keys", controls.transform, "ACCELERATE UP  STEER LEFT/RIGHT  NITRO BUTTON  PAUSE ESC");
             Click(controls.transform, "Back", () => controls.gameObject.SetActive(false));
+            InputSelection(controls);
             Show(controls, false);
 
             ResultsRewardsView results = View<ResultsRewardsView>("ResultsAndRewards", ui);
@@ -139,9 +146,31 @@ namespace Host
             AddText("TokensLabel", results.transform, "TOKENS");
             Wire(results, "m_tokensText", AddText("Tokens", results.transform, string.Empty));
             MapButton(results.transform);
+            Click(results.transform, "Facebook", results.OnFacebookClick);
+            Animation shareIn = results.gameObject.AddComponent<Animation>();
+            Click(results.transform, "Share", () => RRApplication.Instance.UI.ResultsRewards.OnShareClick(shareIn));
+            Wire(results, "m_shareBaloon", Hidden(AddText("ShareBalloon", results.transform, "SHARE YOUR WIN").gameObject));
+            Trigger(Add("_call_results_after_share", ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => results.SetShareBaloonVisibility(false));
+            Wire(results, "m_carRewards", CarRewards(results.transform));
             Show(results, false);
 
             Wire(Add("Navigation", ui, typeof(UIInitializer)).AddComponent<UINavContextManager>(), "m_initialContext", hudContext);
+        }
+
+        /// <summary>The car a race unlocked: its title and name, the model under its camera, and the next buttons (all lead to the map).</summary>
+        private static CarRewardsComponent CarRewards(Transform p_parent)
+        {
+            CarRewardsComponent rewards = Hidden(Add("CarReward", p_parent, typeof(CarRewardsComponent))).GetComponent<CarRewardsComponent>();
+            Wire(rewards, "m_txtTitle", AddText("Title", rewards.transform, string.Empty));
+            Wire(rewards, "m_txtCar", AddText("Car", rewards.transform, string.Empty));
+            Wire(rewards, "m_rewardCarTransform", Add("Model", Add("Stage", rewards.transform, typeof(Camera)).transform).transform);
+            foreach (string next in new[] { "m_goNextButton", "m_goNextButtonRewards", "m_goNextButtonUpgrade" })
+            {
+                GameObject button = Add(next.Substring(4), rewards.transform, typeof(Button), typeof(LoadingAssist));
+                button.GetComponent<Button>().onClick.AddListener(() => button.GetComponent<LoadingAssist>().GoToMap());
+                Wire(rewards, next, button);
+            }
+            return rewards;
         }
 
         /// <summary>A view on an inactive object under the in-game UI, so that it wakes only once wired (Show).</summary>

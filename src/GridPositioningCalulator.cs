@@ -17,9 +17,10 @@ public class GridPositioningCalulator
 	public const float MaxGridShare = 0.25f;
 
 	/// <summary>
-	/// Distance of each column from the centre line.
+	/// Distance of each column from the centre line: the outer lanes of a three-lane road, so that
+	/// the player's car fits between the columns in the middle lane.
 	/// </summary>
-	public const float ColumnOffset = 1.75f;
+	public const float ColumnOffset = 2f * CarLateralController.MinimumMaxOffset / 3f;
 
 	private float m_finishLinePercentage;
 

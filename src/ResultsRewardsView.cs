@@ -10,6 +10,7 @@ public class ResultsRewardsView : BaseView
 	[SerializeField] private RewardsComponent m_rewardsComponent;
 	[SerializeField] private Text m_tokensText;
 	[SerializeField] private GameObject m_shareBaloon;
+	[SerializeField] private CarRewardsComponent m_carRewards;
 
 	private double m_pendingFacebookScore = -1;
 
@@ -29,6 +30,23 @@ public class ResultsRewardsView : BaseView
 		if (RRApplication.Instance != null && RRApplication.Instance.Game.HasGameFinished && !RRApplication.Instance.Game.HasResultShown)
 		{
 			RRApplication.Instance.Game.NotifyResultsShown();
+			ShowCarReward(RRApplication.Instance.Game.LastCarUnlockedId);
+		}
+	}
+
+	/// <summary>
+	/// A car unlocked by the race is shown with the next button that leads on: to the upgrade on
+	/// offer, to the completed cup's rewards, or back to the map.
+	/// </summary>
+	private void ShowCarReward(string p_carId)
+	{
+		m_carRewards.gameObject.SetActive(p_carId != null);
+		if (p_carId != null)
+		{
+			UserProfile profile = UserProfilePersistence.Instance.UserProfile;
+			m_carRewards.SetTitle("card_cars_unlocked");
+			m_carRewards.SetCar(p_carId);
+			m_carRewards.SetNextButton(profile.HasPendingUpgrade, profile.CongratsPending.Count > 0);
 		}
 	}
 

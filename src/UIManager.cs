@@ -58,8 +58,18 @@ public class UIManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The game's end listeners run before the race is scored, so the results open a frame later,
+    /// on the scored race.
+    /// </summary>
     private void HandleGameEnd()
     {
+        StartCoroutine(ShowResultsCR());
+    }
+
+    private System.Collections.IEnumerator ShowResultsCR()
+    {
+        yield return null;
         ResultsRewards.SetViewVisible(true);
     }
 }

@@ -21,6 +21,7 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("LEADERBOARD_PORT", null);
             Player.Reset();
             ForgetSingletons();
+            TimeManager.Reset();
         }
 
         /// <summary>A new launch of the game: its singletons are made again on first use, and what a run remembers is forgotten.</summary>

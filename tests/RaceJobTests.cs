@@ -1,18 +1,134 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
 using com.branevia.retroracers.model.item.player.race;
 using Host;
+using LeaderboardServerStandIn;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J5, J6, J7 and J10: the race driven from the keyboard, running out of fuel, the results and the pause menu.</summary>
+    /// <summary>J5, J6, J7, J10 and the race end of J16 and J18: the race driven from the keyboard, running out of fuel, the
+    /// results with their unlocks, share and Facebook post, the play-services reports, and the pause menu.</summary>
     public class RaceJobTests : GameTest
     {
         private static PlayerRace RaceRecord()
         {
             return PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(StaticData.Race.ItemId);
+        }
+
+        private JsonElement PlayServices
+        {
+            get { return JsonDocument.Parse(File.ReadAllText(Path.Combine(DataDir, "play_services.json"))).RootElement; }
+        }
+
+        /// <summary>Finishes the race as it stands, as crossing the line after the last lap does, and shows the results.</summary>
+        private static void CrossTheLine()
+        {
+            Player.Run(5.2f);
+            Player.Press("UpArrow", 2f);
+            GameManager game = RRApplication.Instance.Game;
+            game.PlayerCar.OnLapChange(game.TotalLaps + 1);
+            Player.Run(3f);
+        }
+
+        [Fact]
+        public void SteeringOnTheCurvesWithNitroWinsTheRaceAndItsEndReportsTheAchievementScoreAndEvents()
+        {
+            SocialManager.Instance.Authenticate();
+            Launcher.Start("san_francisco_01");
+            Player.Run(5.2f);
+            Player.Hold("UpArrow");
+            GameManager game = RRApplication.Instance.Game;
+            for (int i = 0; i < 45 * 30 && !game.HasGameFinished; i++)
+            {
+                Player.Release("LeftArrow");
+                Player.Release("RightArrow");
+                if (Mathf.Abs(game.PlayerCar.LateralOffset) > 0.3f)
+                {
+                    Player.Hold(game.PlayerCar.LateralOffset > 0f ? "LeftArrow" : "RightArrow");
+                }
+                if (!game.PlayerCar.IsNitroOn && game.PlayerCar.CurrentSpeedKPH > 190f)
+                {
+                    Player.Click("IngameUI/HUD/Nitro");
+                }
+                Player.Frame();
+            }
+            Player.Run(3f);
+
+            string results = Player.Screen();
+            Assert.Contains("\"1st\"  (IngameUI/HUD/Position)", results);
+            Assert.Contains("\"10\"  (IngameUI/ResultsAndRewards/Rewards/PositionPrize)", results);
+            Assert.Equal(1, RaceRecord().BestPosition);
+            Assert.Equal(0, game.Collisions);
+            Assert.Equal(100, PlayServices.GetProperty("Achievements").GetProperty(AchievementDataHolder.GetAchievementId(AchievementDataHolder.AchievementType.NotASingleScratch)).GetDouble());
+            Assert.Equal(UserProfilePersistence.Instance.UserProfile.NumberOfTokens, PlayServices.GetProperty("Scores").GetProperty("YOUR_LEADERBOARD_ID").GetInt64());
+            Assert.Equal(1, PlayServices.GetProperty("Events").GetProperty(EventsDataHolder.GetStartedRaceEventID("san_francisco_01")).GetInt64());
+        }
+
+        [Fact]
+        public void HoldingOnlyTheAcceleratorLetsTheCurvesPushTheCarIntoTheOtherCarsAndEndsLast()
+        {
+            Launcher.Start("san_francisco_01");
+            Player.Run(5.2f);
+            Player.Press("UpArrow", 45f);
+
+            Assert.True(RRApplication.Instance.Game.Collisions > 0);
+            Assert.Equal(12, RRApplication.Instance.Game.EndPlayerPosition);
+        }
+
+        [Fact]
+        public void TheResultsPostTheKeptTimeOnceLoggedInToFacebookAndShareTheTime()
+        {
+            LeaderboardServer server = LeaderboardServer.Start(0);
+            Environment.SetEnvironmentVariable("LEADERBOARD_PORT", server.Port.ToString());
+            try
+            {
+                Launcher.Start("san_francisco_01");
+                CrossTheLine();
+                Player.Click("IngameUI/ResultsAndRewards/Facebook");
+                Player.Run(2.5f);
+                Player.Click("IngameUI/ResultsAndRewards/Facebook");
+                Player.Frame();
+
+                long time = (long)(RRApplication.Instance.Game.PlayerCar.LapTimes.TotalTime * 1000);
+                string scores = new HttpClient().GetStringAsync("http://127.0.0.1:" + server.Port + "/scores?track=san_francisco_01").Result;
+                Assert.Contains("{\"fbid\":\"local\",\"time\":" + time + "}", scores);
+
+                Player.Click("IngameUI/ResultsAndRewards/Share");
+                Player.Run(0.2f);
+                Assert.Contains(Player.Log, l => l.Contains("[Sharing] Share sheet: \"Check out my time!\" with a screenshot."));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void ACarUnlockedByTheRaceIsShownInTheResultsWithItsNextButton()
+        {
+            PlayerItemValidator.Validate();
+            foreach (string id in new[] { "tutorial", "san_francisco_01", "san_francisco_02", "san_francisco_03", "sequoia_national_park_01", "sequoia_national_park_02" })
+            {
+                PlayerRace race = PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(id)
+                    ?? new PlayerRace(GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.race.Race>(id));
+                UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(race, false);
+                race.BestPosition = 1;
+            }
+
+            Launcher.Start("san_francisco_03");
+            CrossTheLine();
+
+            string results = Player.Screen();
+            Assert.Equal("dustdriver", RRApplication.Instance.Game.LastCarUnlockedId);
+            Assert.Contains("\"Cars unlocked\"  (IngameUI/ResultsAndRewards/CarReward/Title)", results);
+            Assert.Contains("[button] IngameUI/ResultsAndRewards/CarReward/NextButtonUpgrade", results);
+            Assert.DoesNotContain("CarReward/NextButtonRewards", results);
         }
 
         [Fact]

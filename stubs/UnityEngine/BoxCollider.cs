@@ -3,9 +3,10 @@ namespace UnityEngine
 {
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
+        /// <summary>Fields, so that a copy made by Instantiate keeps the box.</summary>
+        public Vector3 center;
 
-        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 size = Vector3.one;
 
         public override Bounds bounds
         {

@@ -12,7 +12,8 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        public bool isTrigger { get; set; }
+        /// <summary>A field, so that a copy made by Instantiate keeps it.</summary>
+        public bool isTrigger;
 
         /// <summary>The world box the collider takes up; a point at the object's position for a bare collider.</summary>
         public virtual Bounds bounds

@@ -14,6 +14,7 @@ namespace UnityEngine
         internal int m_waitFrame;
         internal bool m_waitSetAtEndOfFrame;
         internal bool m_done;
+        internal bool m_keptWhileInactive;
 
         internal Coroutine(MonoBehaviour p_owner, IEnumerator p_routine)
         {
@@ -37,7 +38,7 @@ namespace UnityEngine
 
         internal static void StopAll(Component p_owner)
         {
-            s_running.ForEach(c => c.m_done |= c.m_owner == (object)p_owner);
+            s_running.ForEach(c => c.m_done |= c.m_owner == (object)p_owner && !c.m_keptWhileInactive);
         }
 
         internal static void Reset()
@@ -51,7 +52,7 @@ namespace UnityEngine
             s_inEndOfFrame = p_endOfFrame;
             foreach (Coroutine coroutine in s_running.ToArray())
             {
-                if (!coroutine.m_done && (!coroutine.m_owner || !coroutine.m_owner.gameObject.activeInHierarchy))
+                if (!coroutine.m_done && (!coroutine.m_owner || !coroutine.m_keptWhileInactive && !coroutine.m_owner.gameObject.activeInHierarchy))
                 {
                     coroutine.m_done = true;
                 }

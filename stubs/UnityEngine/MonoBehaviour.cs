@@ -15,10 +15,10 @@ namespace UnityEngine
             return Coroutines.Start(this, p_routine);
         }
 
-        /// <summary>Calls the method of that name, public or not, after the delay in game time.</summary>
+        /// <summary>Calls the method of that name, public or not, after the delay in game time; unlike a coroutine it goes on while the object is inactive.</summary>
         public void Invoke(string p_methodName, float p_time)
         {
-            StartCoroutine(InvokeLater(p_methodName, p_time));
+            Coroutines.Start(this, InvokeLater(p_methodName, p_time)).m_keptWhileInactive = true;
         }
 
         private IEnumerator InvokeLater(string p_methodName, float p_time)

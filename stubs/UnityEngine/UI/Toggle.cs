@@ -54,11 +54,16 @@ namespace UnityEngine.UI
             }
         }
 
-        /// <summary>Flips the toggle, unless it can't be used or it is its group's one on (a group doesn't allow all off).</summary>
+        /// <summary>Flips the toggle, unless it can't be used; its group's one on stays on (a group doesn't allow all off) and raises onValueChanged(true) again, as the engine does.</summary>
         public void OnPointerClick(PointerEventData p_eventData)
         {
-            if (!interactable || (m_isOn && m_group != null))
+            if (!interactable)
             {
+                return;
+            }
+            if (m_isOn && m_group != null)
+            {
+                onValueChanged.Invoke(true);
                 return;
             }
             isOn = !isOn;

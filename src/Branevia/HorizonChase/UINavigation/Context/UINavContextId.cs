@@ -13,6 +13,7 @@ namespace Branevia.HorizonChase.UINavigation.Context
         RaceSelectionBonus,
         RaceSelectionTutorial,
         RaceSelectionEvent,
-        CarSelection
+        CarSelection,
+        InputSelection
     }
 }
