@@ -9,7 +9,7 @@ namespace Game.Tests
     /// <summary>J21, J22 and J23: the easter egg heart, the co-driver's speech and the menus' sounds, the tutorial race.</summary>
     public class RaceExtrasJobTests : GameTest
     {
-        private const string c_outOfNitros = "\"speech_cruiser_out_of_nitros\"  (IngameUI/Speech/Left/Text)";
+        private const string c_outOfNitros = "\"No nitro left!\"  (IngameUI/Speech/Left/Text)";
 
         /// <summary>The race from the grid to just after the start.</summary>
         private static void StartRace(string p_race)
