@@ -183,6 +183,7 @@ public class HudController : BaseController
 	{
 		RRApplication.Instance.Game.PlayerCar.OnLapChange += HandleLapChange;
 		RRApplication.Instance.Game.PlayerCar.OnNitro += HandleNitro;
+		HandleNitro(RRApplication.Instance.Game.PlayerCar.PropertyManager.RemainingNitroUses);
 	}
 
 	private void HandleLapChange(int p_lap)

@@ -143,6 +143,7 @@ namespace Game.Tests
 
             Player.Hold("UpArrow");
             Player.Run(15f);
+            Assert.Contains("\"3\"  (IngameUI/HUD/Nitro/Count)", Player.Screen());
             Assert.True(Player.Click("IngameUI/HUD/Nitro"));
             Player.Frame();
             Assert.True(RRApplication.Instance.Game.PlayerCar.IsNitroOn);
