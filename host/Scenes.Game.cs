@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using com.branevia.retroracers.model.item.game.race;
@@ -90,7 +91,7 @@ namespace Host
             Wire(hud, "m_countdownText", AddText("Countdown", hud.transform, string.Empty));
             GameObject outOfFuel = Hidden(Add("OutOfFuel", hud.transform));
             AddText("Text", outOfFuel.transform, "OUT OF FUEL");
-            MapButton(outOfFuel.transform);
+            NavContext(outOfFuel, UINavContextId.OutOfFuel, MapButton(outOfFuel.transform), "Map");
             Wire(hud, "m_outOfFuel", outOfFuel);
             GameObject nitro = Add("Nitro", hud.transform, typeof(Button));
             nitro.GetComponent<Button>().onClick.AddListener(() => hud.OnNitroPress(true));
@@ -101,6 +102,7 @@ namespace Host
             Wire(pause.GetComponent<UINavTriggerAction>(), "m_trigger", pause.GetComponent<EventTrigger>());
             UINavContext hudContext = hud.gameObject.AddComponent<UINavContext>();
             Player.Fill(hudContext);
+            Wire(hudContext, "m_id", UINavContextId.Hud);
             hudContext.DefaultActions.CancelAction = hudContext.DefaultActions.StartAction = pause.GetComponent<UINavTriggerAction>();
             Show(hud, true);
 
@@ -113,18 +115,23 @@ namespace Host
 
             PauseView pauseView = View<PauseView>(UIManager.ViewPath.Pause, ui);
             AddText("Title", pauseView.transform, "PAUSED");
-            Click(pauseView.transform, "Resume", pauseView.OnResumeClick);
+            GameObject resume = Add("Resume", pauseView.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl));
+            Trigger(resume, pauseView.OnResumeClick, () => hudContext.RequestContextChange(UINavContextId.Hud));
             Click(pauseView.transform, "Retry", pauseView.OnRetryClick);
             Click(pauseView.transform, "Controls", pauseView.OnControlsClick);
             Click(pauseView.transform, "Quit", pauseView.OnQuitClick);
             SoundToggle(pauseView.transform, "Music", UserProfilePersistence.Instance.UserProfile.MusicOn, pauseView.OnToggleSoundOn, pauseView.OnToggleSoundOff);
             SoundToggle(pauseView.transform, "Effects", UserProfilePersistence.Instance.UserProfile.SFXOn, pauseView.OnToggleEffectsOn, pauseView.OnToggleEffectsOff);
+            NavContext(pauseView.gameObject, UINavContextId.Pause, resume, "Resume", "Retry", "Controls", "Quit", "Music", "Effects");
+            pauseView.GetComponent<UINavContext>().DefaultActions.StartAction = resume.GetComponent<UINavTriggerAction>();
             Show(pauseView, false);
 
             ConfirmationModal confirmation = View<ConfirmationModal>(UIManager.ViewPath.Confirmation, ui);
             confirmation.m_title = AddText("Title", confirmation.transform, string.Empty);
             Click(confirmation.transform, "Yes", confirmation.OnYesClick);
-            Click(confirmation.transform, "No", confirmation.OnNoClick);
+            GameObject no = Add("No", confirmation.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl));
+            UINavContext confirmationContext = NavContext(confirmation.gameObject, UINavContextId.Confirmation, no, "Yes No");
+            Trigger(no, confirmation.OnNoClick, confirmationContext.RequestRevertContext);
             Show(confirmation, false);
 
             ControlsView controls = View<ControlsView>(UIManager.ViewPath.Controls, ui);
@@ -145,13 +152,19 @@ namespace Host
             Wire(results, "m_rewardsComponent", rewards);
             AddText("TokensLabel", results.transform, "TOKENS");
             Wire(results, "m_tokensText", AddText("Tokens", results.transform, string.Empty));
-            MapButton(results.transform);
+            GameObject resultsMap = MapButton(results.transform);
             Click(results.transform, "Facebook", results.OnFacebookClick);
             Animation shareIn = results.gameObject.AddComponent<Animation>();
             Click(results.transform, "Share", () => RRApplication.Instance.UI.ResultsRewards.OnShareClick(shareIn));
             Wire(results, "m_shareBaloon", Hidden(AddText("ShareBalloon", results.transform, "SHARE YOUR WIN").gameObject));
             Trigger(Add("_call_results_after_share", ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => results.SetShareBaloonVisibility(false));
             Wire(results, "m_carRewards", CarRewards(results.transform));
+            // The map button's first press skips the rewards' counting; the next passes through to the context, which goes to the map.
+            UINavContext resultsContext = NavContext(results.gameObject, UINavContextId.Results, resultsMap, "CarReward/NextButton CarReward/NextButtonRewards CarReward/NextButtonUpgrade", "Map Facebook Share");
+            resultsContext.DefaultActions.ConfirmAction = resultsContext.DefaultActions.CancelAction;
+            UINavSkipRewardsAnimAction skip = resultsMap.AddComponent<UINavSkipRewardsAnimAction>();
+            Wire(skip, "m_rewardsComp", rewards);
+            resultsMap.GetComponent<UINavControl>().ActionGroup.ConfirmAction = skip;
             Show(results, false);
 
             Wire(Add("Navigation", ui, typeof(UIInitializer)).AddComponent<UINavContextManager>(), "m_initialContext", hudContext);
@@ -166,7 +179,7 @@ namespace Host
             Wire(rewards, "m_rewardCarTransform", Add("Model", Add("Stage", rewards.transform, typeof(Camera)).transform).transform);
             foreach (string next in new[] { "m_goNextButton", "m_goNextButtonRewards", "m_goNextButtonUpgrade" })
             {
-                GameObject button = Add(next.Substring(4), rewards.transform, typeof(Button), typeof(LoadingAssist));
+                GameObject button = Add(next.Substring(4), rewards.transform, typeof(Button), typeof(LoadingAssist), typeof(UINavControl));
                 button.GetComponent<Button>().onClick.AddListener(() => button.GetComponent<LoadingAssist>().GoToMap());
                 Wire(rewards, next, button);
             }
@@ -187,10 +200,19 @@ namespace Host
             p_view.gameObject.SetActive(p_active);
         }
 
-        private static void MapButton(Transform p_parent)
+        private static GameObject MapButton(Transform p_parent)
         {
-            GameObject map = Add("Map", p_parent, typeof(Button), typeof(LoadingAssist));
-            map.GetComponent<Button>().onClick.AddListener(() => map.GetComponent<LoadingAssist>().GoToMap());
+            GameObject map = Add("Map", p_parent, typeof(Button), typeof(EventTrigger), typeof(LoadingAssist), typeof(UINavControl));
+            return Trigger(map, () => map.GetComponent<LoadingAssist>().GoToMap()).gameObject;
+        }
+
+        /// <summary>A menu's nav context, active while its object is shown: a row of controls a string of their paths ("Yes No"); cancel clicks the back button.</summary>
+        private static UINavContext NavContext(GameObject p_menu, UINavContextId p_id, GameObject p_back, params string[] p_rows)
+        {
+            p_menu.AddComponent<UINavContext>();
+            UINavContext context = Context(p_menu, p_id, p_back);
+            context.SetControls(p_rows.Select(r => NavRow(p_menu.transform, r)).ToArray());
+            return context;
         }
 
         private static GameObject Hidden(GameObject p_object)
@@ -201,7 +223,7 @@ namespace Host
 
         private static void Click(Transform p_parent, string p_name, UnityEngine.Events.UnityAction p_action)
         {
-            Add(p_name, p_parent, typeof(Button)).GetComponent<Button>().onClick.AddListener(p_action);
+            Add(p_name, p_parent, typeof(Button), typeof(UINavControl)).GetComponent<Button>().onClick.AddListener(p_action);
         }
 
         private static void Trigger(EventTrigger p_trigger, Action p_action)
@@ -213,9 +235,14 @@ namespace Host
 
         private static void SoundToggle(Transform p_parent, string p_name, bool p_isOn, Action p_on, Action p_off)
         {
-            Toggle toggle = Add(p_name, p_parent, typeof(Toggle)).GetComponent<Toggle>();
+            Toggle toggle = Add(p_name, p_parent, typeof(Toggle), typeof(UINavControl)).GetComponent<Toggle>();
             toggle.isOn = p_isOn;
             toggle.onValueChanged.AddListener(on => (on ? p_on : p_off)());
+        }
+
+        private static List<UINavControl> NavRow(Transform p_menu, string p_paths)
+        {
+            return p_paths.Split(' ').Select(p => p_menu.Find(p).GetComponent<UINavControl>()).ToList();
         }
     }
 }

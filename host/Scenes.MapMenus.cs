@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using Branevia.HorizonChase.UINavigation.Context;
+using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -21,10 +25,14 @@ namespace Host
             WorldMapView map = UnityEngine.Object.FindObjectOfType<WorldMapView>();
             GameObject options = Options(p_canvas, map);
             GameObject language = Language(p_canvas, options);
-            MenuClick(Add("OptionsButton", p_canvas, typeof(Button)), () => options.SetActive(true));
-            MenuClick(Add("Language", options.transform, typeof(Button)), () => { options.SetActive(false); language.SetActive(true); });
+            GameObject button = MenuClick(Add("OptionsButton", p_canvas, typeof(Button), typeof(UINavControl)), () => options.SetActive(true));
+            ((List<WorldMapView.NavControlRow>)typeof(WorldMapView).GetField("m_menuControlTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(map))[0].m_value.Add(button.GetComponent<UINavControl>());
+            MenuClick(Add("Language", options.transform, typeof(Button), typeof(UINavControl)), () => { options.SetActive(false); language.SetActive(true); });
+            NavContext(options, UINavContextId.Options, options.transform.Find("Back").gameObject, "Music", "SFX", "Speech", "Secret/ClassicTune", "Secret/RetroMode",
+                "FacebookConnect FacebookDisconnect", "RestorePurchase", "ResetData", "Language", "Back");
             options.SetActive(false);
-            Add("MenusInitializer", null, typeof(UIInitializer)).GetComponent<UIInitializer>().ObjectsToActivate.Add(options);
+            // The map's initializer wakes the options before the nav manager starts, so their context doesn't take the focus.
+            GameObject.Find("UIInitializer").GetComponent<UIInitializer>().ObjectsToActivate.Add(options);
             Purchase(p_canvas);
             SpecialEvents(p_canvas);
             PromoPopup promo = Add("Promo", p_canvas, typeof(PromoPopup), typeof(RawImage), typeof(Animator)).GetComponent<PromoPopup>();
@@ -59,12 +67,12 @@ namespace Host
             view.m_secretBar.SetActive(false);
             view.m_classicTuneButton = MenuSwitch(view, "ClassicTune", "m_classicTune", view.m_secretBar.transform, view.OnClassicTuneChange, false);
             view.m_retroModeButton = MenuSwitch(view, "RetroMode", "m_retroMode", view.m_secretBar.transform, view.OnRetroModeChange, false);
-            view.m_facebookConnectButton = MenuClick(Add("FacebookConnect", options.transform, typeof(Button)), view.OnFacebookConnectPressed);
-            view.m_facebookDisconnectButton = MenuClick(Add("FacebookDisconnect", options.transform, typeof(Button)), view.OnFacebookDisconnectPressed);
-            GameObject restore = Add("RestorePurchase", options.transform, typeof(Button), typeof(RestorePurchaseHelper));
+            view.m_facebookConnectButton = MenuClick(Add("FacebookConnect", options.transform, typeof(Button), typeof(UINavControl)), view.OnFacebookConnectPressed);
+            view.m_facebookDisconnectButton = MenuClick(Add("FacebookDisconnect", options.transform, typeof(Button), typeof(UINavControl)), view.OnFacebookDisconnectPressed);
+            GameObject restore = Add("RestorePurchase", options.transform, typeof(Button), typeof(RestorePurchaseHelper), typeof(UINavControl));
             view.m_restorePurchaseButton = MenuClick(restore, restore.GetComponent<RestorePurchaseHelper>().RestorePurchase);
-            MenuClick(Add("ResetData", options.transform, typeof(Button)), () => p_map.OnResetDataClick());
-            MenuClick(Add("Back", options.transform, typeof(Button)), () => options.SetActive(false));
+            MenuClick(Add("ResetData", options.transform, typeof(Button), typeof(UINavControl)), () => p_map.OnResetDataClick());
+            Trigger(Add("Back", options.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl)), () => options.SetActive(false), p_map.ActivateNavContext);
             Player.Fill(view);
             return options;
         }
@@ -80,6 +88,9 @@ namespace Host
             (p_on ? off : on).SetActive(false);
             Wire(p_view, p_field + "OnTrigger", on.GetComponent<EventTrigger>());
             Wire(p_view, p_field + "OffTrigger", off.GetComponent<EventTrigger>());
+            UINavControlImgToggler toggler = row.AddComponent<UINavControlImgToggler>();
+            Wire(toggler, "m_onTrigger", on.GetComponent<EventTrigger>());
+            Wire(toggler, "m_offTrigger", off.GetComponent<EventTrigger>());
             return row;
         }
 
@@ -92,13 +103,22 @@ namespace Host
             MenuLabel("Title", language.transform, "options_language");
             foreach (string name in s_languages)
             {
-                Toggle toggle = Add(name, language.transform, typeof(Toggle)).GetComponent<Toggle>();
+                Toggle toggle = Add(name, language.transform, typeof(Toggle), typeof(UINavControl)).GetComponent<Toggle>();
                 toggle.group = language.GetComponent<ToggleGroup>();
                 toggle.onValueChanged.AddListener((UnityAction<bool>)Delegate.CreateDelegate(typeof(UnityAction<bool>), view, "On" + name + "Change"));
                 Wire(view, "m_" + char.ToLower(name[0]) + name.Substring(1), toggle);
             }
-            Wire(view, "m_backButton", MenuClick(Add("Back", language.transform, typeof(Button)), () => { view.OnButtonBack(); language.SetActive(false); p_options.SetActive(true); }));
-            Wire(view, "m_backToTitleButton", MenuClick(Add("BackToTitle", language.transform, typeof(Button)), view.OnButtonBack));
+            EventTrigger back = Trigger(Add("Back", language.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl)), view.OnButtonBack, () => language.SetActive(false), () => p_options.SetActive(true));
+            EventTrigger backToTitle = Trigger(Add("BackToTitle", language.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl)), view.OnButtonBack);
+            Wire(view, "m_backButton", back.gameObject);
+            Wire(view, "m_backToTitleButton", backToTitle.gameObject);
+            // Cancel clicks whichever back button is shown.
+            UINavContext context = NavContext(language, UINavContextId.Language, null, s_languages.Append("Back BackToTitle").ToArray());
+            UINavTriggerListAction cancel = language.AddComponent<UINavTriggerListAction>();
+            Wire(cancel, "m_triggerList", new List<EventTrigger> { back, backToTitle });
+            Wire(cancel, "m_eventsToTrigger", new List<UINavTriggerAction.EventType> { UINavTriggerAction.EventType.PointerClick });
+            context.DefaultActions.CancelAction = cancel;
+            Wire(view, "m_navContext", context);
             Player.Fill(view);
             return language;
         }
@@ -109,8 +129,10 @@ namespace Host
             GameObject offer = Add("UnlockPopup", p_canvas, typeof(BuyGameHelper));
             BuyGameHelper helper = offer.GetComponent<BuyGameHelper>();
             MenuLabel("Title", offer.transform, "unlock_popup_title");
-            MenuClick(Add("Buy", offer.transform, typeof(Button)), () => { helper.BuyGame(); offer.SetActive(false); });
-            MenuClick(Add("Close", offer.transform, typeof(Button)), () => offer.SetActive(false));
+            UINavContext context = offer.AddComponent<UINavContext>();
+            Trigger(Add("Buy", offer.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl)), helper.BuyGame, () => offer.SetActive(false), context.RequestRevertContext);
+            Trigger(Add("Close", offer.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl)), () => offer.SetActive(false), context.RequestRevertContext);
+            Context(offer, UINavContextId.UnlockPopup, offer.transform.Find("Close").gameObject).SetControls(NavRow(offer.transform, "Buy Close"));
             GameObject call = Add("UnlockCall", p_canvas, typeof(EventTrigger));
             MenuTrigger(call, () => offer.SetActive(true));
             offer.SetActive(false);

@@ -14,6 +14,14 @@ namespace Branevia.HorizonChase.UINavigation.Context
         RaceSelectionTutorial,
         RaceSelectionEvent,
         CarSelection,
-        InputSelection
+        InputSelection,
+        Hud,
+        Pause,
+        Confirmation,
+        Results,
+        OutOfFuel,
+        Options,
+        Language,
+        UnlockPopup
     }
 }

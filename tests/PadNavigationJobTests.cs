@@ -1,0 +1,90 @@
+using Host;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J13: the pad navigates the race's pause menu, confirmation and results, and the map's options.</summary>
+    public class PadNavigationJobTests : GameTest
+    {
+        /// <summary>A pad button or key, then time for the nav context to take it and change.</summary>
+        private static void Nav(string p_input, int p_times = 1)
+        {
+            for (int i = 0; i < p_times; i++)
+            {
+                Player.Press(p_input);
+                Player.Run(0.5f);
+            }
+        }
+
+        [Fact]
+        public void ThePadTogglesTheMusicInThePauseMenuResumesQuitsAndSwitchesTheEffectsInTheMapOptions()
+        {
+            PlayerItemValidator.Validate();
+            UserProfilePersistence.Instance.SetSeenUnlockAnimation();
+            UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FinishedTutorialRace);
+            UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FirstClickedCity);
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            Nav("pad:Action2");
+            Nav("pad:DPadDown", 4);
+            Nav("pad:Action1");
+            Assert.Contains("[ ] IngameUI/Pause/Music", Player.Screen());
+            Assert.False(UserProfilePersistence.Instance.UserProfile.MusicOn);
+
+            Nav("pad:DPadDown", 2);
+            Nav("pad:Action1");
+            Assert.DoesNotContain("PAUSED", Player.Screen());
+            float travelled = RRApplication.Instance.Game.PlayerCar.CurrentTravelled;
+            Player.Press("UpArrow", 1f);
+            Assert.True(RRApplication.Instance.Game.PlayerCar.CurrentTravelled > travelled);
+
+            Nav("pad:Start");
+            Nav("pad:DPadUp", 3);
+            Nav("pad:Action1");
+            Assert.Contains("\"QUIT\"  (IngameUI/Confirmation/Title)", Player.Screen());
+            Nav("pad:Action1");
+            Player.Run(1f);
+            Assert.Equal("map", Application.loadedLevelName);
+
+            Nav("pad:DPadUp", 2);
+            Nav("pad:DPadRight");
+            Nav("pad:Action1");
+            Nav("pad:DPadDown");
+            Nav("pad:Action1");
+            Assert.Contains("[button] Canvas/Options/SFX/Off", Player.Screen());
+            Assert.False(AudioManager.SFXOn);
+            Nav("pad:Action2");
+            Assert.DoesNotContain("Canvas/Options/", Player.Screen());
+            Nav("pad:Action1");
+            Assert.Contains("[button] Canvas/Options/Music/Off", Player.Screen());
+        }
+
+        [Fact]
+        public void CancelLeavesTheConfirmationForThePauseMenuAndTheResultsFirstConfirmOnlySkipsTheCounting()
+        {
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            Nav("Escape");
+            Nav("pad:DPadDown");
+            Nav("pad:Action1");
+            Assert.Contains("\"RETRY\"  (IngameUI/Confirmation/Title)", Player.Screen());
+            Nav("pad:Action2");
+            Assert.DoesNotContain("RETRY", Player.Screen());
+            Nav("pad:Action2");
+            Assert.DoesNotContain("PAUSED", Player.Screen());
+
+            GameManager game = RRApplication.Instance.Game;
+            game.PlayerCar.OnLapChange(game.TotalLaps + 1);
+            Player.Run(0.6f);
+            Assert.Contains("\"0\"  (IngameUI/ResultsAndRewards/Rewards/Total)", Player.Screen());
+            Nav("pad:Action1");
+            Assert.Contains("\"" + game.RemainingFuel + "\"  (IngameUI/ResultsAndRewards/Rewards/Total)", Player.Screen());
+            Assert.Equal("game", Application.loadedLevelName);
+            Nav("pad:Action1");
+            Player.Run(1f);
+            Assert.Equal("map", Application.loadedLevelName);
+        }
+    }
+}
