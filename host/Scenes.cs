@@ -77,7 +77,7 @@ namespace Host
             AddText("Logo", splash.transform, "BRANEVIA");
             GameObject menu = Add("TitleMenu", canvas);
             AddText("Title", menu.transform, "RETRO RACERS");
-            AddText("PressStart", menu.transform, "PRESS START");
+            AddText("PressStart", menu.transform, "PRESS START").gameObject.AddComponent<TextLocalize>().key = "press_start";
             GameObject start = Add("Start", menu.transform, typeof(Button), typeof(TitleScreenFunctions), typeof(ControllerPressToStart));
             start.GetComponent<Button>().onClick.AddListener(() => start.GetComponent<TitleScreenFunctions>().LoadMapDelayed(0.5f));
             menu.SetActive(false);

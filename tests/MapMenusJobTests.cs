@@ -78,6 +78,8 @@ namespace Game.Tests
             Click("Canvas/LanguageMenu/Japanese", "Canvas/LanguageMenu/BackToTitle");
             Assert.Equal("title", Application.loadedLevelName);
             Assert.Equal("jp", DeviceCopy().SelectedLanguage);
+            Player.Run(1.5f);
+            Assert.Contains("\"スタートを押してください\"  (Canvas/TitleMenu/PressStart)", Player.Screen());
 
             StartMap();
             Click("Canvas/OptionsButton");
