@@ -26,7 +26,8 @@ namespace Host
             GameObject options = Options(p_canvas, map);
             GameObject language = Language(p_canvas, options);
             GameObject button = MenuClick(Add("OptionsButton", p_canvas, typeof(Button), typeof(UINavControl)), () => options.SetActive(true));
-            ((List<WorldMapView.NavControlRow>)typeof(WorldMapView).GetField("m_menuControlTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(map))[0].m_value.Add(button.GetComponent<UINavControl>());
+            List<WorldMapView.NavControlRow> table = (List<WorldMapView.NavControlRow>)typeof(WorldMapView).GetField("m_menuControlTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(map);
+            table[0].m_value.Add(button.GetComponent<UINavControl>());
             MenuClick(Add("Language", options.transform, typeof(Button), typeof(UINavControl)), () => { options.SetActive(false); language.SetActive(true); });
             NavContext(options, UINavContextId.Options, options.transform.Find("Back").gameObject, "Music", "SFX", "Speech", "Secret/ClassicTune", "Secret/RetroMode",
                 "FacebookConnect FacebookDisconnect", "RestorePurchase", "ResetData", "Language", "Back");
@@ -34,12 +35,14 @@ namespace Host
             // The map's initializer wakes the options before the nav manager starts, so their context doesn't take the focus.
             GameObject.Find("UIInitializer").GetComponent<UIInitializer>().ObjectsToActivate.Add(options);
             Purchase(p_canvas);
-            SpecialEvents(p_canvas);
+            table[0].m_value.Add(SpecialEvents(p_canvas));
             PromoPopup promo = Add("Promo", p_canvas, typeof(PromoPopup), typeof(RawImage), typeof(Animator)).GetComponent<PromoPopup>();
             promo.TargetRawImage = promo.GetComponent<RawImage>();
             promo.TargetAnimator = promo.GetComponent<Animator>();
-            MenuClick(Add("Banner", promo.transform, typeof(Button)), promo.Activate);
-            MenuClick(Add("Close", promo.transform, typeof(Button)), promo.Hide);
+            MenuClick(Add("Banner", promo.transform, typeof(Button), typeof(UINavControl)), promo.Activate);
+            MenuClick(Add("Close", promo.transform, typeof(Button), typeof(UINavControl)), promo.Hide);
+            // The pad reaches the promo's buttons in their own row, above the HUD's.
+            table.Insert(0, new WorldMapView.NavControlRow { m_value = NavRow(promo.transform, "Banner Close") });
             Fonts();
             FriendsTimes(map.RaceSelection.transform);
         }
@@ -144,13 +147,14 @@ namespace Host
             }
         }
 
-        /// <summary>The special events' decorations, shown by SpecialEventsManager while their event is on.</summary>
-        private static void SpecialEvents(Transform p_canvas)
+        /// <summary>The special events' decorations, shown by SpecialEventsManager while their event is on; the pad reaches the banner in the HUD's row.</summary>
+        private static UINavControl SpecialEvents(Transform p_canvas)
         {
             Type viewType = typeof(RRMap).Assembly.GetType("SpecialEventView");
-            GameObject chineseNewYear = Add("ChineseNewYear", Add("SpecialEvents", p_canvas).transform, viewType, typeof(Button));
+            GameObject chineseNewYear = Add("ChineseNewYear", Add("SpecialEvents", p_canvas).transform, viewType, typeof(Button), typeof(UINavControl));
             MenuLabel("Banner", chineseNewYear.transform, "special_event_chinese_new_year");
             MenuClick(chineseNewYear, (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), chineseNewYear.GetComponent(viewType), "OpenEventCity"));
+            return chineseNewYear.GetComponent<UINavControl>();
         }
 
         /// <summary>The fonts by language: Latin scripts keep the game's font, the others get their own.</summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J13: the pad navigates the race's pause menu, confirmation and results, and the map's options.</summary>
+    /// <summary>J13: the pad navigates the race's pause menu, confirmation and results, and the map's options, event banner and promo.</summary>
     public class PadNavigationJobTests : GameTest
     {
         /// <summary>A pad button or key, then time for the nav context to take it and change.</summary>
@@ -59,6 +59,36 @@ namespace Game.Tests
             Assert.DoesNotContain("Canvas/Options/", Player.Screen());
             Nav("pad:Action1");
             Assert.Contains("[button] Canvas/Options/Music/Off", Player.Screen());
+        }
+
+        [Fact]
+        public void ThePadOpensTheEventBannersRaceFromTheHudRowAndTheServedPromosLinkFromTheRowAbove()
+        {
+            string promo = System.IO.Path.Combine(DataDir, "web", "203.0.113.10", "promo");
+            System.IO.Directory.CreateDirectory(promo);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(promo, "promo_data.json"), "{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"}]}");
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(promo, "spring.png"), new byte[24] { 0x89, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 1, 0, 0, 0, 0, 64 });
+            PlayerItemValidator.Validate();
+            UserProfilePersistence.Instance.SetSeenUnlockAnimation();
+            UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FinishedTutorialRace);
+            Launcher.Start("map");
+            for (int frames = 0; Player.Find("Canvas/Promo").GetComponent<UnityEngine.UI.RawImage>().texture == null && frames < 200; frames++)
+            {
+                System.Threading.Thread.Sleep(10);
+                Player.Frame();
+            }
+            Player.Run(1f);
+
+            Nav("pad:DPadUp", 2);
+            Nav("pad:DPadRight", 2);
+            Nav("pad:Action1");
+            Assert.Contains("\"Chinese New Year\"  (Canvas/WorldMap/RaceSelection/Tracks/Event/Race1/Name)", Player.Screen());
+            Nav("pad:Action2");
+            Assert.DoesNotContain("Canvas/WorldMap/RaceSelection/", Player.Screen());
+            Nav("pad:DPadLeft", 3);
+            Nav("pad:DPadUp");
+            Nav("pad:Action1");
+            Assert.Contains("[Application] Open URL: https://example.org/spring", Player.Log);
         }
 
         [Fact]
