@@ -150,13 +150,12 @@ namespace Facebook.Unity
             return friends;
         }
 
-        /// <summary>Appends the post (its query and the form's field names) to the posts file and answers its id.</summary>
+        /// <summary>Appends the post (its query and the names of the form's files) to the posts file and answers its id.</summary>
         private static IGraphResult Post(string p_call, string p_query, WWWForm p_form)
         {
             List<string> names = new List<string>();
             if (p_form != null)
             {
-                names.AddRange(p_form.m_fields.Select(f => f.Key));
                 names.AddRange(p_form.m_files.Select(f => f.Name));
             }
 

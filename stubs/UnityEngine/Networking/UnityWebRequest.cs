@@ -93,12 +93,7 @@ namespace UnityEngine.Networking
             {
                 return null;
             }
-            if (m_form.m_files.Count == 0)
-            {
-                return new FormUrlEncodedContent(m_form.m_fields);
-            }
             MultipartFormDataContent multipart = new MultipartFormDataContent();
-            m_form.m_fields.ForEach(f => multipart.Add(new StringContent(f.Value), f.Key));
             m_form.m_files.ForEach(f => multipart.Add(new ByteArrayContent(f.Data), f.Name, f.FileName));
             return multipart;
         }

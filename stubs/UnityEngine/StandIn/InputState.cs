@@ -7,9 +7,7 @@ namespace UnityEngine.StandIn
     {
         private static readonly HashSet<string> s_held = new HashSet<string>();
         private static readonly HashSet<string> s_pendingDown = new HashSet<string>();
-        private static readonly HashSet<string> s_pendingUp = new HashSet<string>();
         private static readonly HashSet<string> s_down = new HashSet<string>();
-        private static readonly HashSet<string> s_up = new HashSet<string>();
 
         /// <summary>Keys go by their KeyCode name, pad buttons by "pad:" and their control name.</summary>
         internal static void Hold(string p_name)
@@ -22,10 +20,7 @@ namespace UnityEngine.StandIn
 
         internal static void Release(string p_name)
         {
-            if (s_held.Remove(p_name))
-            {
-                s_pendingUp.Add(p_name);
-            }
+            s_held.Remove(p_name);
         }
 
         internal static bool IsHeld(string p_name)
@@ -38,28 +33,18 @@ namespace UnityEngine.StandIn
             return s_down.Contains(p_name);
         }
 
-        internal static bool WentUp(string p_name)
-        {
-            return s_up.Contains(p_name);
-        }
-
         internal static void BeginFrame()
         {
             s_down.Clear();
             s_down.UnionWith(s_pendingDown);
-            s_up.Clear();
-            s_up.UnionWith(s_pendingUp);
             s_pendingDown.Clear();
-            s_pendingUp.Clear();
         }
 
         internal static void Reset()
         {
             s_held.Clear();
             s_pendingDown.Clear();
-            s_pendingUp.Clear();
             s_down.Clear();
-            s_up.Clear();
         }
     }
 }
