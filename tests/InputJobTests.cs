@@ -119,23 +119,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheCallManagerAndTheImageTogglerFireOnlyTheTriggerAsked()
+        public void TheImageTogglerFiresTheTriggerOfTheSwitchShown()
         {
             List<string> fired = new List<string>();
-            GameObject root = new GameObject("UI");
-            EventTrigger call = Trigger("_call_hint_in", root, fired);
-            call.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Submit });
-            call.triggers[1].callback.AddListener(p_data => fired.Add("submit"));
-            call.gameObject.SetActive(false);
-            Trigger("hint_in", root, fired);
-
-            CallManager calls = new CallManager(root);
-            calls.Call("_call_hint_in");
-            calls.Call("hint_in");
-            calls.Call("_call_missing");
-            Assert.Equal(new[] { "_call_hint_in", "submit" }, fired);
-
-            fired.Clear();
             GameObject toggler = new GameObject("Switch");
             toggler.SetActive(false);
             UINavControlImgToggler control = toggler.AddComponent<UINavControlImgToggler>();

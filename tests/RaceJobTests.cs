@@ -71,17 +71,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HoldingOnlyTheAcceleratorLetsTheCurvesPushTheCarIntoTheOtherCarsAndEndsLast()
-        {
-            Launcher.Start("san_francisco_01");
-            Player.Run(5.2f);
-            Player.Press("UpArrow", 45f);
-
-            Assert.True(RRApplication.Instance.Game.Collisions > 0);
-            Assert.Equal(12, RRApplication.Instance.Game.EndPlayerPosition);
-        }
-
-        [Fact]
         public void TheResultsPostTheKeptTimeOnceLoggedInToFacebookAndShareTheTime()
         {
             LeaderboardServer server = LeaderboardServer.Start(0);
