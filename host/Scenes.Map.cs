@@ -46,6 +46,7 @@ namespace Host
             Text tokens = AddText("Tokens", hud, string.Empty);
             GameObject achievements = NavButton("Achievements", hud, hud.GetComponent<MapHudView>().ShowAchievements);
             GameObject leaderboards = NavButton("Leaderboards", hud, hud.GetComponent<MapHudView>().ShowLeaderboards);
+            GameObject quests = NavButton("Quests", hud, hud.GetComponent<MapHudView>().ShowQuests);
 
             Transform map = New("WorldMap", canvas.transform).transform;
             Transform title = New("CupTitle", map, typeof(Animation), typeof(UIAnimationComponent)).transform;
@@ -91,7 +92,7 @@ namespace Host
             Wire(next, "m_mapView", view);
             Wire(view, "m_prevCupAction", previous);
             Wire(view, "m_nextCupAction", next);
-            Wire(view, "m_menuControlTable", new List<WorldMapView.NavControlRow> { new WorldMapView.NavControlRow { m_value = new List<UINavControl> { achievements.GetComponent<UINavControl>(), leaderboards.GetComponent<UINavControl>() } } });
+            Wire(view, "m_menuControlTable", new List<WorldMapView.NavControlRow> { new WorldMapView.NavControlRow { m_value = new List<UINavControl> { achievements.GetComponent<UINavControl>(), leaderboards.GetComponent<UINavControl>(), quests.GetComponent<UINavControl>() } } });
             UINavContext mapContext = New("NavContext", map, typeof(UINavContext).Assembly.GetType("Branevia.HorizonChase.UINavigation.Context.UINavContextTable")).GetComponent<UINavContext>();
             typeof(UINavContext).GetField("m_id", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(mapContext, UINavContextId.WorldMap);
             Wire(view, "m_mapNavContext", mapContext);

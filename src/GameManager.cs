@@ -387,12 +387,9 @@ public class GameManager : MonoBehaviour
             LastCarUnlockedId = null;
         }
 
-        UserProfilePersistence.Instance.SetHasFinishedFirstRace(true);
-
-        UserProfilePersistence.Instance.CommitProfile();
-        
         // Errors from reporting and telemetry are swallowed so they cannot undo the finish. The
-        // profile has already been committed above.
+        // first race is marked finished after the telemetry has read the mark, then the profile is
+        // committed.
         try
         {
             // Report leaderboard score (total tokens earned)
@@ -414,6 +411,10 @@ public class GameManager : MonoBehaviour
         catch
         {
         }
+
+        UserProfilePersistence.Instance.SetHasFinishedFirstRace(true);
+
+        UserProfilePersistence.Instance.CommitProfile();
     }
 
     public void NotifyResultsShown()

@@ -67,7 +67,7 @@ public abstract class SocialManager
 
     protected SocialManager()
     {
-        m_messages = new List<Message>();
+        LoadMessages();
     }
 
     #region Authentication

@@ -301,7 +301,7 @@ public class UserProfile
 		userProfile.Cars = MergeLists(p_localProfile.Cars, p_remoteProfile.Cars);
 		userProfile.CongratsFinished = MergeLists(p_localProfile.CongratsFinished, p_remoteProfile.CongratsFinished);
 		userProfile.CongratsCompleted = MergeLists(p_localProfile.CongratsCompleted, p_remoteProfile.CongratsCompleted);
-		userProfile.CongratsPending = ((p_localProfile.CongratsPending.Count <= p_remoteProfile.CongratsPending.Count) ? p_localProfile.CongratsPending : p_remoteProfile.CongratsPending);
+		userProfile.CongratsPending = p_localProfile.CongratsPending;
 		userProfile.CongratsGolden = MergeLists(p_localProfile.CongratsGolden, p_remoteProfile.CongratsGolden);
 		userProfile.FavoriteSpeedUnity = p_localProfile.FavoriteSpeedUnity;
 		userProfile.InputType = p_localProfile.InputType;
@@ -314,7 +314,7 @@ public class UserProfile
 		userProfile.ShouldDoSocialLogin = p_localProfile.ShouldDoSocialLogin;
 		userProfile.ShownCreditsBeforeGameOver = p_localProfile.ShownCreditsBeforeGameOver || p_remoteProfile.ShownCreditsBeforeGameOver;
 		userProfile.SystemLanguageSet = p_localProfile.SystemLanguageSet || p_remoteProfile.SystemLanguageSet;
-		userProfile.HasSeenUnlockAnimation = p_localProfile.HasSeenUnlockAnimation || p_remoteProfile.HasSeenUnlockAnimation;
+		userProfile.HasSeenUnlockAnimation = p_localProfile.HasSeenUnlockAnimation;
 		userProfile.HasFinishedFirstRace = p_localProfile.HasFinishedFirstRace || p_remoteProfile.HasFinishedFirstRace;
 		userProfile.HasPendingUpgrade = p_localProfile.HasPendingUpgrade || p_remoteProfile.HasPendingUpgrade;
 		userProfile.HasPlayedTutorial = p_localProfile.HasPlayedTutorial || p_remoteProfile.HasPlayedTutorial;
@@ -334,14 +334,12 @@ public class UserProfile
 
 	private static List<T> MergeLists<T>(List<T> p_listA, List<T> p_listB)
 	{
-		List<T> list = ((p_listA.Count <= p_listB.Count) ? p_listB : p_listA);
-		List<T> list2 = ((p_listA.Count <= p_listB.Count) ? p_listA : p_listB);
-		List<T> list3 = new List<T>(list);
-		for (int i = 0; i < list2.Count; i++)
+		List<T> list3 = new List<T>(p_listA);
+		for (int i = 0; i < p_listB.Count; i++)
 		{
-			if (!list3.Contains(list2[i]))
+			if (!list3.Contains(p_listB[i]))
 			{
-				list3.Add(list2[i]);
+				list3.Add(p_listB[i]);
 			}
 		}
 		return list3;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Branevia.HorizonChase.Telemetry.Helper;
 using com.branevia.retroracers.model.item.game.cup;
+using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.player;
 using com.branevia.retroracers.model.item.player.city;
 using com.branevia.retroracers.model.item.player.cup;
@@ -123,9 +125,13 @@ public class UserProfilePersistence
 		m_dirty = true;
 	}
 
+	/// <summary>
+	/// Stored at once, as a profile load that follows would otherwise replace it.
+	/// </summary>
 	public void SetShouldDoSocialLogin(bool p_value)
 	{
 		Change(p => p.ShouldDoSocialLogin = p_value);
+		CommitProfile();
 	}
 
 	public void IncreaseNumberOfTokens(int p_amount)
@@ -276,12 +282,20 @@ public class UserProfilePersistence
 			return;
 		}
 
-		bool due = (PlayerItemUtils.IsCupFinished(cup) && !UserProfile.CongratsFinished.Contains(p_cupId))
-			|| (PlayerItemUtils.IsCupGolden(cup) && !UserProfile.CongratsGolden.Contains(p_cupId))
-			|| (IsCupCompletedPro(cup) && !UserProfile.CongratsCompleted.Contains(p_cupId));
+		bool finished = PlayerItemUtils.IsCupFinished(cup) && !UserProfile.CongratsFinished.Contains(p_cupId);
+		bool completedPro = IsCupCompletedPro(cup) && !UserProfile.CongratsCompleted.Contains(p_cupId);
+		bool due = finished || (PlayerItemUtils.IsCupGolden(cup) && !UserProfile.CongratsGolden.Contains(p_cupId)) || completedPro;
 		if (due && !UserProfile.CongratsPending.Contains(p_cupId))
 		{
 			Change(p => p.CongratsPending.Add(p_cupId));
+			if (finished)
+			{
+				ReportCupCompleted(cup, TelemetryCompletionType.Completed);
+			}
+			if (completedPro)
+			{
+				ReportCupCompleted(cup, TelemetryCompletionType.CompletedPro);
+			}
 		}
 
 		if (UserProfile.CongratsPending.Contains(p_cupId))
@@ -309,6 +323,41 @@ public class UserProfilePersistence
 			}
 		});
 		CommitProfile();
+	}
+
+	/// <summary>
+	/// Reports the cup's completion with the races run in it and the sum of their best times, its
+	/// achievement, and the game's completion once every cup has reached the same.
+	/// </summary>
+	private static void ReportCupCompleted(Cup p_cup, TelemetryCompletionType p_completionType)
+	{
+		int raceCount = 0;
+		double totalTime = 0;
+		foreach (Race race in GameItemUtils.GetAllRacesInCup(p_cup))
+		{
+			PlayerRace playerRace = PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(race.ItemId);
+			if (playerRace != null)
+			{
+				raceCount += playerRace.TimesRaced;
+				totalTime += playerRace.BestTime;
+			}
+		}
+		TelemetryManager.DispatchCupCompleted(p_completionType, p_cup.ItemId, raceCount, (int)totalTime);
+
+		bool pro = p_completionType == TelemetryCompletionType.CompletedPro;
+		if (pro)
+		{
+			SocialManager.Instance.ReportCup100Achievement(p_cup.ItemId);
+		}
+		else
+		{
+			SocialManager.Instance.ReportCupCompletedAchievement(p_cup.ItemId);
+		}
+
+		if (GameItemContainer.Instance.GetValidCups().TrueForAll(cup => pro ? IsCupCompletedPro(cup) : PlayerItemUtils.IsCupFinished(cup)))
+		{
+			TelemetryManager.DispatchGameCompleted(p_completionType);
+		}
 	}
 
 	private static bool IsCupCompletedPro(Cup p_cup)
@@ -464,9 +513,13 @@ public class UserProfilePersistence
 		});
 	}
 
+	/// <summary>
+	/// Stored at once, as it is stamped when the game is paused or quits.
+	/// </summary>
 	public void SetSessionStopped(long p_ticks)
 	{
 		Change(p => p.TelemetryData.SessionStoppedTicks = p_ticks);
+		CommitProfile();
 	}
 
 	/// <summary>

@@ -60,7 +60,7 @@ namespace Game.Tests
             UserProfile loaded = UserProfilePersistence.Instance.UserProfile;
 
             Assert.Equal(30, loaded.NumberOfTokens);
-            Assert.Equal(8, loaded.RevisionNumber);
+            Assert.Equal(9, loaded.RevisionNumber);
             Assert.False(loaded.MusicOn);
             Assert.Equal(2, loaded.Races.Count);
             PlayerRace first = loaded.Races.Find(r => r.BaseGameItemId == "san_francisco_01");
@@ -85,7 +85,7 @@ namespace Game.Tests
 
             Assert.Equal(10, loaded.NumberOfTokens);
             Assert.Equal(30, UserProfile.Deserialize(File.ReadAllBytes(CloudFile)).NumberOfTokens);
-            Assert.Equal(1, DeviceCopy().RevisionNumber);
+            Assert.Equal(2, DeviceCopy().RevisionNumber);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Game.Tests
             Assert.Equal("map", Application.loadedLevelName);
 
             Nav("pad:DPadUp", 2);
-            Nav("pad:DPadRight");
+            Nav("pad:DPadRight", 2);
             Nav("pad:Action1");
             Nav("pad:DPadDown");
             Nav("pad:Action1");
@@ -80,12 +80,12 @@ namespace Game.Tests
             Player.Run(1f);
 
             Nav("pad:DPadUp", 2);
-            Nav("pad:DPadRight", 2);
+            Nav("pad:DPadRight", 3);
             Nav("pad:Action1");
             Assert.Contains("\"Chinese New Year\"  (Canvas/WorldMap/RaceSelection/Tracks/Event/Race1/Name)", Player.Screen());
             Nav("pad:Action2");
             Assert.DoesNotContain("Canvas/WorldMap/RaceSelection/", Player.Screen());
-            Nav("pad:DPadLeft", 3);
+            Nav("pad:DPadLeft", 4);
             Nav("pad:DPadUp");
             Nav("pad:Action1");
             Assert.Contains("[Application] Open URL: https://example.org/spring", Player.Log);

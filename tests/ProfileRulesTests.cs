@@ -61,7 +61,7 @@ namespace Game.Tests
             Assert.Equal("bliss", merged.LastChosenCar);
             Assert.True(merged.HasPlayedTutorial && merged.UnlockedFullGame && merged.FinalCarUnlockable.Unlocked);
             Assert.Equal(new[] { "01_california", "02_brazil" }, merged.CongratsFinished);
-            Assert.Empty(merged.CongratsPending);
+            Assert.Equal(new[] { "x", "y" }, merged.CongratsPending);
         }
 
         [Fact]
