@@ -137,7 +137,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ACupIsCongratulatedOnceWhenFinishedAndAgainWhenGoldenButNeverATimeTrialEvent()
+        public void ACupIsCongratulatedAndReportedOnceWhenFinishedAndAgainWhenGoldenButNeverATimeTrialEvent()
         {
             PlayerItemValidator.Validate();
             Result("tutorial", 1);
@@ -172,6 +172,9 @@ namespace Game.Tests
             Result("event_chinese_new_year", 1, true);
             RaceEnd("ev_chinese_new_year");
             Assert.Equal(new[] { c_california }, DeviceCopy().CongratsPending);
+            Assert.Single(Player.Log, l => l.StartsWith("Analytics event CupCompleted {\"CupId\":\"01_california\",\"CupRaceCount\":0,\"CompletionType\":\"Completed\""));
+            Assert.Contains("[PlayGames] Recorded: achievement " + HCAndroidConstants.achievement_california_completed + " unlocked.", Player.Log);
+            Assert.DoesNotContain(Player.Log, l => l.StartsWith("Analytics event GameCompleted"));
         }
 
         #endregion

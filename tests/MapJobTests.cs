@@ -155,11 +155,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheHudButtonsOpenTheAchievementsAndTheLeaderboards()
+        public void TheHudButtonsOpenTheAchievementsTheLeaderboardsAndTheQuests()
         {
             StartMap();
             Click("Canvas/Hud/Achievements");
             Click("Canvas/Hud/Leaderboards");
+            Click("Canvas/Hud/Quests");
+            Assert.Contains("[PlayGames] Showed the quests screen.", Player.Log);
             Assert.Contains(Player.Log, l => l.Contains("achievements"));
             Assert.Contains(Player.Log, l => l.Contains("leaderboard"));
         }

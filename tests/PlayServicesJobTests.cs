@@ -33,7 +33,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SignedOutReportsWaitInTheQueueAndGoOutAfterALaterSignIn()
+        public void SignedOutReportsWaitInTheQueueAndGoOutAfterASignInAtTheNextLaunch()
         {
             Environment.SetEnvironmentVariable("SIGNIN", "off");
             SocialManager.Instance.ReportExplorerUnlockedAchievement();
@@ -44,6 +44,8 @@ namespace Game.Tests
             Assert.False(UserProfilePersistence.Instance.UserProfile.ShouldDoSocialLogin);
             Assert.Empty(Record.GetProperty("Achievements").EnumerateObject());
 
+            Relaunch();
+            Assert.False(UserProfilePersistence.Instance.UserProfile.ShouldDoSocialLogin);
             Environment.SetEnvironmentVariable("SIGNIN", null);
             SocialManager.Instance.Authenticate();
 

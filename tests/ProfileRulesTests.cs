@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using com.branevia.retroracers.model.item.game.race;
+using com.branevia.retroracers.model.item.player.city;
 using com.branevia.retroracers.model.item.player.race;
 using LitJson;
 using UnityEngine;
@@ -49,7 +51,9 @@ namespace Game.Tests
             UserProfile local = new UserProfile { RevisionNumber = 4, NumberOfTokens = 50, MusicOn = false, LastChosenCar = "bliss", HasPlayedTutorial = true };
             local.CongratsFinished.Add("01_california");
             local.CongratsPending.AddRange(new[] { "x", "y" });
-            UserProfile remote = new UserProfile { RevisionNumber = 6, NumberOfTokens = 40, UnlockedFullGame = true };
+            local.Cities.Add(new PlayerCity { BaseGameItemId = "death_valley", IsBonusAndSeenPopup = true });
+            UserProfile remote = new UserProfile { RevisionNumber = 6, NumberOfTokens = 40, UnlockedFullGame = true, HasSeenUnlockAnimation = true };
+            remote.Cities.Add(new PlayerCity { BaseGameItemId = "death_valley" });
             remote.CongratsFinished.AddRange(new[] { "01_california", "02_brazil" });
             remote.FinalCarUnlockable.Unlocked = true;
 
@@ -62,6 +66,8 @@ namespace Game.Tests
             Assert.True(merged.HasPlayedTutorial && merged.UnlockedFullGame && merged.FinalCarUnlockable.Unlocked);
             Assert.Equal(new[] { "01_california", "02_brazil" }, merged.CongratsFinished);
             Assert.Equal(new[] { "x", "y" }, merged.CongratsPending);
+            Assert.True(merged.Cities.Single().IsBonusAndSeenPopup);
+            Assert.False(merged.HasSeenUnlockAnimation);
         }
 
         [Fact]

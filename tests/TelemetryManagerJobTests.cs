@@ -64,5 +64,35 @@ namespace Game.Tests
             Assert.Equal(new[] { "SessionStarted {}" }, Events);
             Assert.Equal(3, UserProfilePersistence.Instance.GetSessionRaceCount());
         }
+
+        [Fact]
+        public void TheLengthOfASessionEndedByQuittingIsReportedAtALaterLaunch()
+        {
+            Launcher.Start("title", "TelemetryManager");
+            Player.Frame();
+            UserProfilePersistence.Instance.SetSessionStarted(DateTime.UtcNow.AddMinutes(-5).Ticks);
+            Relaunch();
+            ProfileTelemetryData data = UserProfilePersistence.Instance.UserProfile.TelemetryData;
+            data.SessionStartedTicks -= TimeSpan.FromMinutes(20).Ticks;
+            data.SessionStoppedTicks -= TimeSpan.FromMinutes(20).Ticks;
+            Launcher.Start("title", "TelemetryManager");
+            Player.Frame();
+
+            Assert.Equal("SessionEnded {\"SessionGameplayTime\":300,\"SessionRaceCount\":0}", Events.First());
+        }
+
+        [Fact]
+        public void TheFirstRaceFinishedIsReportedAsTheFirstAndLaterOnesAsCompleted()
+        {
+            foreach (string expected in new[] { "FirstRaceCompleted", "RaceCompleted" })
+            {
+                Relaunch();
+                Launcher.Start("game");
+                Player.Run(5.2f);
+                GameManager game = RRApplication.Instance.Game;
+                game.PlayerCar.OnLapChange(game.TotalLaps + 1);
+                Assert.Equal(expected, Events.Single(e => e.Contains("RaceCompleted {")).Split(' ')[0]);
+            }
+        }
     }
 }

@@ -53,14 +53,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARefusedSignInIsNotAskedAgainOnTheNextLaunch()
+        public void ARefusedSignInIsNotAskedAgainOnTheMapNorOnTheNextLaunch()
         {
             Environment.SetEnvironmentVariable("SIGNIN", "off");
             Launcher.Start();
             Player.Run(1.5f);
-            Assert.Contains("[Social] Sign-in failed (SIGNIN=off).", Player.Log);
             Assert.Contains("\"PRESS START\"", Player.Screen());
             Assert.Equal("cruiser", DeviceCopy().Cars.Single().BaseGameItemId);
+            Player.Press("Return");
+            Player.Run(1f);
+            Assert.Equal("map", Application.loadedLevelName);
+            Assert.Single(Player.Log, l => l.StartsWith("[Social] Sign-in failed (SIGNIN=off)."));
 
             Relaunch();
             Launcher.Start();
