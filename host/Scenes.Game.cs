@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using com.branevia.retroracers.model.item.game.race;
-using com.branevia.retroracers.model.item.player.race;
 using Branevia.HorizonChase.UINavigation.Context;
 using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
@@ -20,22 +19,18 @@ namespace Host
         private const float c_trackNodeSpacing = 30f;
         private const float c_trackHalfWidth = 5f;
 
+        /// <summary>`game`, loaded with no race chosen: the first race's own scene.</summary>
+        private static void FirstRace()
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(GameItemContainer.Instance.GetItemsOfType<Race>()[0].ItemId);
+        }
+
         /// <summary>
         /// A race: the track (a blank loop of spline nodes), the application with its managers and the race data, and the
-        /// in-game UI. The map hands the race over; started on its own, a race's scene is that race (GameManager finds it), and
-        /// `game` gets the profile's first race.
+        /// in-game UI. The map hands the race over; started on its own, a race's scene is that race (GameManager finds it).
         /// </summary>
         private static void Game()
         {
-            if (StaticData.Race == null && Application.loadedLevelName == "game")
-            {
-                PlayerRace first = PlayerItemContainer.Instance.GetPlayerItemsByType<PlayerRace>().FirstOrDefault();
-                StaticData.Race = first != null ? GameItemContainer.Instance.GetGameItem<Race>(first.BaseGameItemId) : GameItemContainer.Instance.GetItemsOfType<Race>().First();
-                if (first == null)
-                {
-                    UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(new PlayerRace(StaticData.Race), true);
-                }
-            }
             Add("EventSystem", null, typeof(EventSystem));
             Add("Localization", null, typeof(LocalizationInitializer));
             Add("AppPause", null, typeof(AppPauseChecker));

@@ -138,15 +138,15 @@ namespace Host
             AddText("Label", lockedBonus.transform, "TOKENS TO UNLOCK");
             Wire(city, "m_txtLockedBonusAmount", AddText("Tokens", lockedBonus.transform, string.Empty));
             lockedBonus.SetActive(false);
-            Wire(city, "m_lockedBonus", Group(lockedBonus, null));
+            Wire(city, "m_lockedBonus", Group(lockedBonus, null, select));
             Wire(city, "m_slices", Enumerable.Range(1, 3).Select(i => Group(New("Slice" + i, go.transform), null)).ToList());
         }
 
-        /// <summary>Objects shown together (all hidden until then).</summary>
-        private static OnOffGroups Group(GameObject p_shown, UINavControl p_control)
+        /// <summary>Objects shown together (all hidden until then), hiding the others given.</summary>
+        private static OnOffGroups Group(GameObject p_shown, UINavControl p_control, params GameObject[] p_hidden)
         {
             p_shown.SetActive(false);
-            return new OnOffGroups { NavControl = p_control, ActivateList = new List<GameObject> { p_shown }, DeactivateList = new List<GameObject>() };
+            return new OnOffGroups { NavControl = p_control, ActivateList = new List<GameObject> { p_shown }, DeactivateList = p_hidden.ToList() };
         }
 
         /// <summary>
@@ -162,7 +162,15 @@ namespace Host
             GameObject car = CarSelection(selection.transform, p_view, header, tracks.gameObject);
             GameObject back = NavButton("Back", tracks, null, typeof(EventTrigger));
             Trigger(back, () => selection.SetActive(false), p_view.ActivateNavContext);
-            GameObject next = NavButton("Next", tracks, () => { tracks.gameObject.SetActive(false); car.SetActive(true); });
+            // Next goes on only with a race of the open city chosen.
+            GameObject next = NavButton("Next", tracks, () =>
+            {
+                if (StaticData.Race != null && tracks.GetComponentsInChildren<RaceComponent>().Any(r => r.race == StaticData.Race))
+                {
+                    tracks.gameObject.SetActive(false);
+                    car.SetActive(true);
+                }
+            });
             List<UINavControl> bottom = new List<UINavControl> { back.GetComponent<UINavControl>(), next.GetComponent<UINavControl>() };
             Wire(selection.GetComponent<RaceSelectionView>(), "m_trackGroups", new List<RaceSelectionComponent>
             {

@@ -19,7 +19,7 @@ namespace Host
             { "obb_check", ObbCheck },
             { "easter_egg", EasterEgg },
             { "map", Map },
-            { "game", Game },
+            { "game", FirstRace },
         };
 
         public static void Register()

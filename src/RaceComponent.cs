@@ -71,15 +71,22 @@ public class RaceComponent : MonoBehaviour, IMapRaceComponent<RaceSelectionCompo
             m_bestInfo.SetBestInformation(playerRace != null ? playerRace.BestPosition : 0, playerRace != null ? playerRace.BestTime : 0);
         }
 
+        // Only a race the profile holds, one the player has reached, can be picked.
+        Toggle toggle = RaceButton != null ? RaceButton.GetComponent<Toggle>() : null;
+        if (toggle != null)
+        {
+            toggle.interactable = playerRace != null;
+        }
+
         SetupFacebookLeaderboard();
     }
 
     /// <summary>
-    /// Called by the race button: the race becomes the one to play.
+    /// Called by the race button: the race becomes the one to play, once the player has reached it.
     /// </summary>
     public void OnRaceClick()
     {
-        if (m_selection != null && race != null)
+        if (m_selection != null && race != null && PlayerItemContainer.Instance.HasPlayerItem(race.ItemId))
         {
             m_selection.OnSelectRace(race);
         }

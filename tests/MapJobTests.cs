@@ -64,13 +64,13 @@ namespace Game.Tests
 
             Click(c_california + "city_1/city_button_select");
             Assert.Contains("\"San Francisco 3\"  (" + c_tracks + "ThreeRaces/Race3/Name)", Player.Screen());
-            Click(c_tracks + "ThreeRaces/Race2");
+            Click(c_tracks + "ThreeRaces/Race1");
             Click(c_tracks + "Next");
             Assert.Contains("\"Cruiser\"  (" + c_cars + "Name)", Player.Screen());
             Click(c_cars + "Race", 0.2f);
 
             Assert.Equal(StaticData.Race.ItemId, Application.loadedLevelName);
-            Assert.Equal("san_francisco_02", StaticData.Race.ItemId);
+            Assert.Equal("san_francisco_01", StaticData.Race.ItemId);
             Assert.Equal("cruiser", UserProfilePersistence.Instance.GetLastChosenCar());
         }
 
@@ -78,8 +78,8 @@ namespace Game.Tests
         public void TheCarSelectionBrowsesTheCarsWithTheirStatsAndALockedCarCannotRace()
         {
             StartMap();
-            Click(c_california + "city_2/city_button_select");
-            Click(c_tracks + "TwoRaces/Race1");
+            Click(c_california + "city_1/city_button_select");
+            Click(c_tracks + "ThreeRaces/Race1");
             Click(c_tracks + "Next");
             Assert.Contains("\"Medium\"  (" + c_cars + "Stats/Nitro/Value)", Player.Screen());
             Assert.Null(Player.Find(c_cars + "Previous"));
@@ -102,6 +102,7 @@ namespace Game.Tests
             UserProfilePersistence.Instance.AddPlayerUpgradeToUserProfile(new PlayerUpgrade(GameItemContainer.Instance.GetGameItem<Upgrade>("nitro")), true);
             StartMap();
             Click(c_california + "city_1/city_button_select");
+            Click(c_tracks + "ThreeRaces/Race1");
             Click(c_tracks + "Next");
             Assert.Contains("\"High\"  (" + c_cars + "Stats/Nitro/Value)", Player.Screen());
 
@@ -115,14 +116,13 @@ namespace Game.Tests
         public void ThePadAndTheKeysMoveTheSelectionAndConfirmThroughCityRaceAndCar()
         {
             StartMap();
-            Nav("pad:DPadRight");
             Nav("Return");
-            Assert.Contains("\"Sequoia National Park 2\"", Player.Screen());
+            Assert.Contains("\"San Francisco 3\"", Player.Screen());
 
-            Nav("pad:DPadRight");
             Nav("pad:Action1");
-            Assert.Contains("[x] " + c_tracks + "TwoRaces/Race2", Player.Screen());
+            Assert.Contains("[x] " + c_tracks + "ThreeRaces/Race1", Player.Screen());
             Nav("DownArrow");
+            Nav("RightArrow");
             Nav("pad:Action1");
             Assert.Contains("\"Cruiser\"  (" + c_cars + "Name)", Player.Screen());
 
@@ -132,7 +132,7 @@ namespace Game.Tests
             Nav("pad:Action1");
             Player.Run(0.2f);
             Assert.Equal(StaticData.Race.ItemId, Application.loadedLevelName);
-            Assert.Equal("sequoia_national_park_02", StaticData.Race.ItemId);
+            Assert.Equal("san_francisco_01", StaticData.Race.ItemId);
         }
 
         [Fact]
@@ -221,12 +221,38 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ABonusCitysContractRaceIsChosenAsItsPanelOpens()
+        public void ABonusCityOpensAtItsTokenCostAndItsContractRaceIsChosenAsItsPanelOpens()
         {
+            StartMap();
+            Assert.Null(Player.Find(c_california + "bonus_1/city_button_select"));
+
+            PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>("san_francisco_01").TokensCollected = 60;
             StartMap();
             Click(c_california + "bonus_1/city_button_select");
             Assert.Contains("\"Contract race\"  (" + c_tracks + "Bonus/Race1/Name)", Player.Screen());
             Assert.Equal("death_valley", StaticData.Race.ItemId);
+        }
+
+        [Fact]
+        public void ARaceNotYetReachedCannotBePicked()
+        {
+            StartMap();
+            Click(c_california + "city_1/city_button_select");
+            Click(c_tracks + "ThreeRaces/Race2");
+            Assert.Contains("[ ] " + c_tracks + "ThreeRaces/Race2", Player.Screen());
+            Assert.Null(StaticData.Race);
+        }
+
+        [Fact]
+        public void NextGoesOnOnlyWithARaceOfTheOpenCityChosen()
+        {
+            StartMap();
+            Click(c_california + "city_1/city_button_select");
+            Click(c_tracks + "ThreeRaces/Race1");
+            Click(c_california + "city_2/city_button_select");
+            Click(c_tracks + "Next");
+            Assert.Null(Player.Find(c_cars + "Race"));
+            Assert.Contains("[button] " + c_tracks + "Next", Player.Screen());
         }
 
         #endregion

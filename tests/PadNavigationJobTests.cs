@@ -111,7 +111,7 @@ namespace Game.Tests
             Assert.Contains("\"0\"  (IngameUI/ResultsAndRewards/Rewards/Total)", Player.Screen());
             Nav("pad:Action1");
             Assert.Contains("\"" + game.RemainingFuel + "\"  (IngameUI/ResultsAndRewards/Rewards/Total)", Player.Screen());
-            Assert.Equal("game", Application.loadedLevelName);
+            Assert.Equal(StaticData.Race.ItemId, Application.loadedLevelName);
             Nav("pad:Action1");
             Player.Run(1f);
             Assert.Equal("map", Application.loadedLevelName);

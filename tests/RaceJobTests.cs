@@ -124,7 +124,7 @@ namespace Game.Tests
         public void TheRaceCountsDownThenHoldingUpDrivesTheLapsToTheResultsAndBackToTheMap()
         {
             Player.Register("map", () => new GameObject("WorldMap"));
-            Launcher.Start("game");
+            Launcher.Start("san_francisco_01");
             Player.Run(2.5f);
             Assert.Contains("\"3\"  (IngameUI/HUD/Countdown)", Player.Screen());
             Assert.Contains("\"12th\"  (IngameUI/HUD/Position)", Player.Screen());
@@ -243,8 +243,9 @@ namespace Game.Tests
         public void RetryFromThePauseMenuStartsTheSameRaceAgainFromTheGrid()
         {
             Launcher.Start("game");
-            string race = StaticData.Race.ItemId;
             Player.Run(5.2f);
+            string race = StaticData.Race.ItemId;
+            Assert.Equal("tutorial", race);
             Player.Press("UpArrow", 3f);
             Player.Press("Escape");
             Player.Click("IngameUI/Pause/Retry");
