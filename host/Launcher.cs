@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using com.branevia.retroracers.model.item.game.race;
 using UnityEngine;
 using UnityEngine.StandIn;
 
@@ -8,10 +9,23 @@ namespace Host
     /// <summary>Plays the engine's part in starting the game: registers the scenes and loads the first one.</summary>
     public static class Launcher
     {
-        /// <summary>Starts a scene; a component type named by p_add is put on its own object in that first scene.</summary>
+        /// <summary>
+        /// Starts a scene; a component type named by p_add is put on its own object in that first scene. An unknown scene or
+        /// type, or a race of a city the full game's purchase locks (as the map's F2PManager would), is refused.
+        /// </summary>
         public static void Start(string p_scene = "title", string p_add = null)
         {
             Scenes.Register();
+            Action build = Scenes.Builder(p_scene);
+            if (build == null)
+            {
+                throw new ArgumentException("No scene named " + p_scene);
+            }
+            Race race = GameItemContainer.Instance.GetGameItem<Race>(p_scene);
+            if (race != null && !UserProfilePersistence.Instance.IsGameUnlocked() && !Scenes.FreeCities().Contains(race.CityId))
+            {
+                throw new ArgumentException("The race " + p_scene + " is locked: its city is in the full game, which is not bought");
+            }
             if (p_add != null)
             {
                 Type type = typeof(ActionExtensionMethods).Assembly.GetTypes().FirstOrDefault(t => t.Name == p_add || t.FullName == p_add);
@@ -19,7 +33,6 @@ namespace Host
                 {
                     throw new ArgumentException("No component type named " + p_add);
                 }
-                Action build = Scenes.Builder(p_scene);
                 Player.Register(p_scene, () =>
                 {
                     build();

@@ -37,7 +37,16 @@ namespace Host
             {
                 Console.Error.WriteLine("The leaderboard server could not start: " + e.Message);
             }
-            Launcher.Start(scene, add);
+            try
+            {
+                Launcher.Start(scene, add);
+            }
+            catch (ArgumentException e)
+            {
+                Console.Error.WriteLine(e.Message);
+                server?.Stop();
+                return 2;
+            }
             Run(Console.In, Console.Out);
             server?.Stop();
             return 0;

@@ -40,7 +40,7 @@ namespace Host
             }
             // The purchase's free cities; the purchase pop-up (menus) wires its m_callTrigger and the cities' Unlock buttons.
             Component f2p = Add("F2P", canvas.transform, typeof(RRMap).Assembly.GetType("F2PManager")).GetComponents<Component>().Last();
-            Wire(f2p, "m_freeCities", GameItemContainer.Instance.GetItemsOfType<Cup>()[0].CityIds.ToList());
+            Wire(f2p, "m_freeCities", FreeCities());
 
             Transform hud = Add("Hud", canvas.transform, typeof(MapHudView)).transform;
             Text tokens = AddText("Tokens", hud, string.Empty);
@@ -117,6 +117,12 @@ namespace Host
         }
 
         /// <summary>A city's button on its cup's page: name, races done, the button that opens its races, and the purchase's unlock button.</summary>
+        /// <summary>F2PManager's free list: the cities of the first cup, open without the full game.</summary>
+        public static List<string> FreeCities()
+        {
+            return GameItemContainer.Instance.GetItemsOfType<Cup>()[0].CityIds.ToList();
+        }
+
         private static void CityButton(Transform p_cup, string p_cityId, int p_number)
         {
             GameObject go = New(p_cityId, p_cup, typeof(CityButtonComponent));

@@ -34,10 +34,10 @@ namespace Host
             }
         }
 
-        /// <summary>The scene's builder; an empty scene for one the game has not built yet.</summary>
+        /// <summary>The scene's builder, a race's by its id; null for a scene the game has not built.</summary>
         public static Action Builder(string p_scene)
         {
-            return s_builders.TryGetValue(p_scene, out Action builder) ? builder : () => { };
+            return s_builders.TryGetValue(p_scene, out Action builder) ? builder : GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.race.Race>(p_scene) != null ? Game : null;
         }
 
         /// <summary>An object with the components, under the parent, its scene references filled with placeholders.</summary>

@@ -209,6 +209,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStartOfAFullGameRaceIsRefusedUntilBoughtAsAreUnknownScenesAndTypes()
+        {
+            Assert.Throws<System.ArgumentException>(() => Launcher.Start("niteroi_01"));
+            Assert.Throws<System.ArgumentException>(() => Launcher.Start("sequoia_01"));
+            Assert.Throws<System.ArgumentException>(() => Launcher.Start("title", "NoSuchType"));
+            Assert.Equal(string.Empty, Application.loadedLevelName);
+
+            UserProfilePersistence.Instance.SetUnlockedFullGame(true, UserProfile.UnlockMode.MobileUnlock);
+            Launcher.Start("niteroi_01");
+            Assert.Equal("niteroi_01", Application.loadedLevelName);
+        }
+
+        [Fact]
         public void ResetDataErasesTheProgressAndGoesBackToTheTitle()
         {
             OpenSecondCup();
