@@ -29,6 +29,7 @@ namespace Host
             UIInitializer initializer = Add("UIInitializer", null, typeof(UIInitializer)).GetComponent<UIInitializer>();
             Add("EventSystem", null, typeof(EventSystem));
             Add("Localization", null, typeof(LocalizationInitializer));
+            Add("Audio", null, typeof(AudioManager));
             GameObject canvas = Add("Canvas", null, typeof(RRMap), typeof(RRScene));
             foreach (Race race in GameItemContainer.Instance.GetItemsOfType<Race>())
             {

@@ -70,6 +70,7 @@ namespace Host
         {
             Add("EventSystem", null, typeof(EventSystem));
             Add("Localization", null, typeof(LocalizationInitializer));
+            Add("Audio", null, typeof(AudioManager));
             Add("Telemetry", null, typeof(TelemetryManager));
             Add("AppPause", null, typeof(AppPauseChecker));
             Transform canvas = Add("Canvas", null).transform;

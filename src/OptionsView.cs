@@ -81,9 +81,13 @@ public class OptionsView : MonoBehaviour
         UserProfilePersistence.Instance.CommitProfile();
     }
 
+    /// <summary>
+    /// Closing the options stores the choices made in them.
+    /// </summary>
     private void OnDisable()
     {
         FacebookManager.Instance.OnLogin -= OnFacebookLogin;
+        UserProfilePersistence.Instance.CommitProfile();
     }
 
     private void SetSpeechButton()

@@ -52,13 +52,15 @@ namespace Game.Tests
         #region Jobs
 
         [Fact]
-        public void OptionsSwitchMusicEffectsAndSpeechAndShowTheSavedStateWhenReopened()
+        public void OptionsSwitchMusicEffectsAndSpeechAndShowTheStateStoredOnClosingAfterAQuit()
         {
             StartMap();
             Click("Canvas/OptionsButton", "Canvas/Options/Music/On", "Canvas/Options/SFX/On", "Canvas/Options/Speech/On", "Canvas/Options/Back");
             Assert.False(AudioManager.MusicOn);
             Assert.False(AudioManager.SFXOn);
 
+            Relaunch();
+            StartMap();
             Click("Canvas/OptionsButton");
             string screen = Player.Screen();
             Assert.Contains("\"Music\"  (Canvas/Options/Music)", screen);
@@ -206,6 +208,16 @@ namespace Game.Tests
             Assert.Equal("map", Application.loadedLevelName);
             Assert.NotNull(Player.Find("Canvas/Options/Title"));
             Assert.Equal("en", TextLocalization.CurrentLanguage);
+        }
+
+        [Fact]
+        public void EffectsLeftOffPlayNoSoundFromTheStart()
+        {
+            UserProfilePersistence.Instance.SetSFX(false);
+            UserProfilePersistence.Instance.SaveCurrent();
+            StartMap();
+            Assert.NotNull(Player.Find("Canvas/Modal/Popup/Ok"));
+            Assert.DoesNotContain(Player.Log, l => l.StartsWith("[DoctorAudio] Play"));
         }
 
         [Fact]

@@ -152,6 +152,7 @@ namespace UnityEngine.StandIn
             GooglePlayGames.PlayGamesPlatform.Reset();
             Facebook.Unity.FB.Reset();
             VoxelBusters.NativePlugins.Billing.Reset();
+            Branevia.DoctorAudio.DoctorAudio.Reset();
             Debug.s_lines.Clear();
             Random.seed = 0;
         }
