@@ -85,7 +85,7 @@ namespace Host
             Wire(hud, "m_fuelText", AddText("Fuel", hud.transform, string.Empty));
             Wire(hud, "m_countdownText", AddText("Countdown", hud.transform, string.Empty));
             GameObject outOfFuel = Hidden(Add("OutOfFuel", hud.transform));
-            AddText("Text", outOfFuel.transform, "OUT OF FUEL");
+            MenuLabel("Text", outOfFuel.transform, "out_of_fuel");
             NavContext(outOfFuel, UINavContextId.OutOfFuel, MapButton(outOfFuel.transform), "Map");
             Wire(hud, "m_outOfFuel", outOfFuel);
             GameObject nitro = Add("Nitro", hud.transform, typeof(Button));
@@ -109,7 +109,7 @@ namespace Host
             Show(speech, true);
 
             PauseView pauseView = View<PauseView>(UIManager.ViewPath.Pause, ui);
-            AddText("Title", pauseView.transform, "PAUSED");
+            MenuLabel("Title", pauseView.transform, "paused");
             GameObject resume = Add("Resume", pauseView.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl));
             Trigger(resume, pauseView.OnResumeClick, () => hudContext.RequestContextChange(UINavContextId.Hud));
             Click(pauseView.transform, "Retry", pauseView.OnRetryClick);
@@ -130,28 +130,28 @@ namespace Host
             Show(confirmation, false);
 
             ControlsView controls = View<ControlsView>(UIManager.ViewPath.Controls, ui);
-            AddText("Keys", controls.transform, "ACCELERATE UP  STEER LEFT/RIGHT  NITRO BUTTON  PAUSE ESC");
+            MenuLabel("Keys", controls.transform, "controls_keys");
             Click(controls.transform, "Back", () => controls.gameObject.SetActive(false));
             InputSelection(controls);
             Show(controls, false);
 
             ResultsRewardsView results = View<ResultsRewardsView>("ResultsAndRewards", ui);
-            AddText("Title", results.transform, "RESULTS");
+            MenuLabel("Title", results.transform, "results");
             RewardsComponent rewards = Add("Rewards", results.transform, typeof(RewardsComponent)).GetComponent<RewardsComponent>();
             foreach (string name in new[] { "PositionPrize", "Coins", "Fuel", "Total" })
             {
-                AddText(name + "Label", rewards.transform, name == "PositionPrize" ? "POSITION" : name.ToUpperInvariant());
+                MenuLabel(name + "Label", rewards.transform, name == "PositionPrize" ? "results_position" : "results_" + name.ToLowerInvariant());
                 Wire(rewards, "m_" + char.ToLowerInvariant(name[0]) + name.Substring(1) + "Text", AddText(name, rewards.transform, "0"));
             }
-            Wire(rewards, "m_newRecord", Hidden(AddText("NewRecord", rewards.transform, "NEW RECORD").gameObject));
+            Wire(rewards, "m_newRecord", Hidden(MenuLabel("NewRecord", rewards.transform, "new_record").gameObject));
             Wire(results, "m_rewardsComponent", rewards);
-            AddText("TokensLabel", results.transform, "TOKENS");
+            MenuLabel("TokensLabel", results.transform, "tokens");
             Wire(results, "m_tokensText", AddText("Tokens", results.transform, string.Empty));
             GameObject resultsMap = MapButton(results.transform);
             Click(results.transform, "Facebook", results.OnFacebookClick);
             Animation shareIn = results.gameObject.AddComponent<Animation>();
             Click(results.transform, "Share", () => RRApplication.Instance.UI.ResultsRewards.OnShareClick(shareIn));
-            Wire(results, "m_shareBaloon", Hidden(AddText("ShareBalloon", results.transform, "SHARE YOUR WIN").gameObject));
+            Wire(results, "m_shareBaloon", Hidden(MenuLabel("ShareBalloon", results.transform, "share_your_win").gameObject));
             Trigger(Add("_call_results_after_share", ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => results.SetShareBaloonVisibility(false));
             Wire(results, "m_carRewards", CarRewards(results.transform));
             // The map button's first press skips the rewards' counting; the next passes through to the context, which goes to the map.

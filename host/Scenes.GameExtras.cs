@@ -46,7 +46,7 @@ namespace Host
         private static void TutorialTriggers(GameObject p_app, Transform p_ui)
         {
             p_app.GetComponent<RaceDataManager>().Data.NumberOfLaps = 1;
-            GameObject hint = Hidden(AddText("TutorialHint", p_ui, "HITTING A CAR COSTS FUEL").gameObject);
+            GameObject hint = Hidden(MenuLabel("TutorialHint", p_ui, "tutorial_hint").gameObject);
             Trigger(Add("hint_in_call", p_ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => hint.SetActive(true));
             Trigger(Add("hint_out_call", p_ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => hint.SetActive(false));
             TutorialCollisionDetector detector = TutorialTrigger(p_app, 0.1f).AddComponent<TutorialCollisionDetector>();

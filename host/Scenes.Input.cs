@@ -11,17 +11,17 @@ namespace Host
 {
     public static partial class Scenes
     {
-        /// <summary>The view's toggle of each scheme (its field, name and label), in the order on screen; the TV remotes' are hidden on this device.</summary>
+        /// <summary>The view's toggle of each scheme (its field, name and label's key), in the order on screen; the TV remotes' are hidden on this device.</summary>
         private static readonly string[,] s_inputSchemes =
         {
-            { "m_controllerInputToggle", "Controller", "CONTROLLER" },
-            { "m_classic1InputToggle", "Classic1", "CLASSIC 1" },
-            { "m_classic2InputToggle", "Classic2", "CLASSIC 2" },
-            { "m_autoAccel1InputToggle", "AutoAccelerate1", "AUTO ACCELERATE 1" },
-            { "m_autoAccel2InputToggle", "AutoAccelerate2", "AUTO ACCELERATE 2" },
-            { "m_autoAccel3InputToggle", "AutoAccelerate3", "AUTO ACCELERATE 3" },
-            { "m_tilt1InputToggle", "Tilt1", "TILT 1" },
-            { "m_tilt2InputToggle", "Tilt2", "TILT 2" },
+            { "m_controllerInputToggle", "Controller", "input_controller" },
+            { "m_classic1InputToggle", "Classic1", "input_classic_1" },
+            { "m_classic2InputToggle", "Classic2", "input_classic_2" },
+            { "m_autoAccel1InputToggle", "AutoAccelerate1", "input_auto_accelerate_1" },
+            { "m_autoAccel2InputToggle", "AutoAccelerate2", "input_auto_accelerate_2" },
+            { "m_autoAccel3InputToggle", "AutoAccelerate3", "input_auto_accelerate_3" },
+            { "m_tilt1InputToggle", "Tilt1", "input_tilt_1" },
+            { "m_tilt2InputToggle", "Tilt2", "input_tilt_2" },
             { "m_autoAccel1AndroidTVInputToggle", "AndroidRemoteAutoAccelerate1", null },
             { "m_autoAccel2AndroidTVInputToggle", "AndroidRemoteAutoAccelerate2", null },
             { "m_classic1AndroidTVInputToggle", "AndroidRemoteClassic1", null },
@@ -37,7 +37,7 @@ namespace Host
         private static void InputSelection(ControlsView p_controls)
         {
             GameObject go = Add("InputSelection", p_controls.transform, typeof(ToggleGroup));
-            AddText("Title", go.transform, "CHOOSE YOUR CONTROLS");
+            MenuLabel("Title", go.transform, "choose_your_controls");
             ScrollRect scroll = Add("Schemes", go.transform, typeof(RectTransform), typeof(ScrollRect)).GetComponent<ScrollRect>();
             scroll.content = (RectTransform)Add("Content", scroll.transform, typeof(RectTransform)).transform;
             InputSelectionView view = go.AddComponent<InputSelectionView>();
@@ -52,17 +52,17 @@ namespace Host
                 toggle.SetActive(s_inputSchemes[i, 2] != null);
                 if (toggle.activeSelf)
                 {
-                    AddText("Label", toggle.transform, s_inputSchemes[i, 2]);
+                    MenuLabel("Label", toggle.transform, s_inputSchemes[i, 2]);
                     schemes.Add(toggle.GetComponent<UINavControl>());
                 }
             }
             Transform controller = scroll.content.Find("Controller");
-            Wire(view, "m_controllerOnHeader", AddText("PadReady", controller, "PAD READY").gameObject);
-            Wire(view, "m_controllerOffHeader", Hidden(AddText("NoPad", controller, "CONNECT A PAD").gameObject));
+            Wire(view, "m_controllerOnHeader", MenuLabel("PadReady", controller, "pad_ready").gameObject);
+            Wire(view, "m_controllerOffHeader", Hidden(MenuLabel("NoPad", controller, "connect_a_pad").gameObject));
             Transform pad = Add("PadButtons", controller).transform;
-            AddText("Accelerate", pad, "ACCELERATE");
+            MenuLabel("Accelerate", pad, "accelerate");
             PadIcons(pad, PS4IconHelper.PS4Icon.X, PS4IconHelper.PS4Icon.R1, PS4IconHelper.PS4Icon.R2);
-            AddText("Nitro", pad, "NITRO");
+            MenuLabel("Nitro", pad, "nitro");
             PadIcons(pad, PS4IconHelper.PS4Icon.Circle, PS4IconHelper.PS4Icon.Square);
 
             GameObject back = p_controls.transform.Find("Back").gameObject;

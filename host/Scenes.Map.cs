@@ -53,7 +53,7 @@ namespace Host
             title.GetComponent<Animation>().AddClip(new AnimationClip("title_in", 0.3f), "title_in");
             Transform blocked = New("CupLocked", map, typeof(Animation), typeof(UIAnimationComponent)).transform;
             blocked.GetComponent<Animation>().AddClip(new AnimationClip("pop_up_in", 0.3f), "pop_up_in");
-            AddText("Label", blocked, "TOKENS TO UNLOCK");
+            MenuLabel("Label", blocked, "tokens_to_unlock");
             blocked.gameObject.SetActive(false);
             Animator animator = New("Transition", map, typeof(Animator), typeof(MapTransitionAnimatorEventListener)).GetComponent<Animator>();
             animator.AddTriggerClip("Animated Transition", new AnimationClip("cup_transition", 1f), "FinishedTransition");
@@ -117,13 +117,13 @@ namespace Host
             MapMenus(canvas.transform);
         }
 
-        /// <summary>A city's button on its cup's page: name, races done, the button that opens its races, and the purchase's unlock button.</summary>
         /// <summary>F2PManager's free list: the cities of the first cup, open without the full game.</summary>
         public static List<string> FreeCities()
         {
             return GameItemContainer.Instance.GetItemsOfType<Cup>()[0].CityIds.ToList();
         }
 
+        /// <summary>A city's button on its cup's page: name, races done, the button that opens its races, and the purchase's unlock button.</summary>
         private static void CityButton(Transform p_cup, string p_cityId, int p_number)
         {
             GameObject go = New(p_cityId, p_cup, typeof(CityButtonComponent));
@@ -142,7 +142,7 @@ namespace Host
             Wire(city, "m_f2pUnlockButton", unlock);
             Wire(city, "m_f2pUnlockControl", unlock.GetComponent<UINavControl>());
             GameObject lockedBonus = New("LockedBonus", go.transform);
-            AddText("Label", lockedBonus.transform, "TOKENS TO UNLOCK");
+            MenuLabel("Label", lockedBonus.transform, "tokens_to_unlock");
             Wire(city, "m_txtLockedBonusAmount", AddText("Tokens", lockedBonus.transform, string.Empty));
             lockedBonus.SetActive(false);
             Wire(city, "m_lockedBonus", Group(lockedBonus, null, select));
@@ -260,7 +260,7 @@ namespace Host
             ScrollRectSnap snap = cars.GetComponent<ScrollRectSnap>();
             snap.OnSnapTargetChange.AddListener(view.OnSnapChange);
             GameObject locked = New("Locked", go.transform);
-            AddText("Label", locked.transform, "LOCKED");
+            MenuLabel("Label", locked.transform, "locked");
             Wire(view, "m_carsParent", content);
             Wire(view, "m_carScrollRect", cars.GetComponent<ScrollRect>());
             Wire(view, "m_carBlockedGO", locked);
@@ -311,7 +311,7 @@ namespace Host
             CarStatsElement element = (CarStatsElement)New(p_name, p_stats, p_type).GetComponent(p_type);
             Wire(element, "Type", (UpgradeType)p_upgradeType);
             Wire(element, "MinMax", p_minMax);
-            AddText("Label", element.transform, p_name.ToUpperInvariant());
+            MenuLabel("Label", element.transform, "stat_" + p_name.ToLowerInvariant());
             Wire(element, "m_txtInfo", AddText("Value", element.transform, string.Empty));
             Wire(element, "m_txtSelectedUpgradePercentage", AddText("Upgrade", element.transform, string.Empty));
             return element;

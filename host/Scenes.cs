@@ -89,7 +89,7 @@ namespace Host
 
         private static void Loading()
         {
-            AddText("Loading", Add("Canvas", null).transform, "LOADING...");
+            MenuLabel("Loading", Add("Canvas", null).transform, "loading");
         }
     }
 }

@@ -2,13 +2,18 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the localized text of a key on the Text of the same object.
+/// Shows the localized text of a key on the Text of the same object, from its start and each time it is shown.
 /// </summary>
 public class TextLocalize : MonoBehaviour
 {
     public string key;
 
     private void Start()
+    {
+        OnLocalize();
+    }
+
+    private void OnEnable()
     {
         OnLocalize();
     }

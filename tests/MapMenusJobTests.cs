@@ -221,6 +221,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AKeyALanguageLacksReadsAsInEnglish()
+        {
+            TextLocalization.SelectLanguage("fr");
+            Assert.Equal("Cruiser", TextLocalization.Localize("cruiser_name"));
+            Assert.Equal("Langue", TextLocalization.Localize("options_language"));
+            Assert.Equal("no_such_key", TextLocalization.Localize("no_such_key"));
+            TextLocalization.SelectLanguage("en");
+        }
+
+        [Fact]
         public void AStartOfAFullGameRaceIsRefusedUntilBoughtAsAreUnknownScenesAndTypes()
         {
             Assert.Throws<System.ArgumentException>(() => Launcher.Start("niteroi_01"));
