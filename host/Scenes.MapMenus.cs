@@ -39,10 +39,10 @@ namespace Host
             PromoPopup promo = Add("Promo", p_canvas, typeof(PromoPopup), typeof(RawImage), typeof(Animator)).GetComponent<PromoPopup>();
             promo.TargetRawImage = promo.GetComponent<RawImage>();
             promo.TargetAnimator = promo.GetComponent<Animator>();
-            MenuClick(Add("Banner", promo.transform, typeof(Button), typeof(UINavControl)), promo.Activate);
-            MenuClick(Add("Close", promo.transform, typeof(Button), typeof(UINavControl)), promo.Hide);
-            // The pad reaches the promo's buttons in their own row, above the HUD's.
-            table.Insert(0, new WorldMapView.NavControlRow { m_value = NavRow(promo.transform, "Banner Close") });
+            GameObject banner = MenuClick(Add("Banner", promo.transform, typeof(Button), typeof(UINavControl)), promo.Activate);
+            promo.TargetAnimator.AddBoolShown(promo.TargetAnimatorShowParameter, banner, MenuClick(Add("Close", promo.transform, typeof(Button), typeof(UINavControl)), promo.Hide));
+            // The pad reaches the promo's buttons, while it is shown, at the end of the HUD's row.
+            table[0].m_value.AddRange(NavRow(promo.transform, "Banner Close"));
             Fonts();
             FriendsTimes(map.RaceSelection.transform);
         }

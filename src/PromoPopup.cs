@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using Branevia.hcapi;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
@@ -31,8 +32,8 @@ public class PromoPopup : MonoBehaviour
         public PromoData[] PromoDatas = new PromoData[0];
     }
 
-    const string BasePromoPath = "http://203.0.113.10/promo/";
-    const string PromoDataPath = "http://203.0.113.10/promo/promo_data.json";
+    static string BasePromoPath { get { return GoogleCloudSettingsProvider.Settings.Url + "/promo/"; } }
+    static string PromoDataPath { get { return BasePromoPath + "promo_data.json"; } }
 
     public RawImage TargetRawImage;
     public Animator TargetAnimator;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using LeaderboardServerStandIn;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -12,6 +13,7 @@ namespace Game.Tests
     public abstract class GameTest : IDisposable
     {
         protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        private LeaderboardServer m_server;
 
         protected GameTest()
         {
@@ -48,8 +50,20 @@ namespace Game.Tests
             ForgetSingletons();
         }
 
+        /// <summary>A promo in the data folder's promo/, its data and a 256 pixel wide spring.png, served at the settings' address.</summary>
+        protected void ServePromo(string p_promoData)
+        {
+            string promo = Path.Combine(DataDir, "promo");
+            Directory.CreateDirectory(promo);
+            File.WriteAllText(Path.Combine(promo, "promo_data.json"), p_promoData);
+            File.WriteAllBytes(Path.Combine(promo, "spring.png"), new byte[24] { 0x89, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 1, 0, 0, 0, 0, 64 });
+            m_server = LeaderboardServer.Start(0);
+            Environment.SetEnvironmentVariable("LEADERBOARD_PORT", m_server.Port.ToString());
+        }
+
         public void Dispose()
         {
+            m_server?.Stop();
             Player.Reset();
             Directory.Delete(DataDir, true);
         }

@@ -136,15 +136,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStartPromoFromTheContentServerShowsItsBannerOnceAndOpensItsLink()
+        public void TheStartPromoServedFromTheDataFolderShowsItsBannerOnceAndOpensItsLink()
         {
-            string promo = System.IO.Path.Combine(DataDir, "web", "203.0.113.10", "promo");
-            System.IO.Directory.CreateDirectory(promo);
-            System.IO.File.WriteAllText(System.IO.Path.Combine(promo, "promo_data.json"),
-                "{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"},{\"Image\":\"city.png\",\"Event\":\"city_9\"}]}");
-            byte[] png = new byte[24] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 0, 64 };
-            System.IO.File.WriteAllBytes(System.IO.Path.Combine(promo, "spring.png"), png);
-
+            ServePromo("{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"},{\"Image\":\"city.png\",\"Event\":\"city_9\"}]}");
             StartMap();
             RawImage banner = Player.Find("Canvas/Promo").GetComponent<RawImage>();
             for (int frames = 0; banner.texture == null && frames < 200; frames++)
@@ -155,10 +149,12 @@ namespace Game.Tests
             Assert.Equal(256, banner.texture.width);
             Click("Canvas/Promo/Banner");
             Assert.Contains("[Application] Open URL: https://example.org/spring", Player.Log);
+            Assert.Null(Player.Find("Canvas/Promo/Close"));
 
             Relaunch();
             StartMap();
             Assert.DoesNotContain(Player.Log, l => l.Contains("spring.png"));
+            Assert.Null(Player.Find("Canvas/Promo/Banner"));
         }
 
         [Fact]

@@ -62,12 +62,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePadOpensTheEventBannersRaceFromTheHudRowAndTheServedPromosLinkFromTheRowAbove()
+        public void ThePadOpensTheEventBannersRaceAndPastItTheServedPromosLinkFromTheHudRow()
         {
-            string promo = System.IO.Path.Combine(DataDir, "web", "203.0.113.10", "promo");
-            System.IO.Directory.CreateDirectory(promo);
-            System.IO.File.WriteAllText(System.IO.Path.Combine(promo, "promo_data.json"), "{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"}]}");
-            System.IO.File.WriteAllBytes(System.IO.Path.Combine(promo, "spring.png"), new byte[24] { 0x89, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 1, 0, 0, 0, 0, 64 });
+            ServePromo("{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"}]}");
             PlayerItemValidator.Validate();
             UserProfilePersistence.Instance.SetSeenUnlockAnimation();
             UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FinishedTutorialRace);
@@ -85,8 +82,7 @@ namespace Game.Tests
             Assert.Contains("\"Chinese New Year\"  (Canvas/WorldMap/RaceSelection/Tracks/Event/Race1/Name)", Player.Screen());
             Nav("pad:Action2");
             Assert.DoesNotContain("Canvas/WorldMap/RaceSelection/", Player.Screen());
-            Nav("pad:DPadLeft", 3);
-            Nav("pad:DPadUp");
+            Nav("pad:DPadRight");
             Nav("pad:Action1");
             Assert.Contains("[Application] Open URL: https://example.org/spring", Player.Log);
         }

@@ -1,4 +1,5 @@
-// Stand-in for the game's leaderboard server (behind Branevia.hcapi): race times kept in memory, served over HTTP on 127.0.0.1.
+// Stand-in for the game's web servers, over HTTP on 127.0.0.1: the leaderboard (behind Branevia.hcapi), race times kept in memory,
+// and the promo's content, the files of the data folder's promo/.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,11 +15,12 @@ namespace LeaderboardServerStandIn
 {
     /// <summary>
     /// POST /scores with a SetScoreRequest JSON keeps the best (lowest) time per track and facebook id;
-    /// GET /scores?track=ID answers that track's times, best first.
+    /// GET /scores?track=ID answers that track's times, best first; GET /promo/NAME answers the file promo/NAME of the data folder.
     /// </summary>
     public sealed class LeaderboardServer
     {
         private const string SCORES_PATH = "/scores";
+        private const string PROMO_PATH = "/promo/";
 
         private readonly HttpListener m_listener;
         private readonly Thread m_thread;
@@ -104,6 +106,13 @@ namespace LeaderboardServerStandIn
         private void Respond(HttpListenerContext p_context)
         {
             HttpListenerRequest request = p_context.Request;
+            if (request.Url.AbsolutePath.StartsWith(PROMO_PATH))
+            {
+                string path = Path.Combine(UnityEngine.Application.persistentDataPath, "promo", Path.GetFileName(request.Url.AbsolutePath));
+                bool found = File.Exists(path);
+                Send(p_context, found ? 200 : 404, found ? File.ReadAllBytes(path) : new byte[0], "application/octet-stream");
+                return;
+            }
             int status;
             JsonObject answer;
             if (request.Url.AbsolutePath != SCORES_PATH)
@@ -130,11 +139,15 @@ namespace LeaderboardServerStandIn
                 answer = Message(false, "method not allowed: " + request.HttpMethod);
             }
 
-            byte[] data = Encoding.UTF8.GetBytes(answer.ToJsonString());
-            p_context.Response.StatusCode = status;
-            p_context.Response.ContentType = "application/json";
-            p_context.Response.ContentLength64 = data.Length;
-            p_context.Response.OutputStream.Write(data, 0, data.Length);
+            Send(p_context, status, Encoding.UTF8.GetBytes(answer.ToJsonString()), "application/json");
+        }
+
+        private static void Send(HttpListenerContext p_context, int p_status, byte[] p_data, string p_type)
+        {
+            p_context.Response.StatusCode = p_status;
+            p_context.Response.ContentType = p_type;
+            p_context.Response.ContentLength64 = p_data.Length;
+            p_context.Response.OutputStream.Write(p_data, 0, p_data.Length);
             p_context.Response.Close();
         }
 

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        private static readonly HttpClient s_client = new HttpClient(new UnityEngine.Networking.WebFolderHandler()) { Timeout = TimeSpan.FromSeconds(30) };
+        private static readonly HttpClient s_client = new HttpClient() { Timeout = TimeSpan.FromSeconds(30) };
         private readonly Task<(byte[] Bytes, string Error)> m_request;
 
         public WWW(string p_url)

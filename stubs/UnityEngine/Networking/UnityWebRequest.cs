@@ -8,7 +8,7 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest
     {
-        private static readonly HttpClient s_client = new HttpClient(new WebFolderHandler());
+        private static readonly HttpClient s_client = new HttpClient();
         private readonly Dictionary<string, string> m_headers = new Dictionary<string, string>();
         private WWWForm m_form;
 
