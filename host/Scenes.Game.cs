@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using com.branevia.retroracers.model.item.game.race;
-using com.branevia.retroracers.model.item.player.race;
 using Branevia.HorizonChase.UINavigation.Context;
 using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
@@ -20,22 +19,18 @@ namespace Host
         private const float c_trackNodeSpacing = 30f;
         private const float c_trackHalfWidth = 5f;
 
+        /// <summary>`game`, loaded with no race chosen: the first race's own scene.</summary>
+        private static void FirstRace()
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(GameItemContainer.Instance.GetItemsOfType<Race>()[0].ItemId);
+        }
+
         /// <summary>
         /// A race: the track (a blank loop of spline nodes), the application with its managers and the race data, and the
-        /// in-game UI. The map hands the race over; started on its own, a race's scene is that race (GameManager finds it), and
-        /// `game` gets the profile's first race.
+        /// in-game UI. The map hands the race over; started on its own, a race's scene is that race (GameManager finds it).
         /// </summary>
         private static void Game()
         {
-            if (StaticData.Race == null && Application.loadedLevelName == "game")
-            {
-                PlayerRace first = PlayerItemContainer.Instance.GetPlayerItemsByType<PlayerRace>().FirstOrDefault();
-                StaticData.Race = first != null ? GameItemContainer.Instance.GetGameItem<Race>(first.BaseGameItemId) : GameItemContainer.Instance.GetItemsOfType<Race>().First();
-                if (first == null)
-                {
-                    UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(new PlayerRace(StaticData.Race), true);
-                }
-            }
             Add("EventSystem", null, typeof(EventSystem));
             Add("Localization", null, typeof(LocalizationInitializer));
             Add("AppPause", null, typeof(AppPauseChecker));
@@ -90,7 +85,7 @@ namespace Host
             Wire(hud, "m_fuelText", AddText("Fuel", hud.transform, string.Empty));
             Wire(hud, "m_countdownText", AddText("Countdown", hud.transform, string.Empty));
             GameObject outOfFuel = Hidden(Add("OutOfFuel", hud.transform));
-            AddText("Text", outOfFuel.transform, "OUT OF FUEL");
+            MenuLabel("Text", outOfFuel.transform, "out_of_fuel");
             NavContext(outOfFuel, UINavContextId.OutOfFuel, MapButton(outOfFuel.transform), "Map");
             Wire(hud, "m_outOfFuel", outOfFuel);
             GameObject nitro = Add("Nitro", hud.transform, typeof(Button));
@@ -114,7 +109,7 @@ namespace Host
             Show(speech, true);
 
             PauseView pauseView = View<PauseView>(UIManager.ViewPath.Pause, ui);
-            AddText("Title", pauseView.transform, "PAUSED");
+            MenuLabel("Title", pauseView.transform, "paused");
             GameObject resume = Add("Resume", pauseView.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl));
             Trigger(resume, pauseView.OnResumeClick, () => hudContext.RequestContextChange(UINavContextId.Hud));
             Click(pauseView.transform, "Retry", pauseView.OnRetryClick);
@@ -135,28 +130,28 @@ namespace Host
             Show(confirmation, false);
 
             ControlsView controls = View<ControlsView>(UIManager.ViewPath.Controls, ui);
-            AddText("Keys", controls.transform, "ACCELERATE UP  STEER LEFT/RIGHT  NITRO BUTTON  PAUSE ESC");
+            MenuLabel("Keys", controls.transform, "controls_keys");
             Click(controls.transform, "Back", () => controls.gameObject.SetActive(false));
             InputSelection(controls);
             Show(controls, false);
 
             ResultsRewardsView results = View<ResultsRewardsView>("ResultsAndRewards", ui);
-            AddText("Title", results.transform, "RESULTS");
+            MenuLabel("Title", results.transform, "results");
             RewardsComponent rewards = Add("Rewards", results.transform, typeof(RewardsComponent)).GetComponent<RewardsComponent>();
             foreach (string name in new[] { "PositionPrize", "Coins", "Fuel", "Total" })
             {
-                AddText(name + "Label", rewards.transform, name == "PositionPrize" ? "POSITION" : name.ToUpperInvariant());
+                MenuLabel(name + "Label", rewards.transform, name == "PositionPrize" ? "results_position" : "results_" + name.ToLowerInvariant());
                 Wire(rewards, "m_" + char.ToLowerInvariant(name[0]) + name.Substring(1) + "Text", AddText(name, rewards.transform, "0"));
             }
-            Wire(rewards, "m_newRecord", Hidden(AddText("NewRecord", rewards.transform, "NEW RECORD").gameObject));
+            Wire(rewards, "m_newRecord", Hidden(MenuLabel("NewRecord", rewards.transform, "new_record").gameObject));
             Wire(results, "m_rewardsComponent", rewards);
-            AddText("TokensLabel", results.transform, "TOKENS");
+            MenuLabel("TokensLabel", results.transform, "tokens");
             Wire(results, "m_tokensText", AddText("Tokens", results.transform, string.Empty));
             GameObject resultsMap = MapButton(results.transform);
             Click(results.transform, "Facebook", results.OnFacebookClick);
             Animation shareIn = results.gameObject.AddComponent<Animation>();
             Click(results.transform, "Share", () => RRApplication.Instance.UI.ResultsRewards.OnShareClick(shareIn));
-            Wire(results, "m_shareBaloon", Hidden(AddText("ShareBalloon", results.transform, "SHARE YOUR WIN").gameObject));
+            Wire(results, "m_shareBaloon", Hidden(MenuLabel("ShareBalloon", results.transform, "share_your_win").gameObject));
             Trigger(Add("_call_results_after_share", ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => results.SetShareBaloonVisibility(false));
             Wire(results, "m_carRewards", CarRewards(results.transform));
             // The map button's first press skips the rewards' counting; the next passes through to the context, which goes to the map.

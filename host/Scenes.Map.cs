@@ -29,6 +29,7 @@ namespace Host
             UIInitializer initializer = Add("UIInitializer", null, typeof(UIInitializer)).GetComponent<UIInitializer>();
             Add("EventSystem", null, typeof(EventSystem));
             Add("Localization", null, typeof(LocalizationInitializer));
+            Add("Audio", null, typeof(AudioManager));
             GameObject canvas = Add("Canvas", null, typeof(RRMap), typeof(RRScene));
             foreach (Race race in GameItemContainer.Instance.GetItemsOfType<Race>())
             {
@@ -40,7 +41,7 @@ namespace Host
             }
             // The purchase's free cities; the purchase pop-up (menus) wires its m_callTrigger and the cities' Unlock buttons.
             Component f2p = Add("F2P", canvas.transform, typeof(RRMap).Assembly.GetType("F2PManager")).GetComponents<Component>().Last();
-            Wire(f2p, "m_freeCities", GameItemContainer.Instance.GetItemsOfType<Cup>()[0].CityIds.ToList());
+            Wire(f2p, "m_freeCities", FreeCities());
 
             Transform hud = Add("Hud", canvas.transform, typeof(MapHudView)).transform;
             Text tokens = AddText("Tokens", hud, string.Empty);
@@ -53,7 +54,7 @@ namespace Host
             title.GetComponent<Animation>().AddClip(new AnimationClip("title_in", 0.3f), "title_in");
             Transform blocked = New("CupLocked", map, typeof(Animation), typeof(UIAnimationComponent)).transform;
             blocked.GetComponent<Animation>().AddClip(new AnimationClip("pop_up_in", 0.3f), "pop_up_in");
-            AddText("Label", blocked, "TOKENS TO UNLOCK");
+            MenuLabel("Label", blocked, "tokens_to_unlock");
             blocked.gameObject.SetActive(false);
             Animator animator = New("Transition", map, typeof(Animator), typeof(MapTransitionAnimatorEventListener)).GetComponent<Animator>();
             animator.AddTriggerClip("Animated Transition", new AnimationClip("cup_transition", 1f), "FinishedTransition");
@@ -117,6 +118,12 @@ namespace Host
             MapMenus(canvas.transform);
         }
 
+        /// <summary>F2PManager's free list: the cities of the first cup, open without the full game.</summary>
+        public static List<string> FreeCities()
+        {
+            return GameItemContainer.Instance.GetItemsOfType<Cup>()[0].CityIds.ToList();
+        }
+
         /// <summary>A city's button on its cup's page: name, races done, the button that opens its races, and the purchase's unlock button.</summary>
         private static void CityButton(Transform p_cup, string p_cityId, int p_number)
         {
@@ -136,18 +143,18 @@ namespace Host
             Wire(city, "m_f2pUnlockButton", unlock);
             Wire(city, "m_f2pUnlockControl", unlock.GetComponent<UINavControl>());
             GameObject lockedBonus = New("LockedBonus", go.transform);
-            AddText("Label", lockedBonus.transform, "TOKENS TO UNLOCK");
+            MenuLabel("Label", lockedBonus.transform, "tokens_to_unlock");
             Wire(city, "m_txtLockedBonusAmount", AddText("Tokens", lockedBonus.transform, string.Empty));
             lockedBonus.SetActive(false);
-            Wire(city, "m_lockedBonus", Group(lockedBonus, null));
+            Wire(city, "m_lockedBonus", Group(lockedBonus, null, select));
             Wire(city, "m_slices", Enumerable.Range(1, 3).Select(i => Group(New("Slice" + i, go.transform), null)).ToList());
         }
 
-        /// <summary>Objects shown together (all hidden until then).</summary>
-        private static OnOffGroups Group(GameObject p_shown, UINavControl p_control)
+        /// <summary>Objects shown together (all hidden until then), hiding the others given.</summary>
+        private static OnOffGroups Group(GameObject p_shown, UINavControl p_control, params GameObject[] p_hidden)
         {
             p_shown.SetActive(false);
-            return new OnOffGroups { NavControl = p_control, ActivateList = new List<GameObject> { p_shown }, DeactivateList = new List<GameObject>() };
+            return new OnOffGroups { NavControl = p_control, ActivateList = new List<GameObject> { p_shown }, DeactivateList = p_hidden.ToList() };
         }
 
         /// <summary>
@@ -163,7 +170,15 @@ namespace Host
             GameObject car = CarSelection(selection.transform, p_view, header, tracks.gameObject);
             GameObject back = NavButton("Back", tracks, null, typeof(EventTrigger));
             Trigger(back, () => selection.SetActive(false), p_view.ActivateNavContext);
-            GameObject next = NavButton("Next", tracks, () => { tracks.gameObject.SetActive(false); car.SetActive(true); });
+            // Next goes on only with a race of the open city chosen.
+            GameObject next = NavButton("Next", tracks, () =>
+            {
+                if (StaticData.Race != null && tracks.GetComponentsInChildren<RaceComponent>().Any(r => r.race == StaticData.Race))
+                {
+                    tracks.gameObject.SetActive(false);
+                    car.SetActive(true);
+                }
+            });
             List<UINavControl> bottom = new List<UINavControl> { back.GetComponent<UINavControl>(), next.GetComponent<UINavControl>() };
             Wire(selection.GetComponent<RaceSelectionView>(), "m_trackGroups", new List<RaceSelectionComponent>
             {
@@ -246,7 +261,7 @@ namespace Host
             ScrollRectSnap snap = cars.GetComponent<ScrollRectSnap>();
             snap.OnSnapTargetChange.AddListener(view.OnSnapChange);
             GameObject locked = New("Locked", go.transform);
-            AddText("Label", locked.transform, "LOCKED");
+            MenuLabel("Label", locked.transform, "locked");
             Wire(view, "m_carsParent", content);
             Wire(view, "m_carScrollRect", cars.GetComponent<ScrollRect>());
             Wire(view, "m_carBlockedGO", locked);
@@ -297,7 +312,7 @@ namespace Host
             CarStatsElement element = (CarStatsElement)New(p_name, p_stats, p_type).GetComponent(p_type);
             Wire(element, "Type", (UpgradeType)p_upgradeType);
             Wire(element, "MinMax", p_minMax);
-            AddText("Label", element.transform, p_name.ToUpperInvariant());
+            MenuLabel("Label", element.transform, "stat_" + p_name.ToLowerInvariant());
             Wire(element, "m_txtInfo", AddText("Value", element.transform, string.Empty));
             Wire(element, "m_txtSelectedUpgradePercentage", AddText("Upgrade", element.transform, string.Empty));
             return element;

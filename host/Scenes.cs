@@ -19,7 +19,7 @@ namespace Host
             { "obb_check", ObbCheck },
             { "easter_egg", EasterEgg },
             { "map", Map },
-            { "game", Game },
+            { "game", FirstRace },
         };
 
         public static void Register()
@@ -34,10 +34,10 @@ namespace Host
             }
         }
 
-        /// <summary>The scene's builder; an empty scene for one the game has not built yet.</summary>
+        /// <summary>The scene's builder, a race's by its id; null for a scene the game has not built.</summary>
         public static Action Builder(string p_scene)
         {
-            return s_builders.TryGetValue(p_scene, out Action builder) ? builder : () => { };
+            return s_builders.TryGetValue(p_scene, out Action builder) ? builder : GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.race.Race>(p_scene) != null ? Game : null;
         }
 
         /// <summary>An object with the components, under the parent, its scene references filled with placeholders.</summary>
@@ -70,6 +70,7 @@ namespace Host
         {
             Add("EventSystem", null, typeof(EventSystem));
             Add("Localization", null, typeof(LocalizationInitializer));
+            Add("Audio", null, typeof(AudioManager));
             Add("Telemetry", null, typeof(TelemetryManager));
             Add("AppPause", null, typeof(AppPauseChecker));
             Transform canvas = Add("Canvas", null).transform;
@@ -88,7 +89,7 @@ namespace Host
 
         private static void Loading()
         {
-            AddText("Loading", Add("Canvas", null).transform, "LOADING...");
+            MenuLabel("Loading", Add("Canvas", null).transform, "loading");
         }
     }
 }

@@ -52,13 +52,15 @@ namespace Game.Tests
         #region Jobs
 
         [Fact]
-        public void OptionsSwitchMusicEffectsAndSpeechAndShowTheSavedStateWhenReopened()
+        public void OptionsSwitchMusicEffectsAndSpeechAndShowTheStateStoredOnClosingAfterAQuit()
         {
             StartMap();
             Click("Canvas/OptionsButton", "Canvas/Options/Music/On", "Canvas/Options/SFX/On", "Canvas/Options/Speech/On", "Canvas/Options/Back");
             Assert.False(AudioManager.MusicOn);
             Assert.False(AudioManager.SFXOn);
 
+            Relaunch();
+            StartMap();
             Click("Canvas/OptionsButton");
             string screen = Player.Screen();
             Assert.Contains("\"Music\"  (Canvas/Options/Music)", screen);
@@ -134,15 +136,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStartPromoFromTheContentServerShowsItsBannerOnceAndOpensItsLink()
+        public void TheStartPromoServedFromTheDataFolderShowsItsBannerOnceAndOpensItsLink()
         {
-            string promo = System.IO.Path.Combine(DataDir, "web", "203.0.113.10", "promo");
-            System.IO.Directory.CreateDirectory(promo);
-            System.IO.File.WriteAllText(System.IO.Path.Combine(promo, "promo_data.json"),
-                "{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"},{\"Image\":\"city.png\",\"Event\":\"city_9\"}]}");
-            byte[] png = new byte[24] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 0, 64 };
-            System.IO.File.WriteAllBytes(System.IO.Path.Combine(promo, "spring.png"), png);
-
+            ServePromo("{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"},{\"Image\":\"city.png\",\"Event\":\"city_9\"}]}");
             StartMap();
             RawImage banner = Player.Find("Canvas/Promo").GetComponent<RawImage>();
             for (int frames = 0; banner.texture == null && frames < 200; frames++)
@@ -153,10 +149,12 @@ namespace Game.Tests
             Assert.Equal(256, banner.texture.width);
             Click("Canvas/Promo/Banner");
             Assert.Contains("[Application] Open URL: https://example.org/spring", Player.Log);
+            Assert.Null(Player.Find("Canvas/Promo/Close"));
 
             Relaunch();
             StartMap();
             Assert.DoesNotContain(Player.Log, l => l.Contains("spring.png"));
+            Assert.Null(Player.Find("Canvas/Promo/Banner"));
         }
 
         [Fact]
@@ -206,6 +204,39 @@ namespace Game.Tests
             Assert.Equal("map", Application.loadedLevelName);
             Assert.NotNull(Player.Find("Canvas/Options/Title"));
             Assert.Equal("en", TextLocalization.CurrentLanguage);
+        }
+
+        [Fact]
+        public void EffectsLeftOffPlayNoSoundFromTheStart()
+        {
+            UserProfilePersistence.Instance.SetSFX(false);
+            UserProfilePersistence.Instance.SaveCurrent();
+            StartMap();
+            Assert.NotNull(Player.Find("Canvas/Modal/Popup/Ok"));
+            Assert.DoesNotContain(Player.Log, l => l.StartsWith("[DoctorAudio] Play"));
+        }
+
+        [Fact]
+        public void AKeyALanguageLacksReadsAsInEnglish()
+        {
+            TextLocalization.SelectLanguage("fr");
+            Assert.Equal("Cruiser", TextLocalization.Localize("cruiser_name"));
+            Assert.Equal("Langue", TextLocalization.Localize("options_language"));
+            Assert.Equal("no_such_key", TextLocalization.Localize("no_such_key"));
+            TextLocalization.SelectLanguage("en");
+        }
+
+        [Fact]
+        public void AStartOfAFullGameRaceIsRefusedUntilBoughtAsAreUnknownScenesAndTypes()
+        {
+            Assert.Throws<System.ArgumentException>(() => Launcher.Start("niteroi_01"));
+            Assert.Throws<System.ArgumentException>(() => Launcher.Start("sequoia_01"));
+            Assert.Throws<System.ArgumentException>(() => Launcher.Start("title", "NoSuchType"));
+            Assert.Equal(string.Empty, Application.loadedLevelName);
+
+            UserProfilePersistence.Instance.SetUnlockedFullGame(true, UserProfile.UnlockMode.MobileUnlock);
+            Launcher.Start("niteroi_01");
+            Assert.Equal("niteroi_01", Application.loadedLevelName);
         }
 
         [Fact]
