@@ -11,7 +11,8 @@ namespace Host
     {
         /// <summary>
         /// Starts a scene; a component type named by p_add is put on its own object in that first scene. An unknown scene or
-        /// type, or a race of a city the full game's purchase locks (as the map's F2PManager would), is refused.
+        /// type, a race of a map city the full game's purchase locks (as the map's F2PManager would), or a race the player
+        /// has not reached (as the map's race panel would), is refused.
         /// </summary>
         public static void Start(string p_scene = "title", string p_add = null)
         {
@@ -22,9 +23,19 @@ namespace Host
                 throw new ArgumentException("No scene named " + p_scene);
             }
             Race race = GameItemContainer.Instance.GetGameItem<Race>(p_scene);
-            if (race != null && !UserProfilePersistence.Instance.IsGameUnlocked() && !Scenes.FreeCities().Contains(race.CityId))
+            if (race != null)
             {
-                throw new ArgumentException("The race " + p_scene + " is locked: its city is in the full game, which is not bought");
+                // The launch's validation, as the splash runs it, gives the profile the races reached.
+                PlayerItemValidator.Validate();
+                if (!UserProfilePersistence.Instance.IsGameUnlocked() && !Scenes.FreeCities().Contains(race.CityId)
+                    && GameItemContainer.Instance.GetValidCups().Exists(cup => cup.CityIds.Contains(race.CityId)))
+                {
+                    throw new ArgumentException("The race " + p_scene + " is locked: its city is in the full game, which is not bought");
+                }
+                if (!PlayerItemContainer.Instance.HasPlayerItem(race.ItemId))
+                {
+                    throw new ArgumentException("The race " + p_scene + " is not reached yet on this profile");
+                }
             }
             if (p_add != null)
             {

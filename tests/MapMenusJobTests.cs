@@ -227,14 +227,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AStartOfAFullGameRaceIsRefusedUntilBoughtAsAreUnknownScenesAndTypes()
+        public void AStartOfAFullGameRaceIsRefusedUntilBoughtAsAreUnreachedRacesUnknownScenesAndTypes()
         {
-            Assert.Throws<System.ArgumentException>(() => Launcher.Start("niteroi_01"));
+            Assert.Contains("not bought", Assert.Throws<System.ArgumentException>(() => Launcher.Start("niteroi_01")).Message);
+            Assert.Contains("not reached", Assert.Throws<System.ArgumentException>(() => Launcher.Start("san_francisco_02")).Message);
             Assert.Throws<System.ArgumentException>(() => Launcher.Start("sequoia_01"));
             Assert.Throws<System.ArgumentException>(() => Launcher.Start("title", "NoSuchType"));
             Assert.Equal(string.Empty, Application.loadedLevelName);
 
             UserProfilePersistence.Instance.SetUnlockedFullGame(true, UserProfile.UnlockMode.MobileUnlock);
+            UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(new com.branevia.retroracers.model.item.player.race.PlayerRace(GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.race.Race>("niteroi_01")), true);
             Launcher.Start("niteroi_01");
             Assert.Equal("niteroi_01", Application.loadedLevelName);
         }

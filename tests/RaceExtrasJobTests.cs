@@ -34,7 +34,7 @@ namespace Game.Tests
         [Fact]
         public void TheHeartStaysHiddenOnOtherRaces()
         {
-            Launcher.Start("san_francisco_02");
+            Launcher.Start("tutorial");
             Player.Run(1f);
             Assert.True(RRApplication.Instance.Initialized);
             Assert.DoesNotContain("EasterEggHeart", Player.Screen());

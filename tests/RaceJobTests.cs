@@ -107,10 +107,11 @@ namespace Game.Tests
                 PlayerRace race = PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(id)
                     ?? new PlayerRace(GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.race.Race>(id));
                 UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(race, false);
-                race.BestPosition = 1;
+                race.BestPosition = id == "san_francisco_03" ? 0 : 1;
             }
 
             Launcher.Start("san_francisco_03");
+            RaceRecord().BestPosition = 1;
             CrossTheLine();
 
             string results = Player.Screen();
