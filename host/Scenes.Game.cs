@@ -103,7 +103,7 @@ namespace Host
             UINavContext hudContext = hud.gameObject.AddComponent<UINavContext>();
             Player.Fill(hudContext);
             Wire(hudContext, "m_id", UINavContextId.Hud);
-            hudContext.DefaultActions.CancelAction = hudContext.DefaultActions.StartAction = pause.GetComponent<UINavTriggerAction>();
+            hudContext.DefaultActions.StartAction = pause.GetComponent<UINavTriggerAction>();
             Show(hud, true);
 
             SpeechView speech = View<SpeechView>(UIManager.ViewPath.SpeechView, ui);

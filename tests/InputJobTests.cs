@@ -20,7 +20,7 @@ namespace Game.Tests
             {
                 Launcher.Start("game");
                 Player.Run(5.2f);
-                Player.Press("Escape");
+                Player.Press("Pause");
             }
             Assert.True(Player.Click("IngameUI/Pause/Controls"));
             Player.Run(0.6f);

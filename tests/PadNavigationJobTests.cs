@@ -27,7 +27,7 @@ namespace Game.Tests
             UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FirstClickedCity);
             Launcher.Start("game");
             Player.Run(5.2f);
-            Nav("pad:Action2");
+            Nav("pad:Start");
             Nav("pad:DPadDown", 4);
             Nav("pad:Action1");
             Assert.Contains("[ ] IngameUI/Pause/Music", Player.Screen());
@@ -92,11 +92,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ActionTwoFiresTheControllerSchemesNitroAndNeverPausesTheRace()
+        {
+            PlayerItemValidator.Validate();
+            UserProfilePersistence.Instance.SetInputType(EInputType.Controller);
+            Launcher.Start("game");
+            Player.Run(6f);
+            int nitros = RRApplication.Instance.Game.PlayerCar.PropertyManager.RemainingNitroUses;
+            Nav("pad:Action2");
+            Assert.DoesNotContain("PAUSED", Player.Screen());
+            Assert.Equal(nitros - 1, RRApplication.Instance.Game.PlayerCar.PropertyManager.RemainingNitroUses);
+            Nav("pad:Start");
+            Assert.Contains("PAUSED", Player.Screen());
+        }
+
+        [Fact]
         public void CancelLeavesTheConfirmationForThePauseMenuAndTheResultsFirstConfirmOnlySkipsTheCounting()
         {
             Launcher.Start("game");
             Player.Run(5.2f);
-            Nav("Escape");
+            Nav("Pause");
             Nav("pad:DPadDown");
             Nav("pad:Action1");
             Assert.Contains("\"RETRY\"  (IngameUI/Confirmation/Title)", Player.Screen());

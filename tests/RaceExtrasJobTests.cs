@@ -58,7 +58,7 @@ namespace Game.Tests
             Assert.DoesNotContain(c_outOfNitros, Player.Screen());
 
             Player.Release("UpArrow");
-            Player.Press("Escape");
+            Player.Press("Pause");
             Player.Click("IngameUI/Pause/Resume");
             Assert.Contains("[DoctorAudio] Play sfx_ui_buttonselect", Player.Log);
         }

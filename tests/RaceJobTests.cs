@@ -207,14 +207,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EscapePausesTheRaceWhoseMenuResumesTogglesSoundAndQuitsAfterConfirming()
+        public void ThePauseKeyPausesTheRaceWhoseMenuResumesTogglesSoundAndQuitsAfterConfirming()
         {
             Player.Register("map", () => new GameObject("WorldMap"));
             Launcher.Start("game");
             Player.Run(5.2f);
             Player.Press("UpArrow", 2f);
 
-            Player.Press("Escape");
+            Player.Press("Pause");
             float travelled = RRApplication.Instance.Game.PlayerCar.CurrentTravelled;
             Player.Run(2f);
             Assert.Contains("\"PAUSED\"  (IngameUI/Pause/Title)", Player.Screen());
@@ -227,7 +227,7 @@ namespace Game.Tests
             Assert.True(RRApplication.Instance.Game.PlayerCar.CurrentTravelled > travelled);
             Assert.False(LitJson.JsonMapper.ToObject<UserProfile>(PlayerPrefs.GetString("user_profile")).MusicOn);
 
-            Player.Press("Escape");
+            Player.Press("Pause");
             Player.Click("IngameUI/Pause/Quit");
             Assert.Contains("\"QUIT\"  (IngameUI/Confirmation/Title)", Player.Screen());
             Player.Click("IngameUI/Confirmation/No");
@@ -246,7 +246,7 @@ namespace Game.Tests
             string race = StaticData.Race.ItemId;
             Player.Run(5.2f);
             Player.Press("UpArrow", 3f);
-            Player.Press("Escape");
+            Player.Press("Pause");
             Player.Click("IngameUI/Pause/Retry");
             Assert.Contains("\"RETRY\"  (IngameUI/Confirmation/Title)", Player.Screen());
             Player.Click("IngameUI/Confirmation/Yes");
