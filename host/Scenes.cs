@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
@@ -26,18 +28,31 @@ namespace Host
         {
             foreach (KeyValuePair<string, Action> scene in s_builders)
             {
-                Player.Register(scene.Key, scene.Value);
+                Player.Register(scene.Key, Builder(scene.Key));
             }
             foreach (com.branevia.retroracers.model.item.game.race.Race race in GameItemContainer.Instance.GetItemsOfType<com.branevia.retroracers.model.item.game.race.Race>())
             {
-                Player.Register(race.ItemId, Game);
+                Player.Register(race.ItemId, Builder("game"));
             }
         }
 
-        /// <summary>The scene's builder; an empty scene for one the game has not built yet.</summary>
+        /// <summary>The scene's builder, then its nav controls' highlights; an empty scene for one the game has not built yet.</summary>
         public static Action Builder(string p_scene)
         {
-            return s_builders.TryGetValue(p_scene, out Action builder) ? builder : () => { };
+            return s_builders.TryGetValue(p_scene, out Action builder) ? () => { builder(); Highlights(); } : () => { };
+        }
+
+        /// <summary>Each nav control's highlight: a hidden mark under it, shown while it is the selected one and a pad is attached.</summary>
+        private static void Highlights()
+        {
+            FieldInfo highlight = typeof(UINavControl).GetField("m_highlight", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (Transform root in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Select(t => ((Transform)t).root).Distinct())
+            {
+                foreach (UINavControl control in root.GetComponentsInChildren<UINavControl>(true))
+                {
+                    highlight.SetValue(control, Hidden(AddText("Highlight", control.transform, "SELECTED").gameObject));
+                }
+            }
         }
 
         /// <summary>An object with the components, under the parent, its scene references filled with placeholders.</summary>

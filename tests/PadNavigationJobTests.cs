@@ -92,6 +92,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnceAPadIsUsedTheSelectedControlIsHighlightedAndTheHighlightMovesWithTheDPad()
+        {
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            Nav("Pause");
+            Assert.DoesNotContain("SELECTED", Player.Screen());
+            Nav("pad:DPadDown");
+            Assert.Contains("\"SELECTED\"  (IngameUI/Pause/Retry/Highlight)", Player.Screen());
+            Nav("pad:DPadDown");
+            Assert.Contains("\"SELECTED\"  (IngameUI/Pause/Controls/Highlight)", Player.Screen());
+            Assert.DoesNotContain("Retry/Highlight", Player.Screen());
+        }
+
+        [Fact]
         public void ActionTwoFiresTheControllerSchemesNitroAndNeverPausesTheRace()
         {
             PlayerItemValidator.Validate();

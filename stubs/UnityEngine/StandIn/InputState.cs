@@ -1,5 +1,6 @@
 // Part of the engine stand-in: the keys and pad buttons that the host holds, as each frame sees them.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.StandIn
 {
@@ -38,6 +39,10 @@ namespace UnityEngine.StandIn
             s_down.Clear();
             s_down.UnionWith(s_pendingDown);
             s_pendingDown.Clear();
+            if (s_down.Any(n => n.StartsWith("pad:")))
+            {
+                InControl.InputManager.PadUsed();
+            }
         }
 
         internal static void Reset()

@@ -140,9 +140,10 @@ namespace UnityEngine.StandIn
             PlayerPrefs.Save();
         }
 
-        /// <summary>Forgets every object, scene, key, log line, stored preference read and social sign-in, and restarts the clock.</summary>
+        /// <summary>Forgets every object, scene, key, attached pad, log line, stored preference read and social sign-in, and restarts the clock.</summary>
         public static void Reset()
         {
+            InControl.InputManager.Reset();
             Engine.Reset();
             HasQuit = false;
             Time.Reset();

@@ -114,6 +114,14 @@ namespace Branevia.HorizonChase.UINavigation.Context
 
             m_instance = this;
 
+            // The highlights are on while a pad is attached.
+            InputManager.OnDeviceAttached += OnDeviceAttached;
+            InputManager.OnDeviceDetached += OnDeviceDetached;
+            if (InputManager.Devices.Count > 0)
+            {
+                OnGamepadConnected();
+            }
+
             m_navActions = new NavActionSet();
 
             // Includes inactive contexts under the root. Union drops duplicates and keeps the
@@ -152,7 +160,19 @@ namespace Branevia.HorizonChase.UINavigation.Context
             if (m_instance == this)
             {
                 m_instance = null;
+                InputManager.OnDeviceAttached -= OnDeviceAttached;
+                InputManager.OnDeviceDetached -= OnDeviceDetached;
             }
+        }
+
+        private void OnDeviceAttached(InputDevice p_device)
+        {
+            OnGamepadConnected();
+        }
+
+        private void OnDeviceDetached(InputDevice p_device)
+        {
+            OnGamepadDisconnected();
         }
 
         private void ActivateManager()
