@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using Branevia.HorizonChase.UINavigation.Context;
+using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
@@ -43,8 +45,18 @@ namespace Host
                 Wire(scoreCard, "Total", AddText("Total", card, string.Empty));
             }
             Player.Fill(view);
-            GameObject next = Add("Continue", canvas, typeof(Button), typeof(LoadingAssist));
+            GameObject next = Add("Continue", canvas, typeof(Button), typeof(LoadingAssist), typeof(UINavControl));
             next.GetComponent<Button>().onClick.AddListener(() => next.GetComponent<LoadingAssist>().GoToMap());
+            NavScene(canvas, "Continue");
+        }
+
+        /// <summary>The nav manager of a scene (RRScene starts it) with its one context on the canvas: a row of controls a string of their paths.</summary>
+        private static UINavContext NavScene(Transform p_canvas, params string[] p_rows)
+        {
+            UINavContext context = NavContext(p_canvas.gameObject, UINavContextId.None, null, p_rows);
+            Wire(p_canvas.gameObject.AddComponent<UINavContextManager>(), "m_initialContext", context);
+            p_canvas.gameObject.AddComponent<RRScene>();
+            return context;
         }
 
         /// <summary>A banner's texts; the finished one reads its description ("You finished") before the cup's name.</summary>

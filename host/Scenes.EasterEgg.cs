@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,16 +25,17 @@ namespace Host
                 card.SetActive(false);
                 cards.Add(card);
             }
-            Button next = Add("Next", canvas, typeof(Button)).GetComponent<Button>();
+            Button next = Add("Next", canvas, typeof(Button), typeof(UINavControl)).GetComponent<Button>();
             next.onClick.AddListener(view.ShowNext);
-            Button previous = Add("Previous", canvas, typeof(Button)).GetComponent<Button>();
+            Button previous = Add("Previous", canvas, typeof(Button), typeof(UINavControl)).GetComponent<Button>();
             previous.onClick.AddListener(view.ShowPrevious);
-            GameObject map = Add("Map", canvas, typeof(Button), typeof(Animation), typeof(LoadingAssist));
+            GameObject map = Add("Map", canvas, typeof(Button), typeof(Animation), typeof(LoadingAssist), typeof(UINavControl));
             map.GetComponent<Animation>().AddClip(new AnimationClip("next_button", 0.3f), "next_button");
             map.GetComponent<Button>().onClick.AddListener(() => map.GetComponent<LoadingAssist>().GoToMap());
             map.SetActive(false);
             Wire(view, "m_rawCardList", cards);
             Wire(view, "m_mapButton", map);
+            NavScene(canvas, "Previous Next", "Map").InitialControl = next.GetComponent<UINavControl>();
             Add("Intro", null, typeof(SceneStart)).GetComponent<SceneStart>().OnStart.AddListener(view.ShowFirst);
         }
     }

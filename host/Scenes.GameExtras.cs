@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Branevia.HorizonChase.UINavigation.Context;
+using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -13,8 +17,11 @@ namespace Host
         private static void GameExtras(GameObject p_app)
         {
             Transform ui = GameObject.Find("IngameUI").transform;
-            GameObject heart = Hidden(Add("EasterEggHeart", ui, typeof(Button), typeof(LoadingAssist)));
+            GameObject heart = Hidden(Add("EasterEggHeart", ui, typeof(Button), typeof(LoadingAssist), typeof(UINavControl)));
             heart.GetComponent<Button>().onClick.AddListener(() => heart.GetComponent<LoadingAssist>().LoadBarryEasterEgg(0f));
+            // The pad reaches the heart from the pause menu, in a row below its buttons.
+            UINavContext pause = ui.Find(UIManager.ViewPath.Pause).GetComponent<UINavContext>();
+            ((UINavControlGrid)typeof(UINavContext).GetField("m_controlGrid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pause)).AddRow(new List<UINavControl> { heart.GetComponent<UINavControl>() });
 
             // The co-driver, in the right bubble, cheers the overtakes and the lead; the driver says the rest.
             SpeechController speech = p_app.AddComponent<SpeechController>();

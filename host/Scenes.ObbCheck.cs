@@ -16,13 +16,14 @@ namespace Host
             manager.GODownloadOBB = ObbPanel(canvas, "DownloadOBB", "THE GAME DATA MUST BE DOWNLOADED", "Download", manager.DownloadOBB);
             manager.GOSkipDownload = ObbPanel(canvas, "SkipDownload", "NO STORAGE FOR THE GAME DATA", "Skip", manager.LoadNextScene);
             manager.GOPermissionInfo = ObbPanel(canvas, "PermissionInfo", "ALLOW ACCESS TO STORAGE TO READ THE GAME DATA", "Allow", manager.OnRequestPermissionClick);
+            NavScene(canvas, "DownloadOBB/Download", "SkipDownload/Skip", "PermissionInfo/Allow");
         }
 
         private static GameObject ObbPanel(Transform p_canvas, string p_name, string p_message, string p_button, UnityAction p_onClick)
         {
             GameObject panel = Add(p_name, p_canvas);
             AddText("Message", panel.transform, p_message);
-            Add(p_button, panel.transform, typeof(Button)).GetComponent<Button>().onClick.AddListener(p_onClick);
+            Add(p_button, panel.transform, typeof(Button), typeof(Branevia.HorizonChase.UINavigation.UIAction.UINavControl)).GetComponent<Button>().onClick.AddListener(p_onClick);
             panel.SetActive(false);
             return panel;
         }

@@ -106,6 +106,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePadReachesTheHeartFromThePauseMenuThenPagesTheCardsAndTakesTheMapButton()
+        {
+            Player.Register("map", () => new GameObject("WorldMap"));
+            Launcher.Start("san_francisco_01");
+            Player.Run(6f);
+            Nav("pad:Start");
+            Nav("pad:DPadUp");
+            Nav("pad:Action1");
+            Player.Run(1f);
+            Assert.Equal("easter_egg", Application.loadedLevelName);
+            for (int card = 1; card <= 3; card++)
+            {
+                Nav("pad:Action1");
+                Player.Run(1f);
+            }
+            Assert.Contains("CARD 3 OF 3", Player.Screen());
+            Nav("pad:DPadDown");
+            Assert.Contains("\"SELECTED\"  (Canvas/Map/Highlight)", Player.Screen());
+            Nav("pad:Action1");
+            Player.Run(1f);
+            Assert.Equal("map", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void ThePadTakesTheExpansionChecksDownloadButton()
+        {
+            Launcher.Start("obb_check");
+            Player.Run(1f);
+            Nav("pad:Action1");
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(DataDir, "obb", "main.obb")));
+        }
+
+        [Fact]
         public void ActionTwoFiresTheControllerSchemesNitroAndNeverPausesTheRace()
         {
             PlayerItemValidator.Validate();
