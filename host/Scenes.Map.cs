@@ -202,6 +202,7 @@ namespace Host
                     Wire(race, "m_raceButton", button.transform);
                     Wire(race, "m_name", name);
                     Wire(race, "m_bestInfo", best);
+                    Wire(race, "m_facebookInfo", FacebookInfo(button.transform));
                     continue;
                 }
                 object info = Nested(race, "m_info");
@@ -217,10 +218,28 @@ namespace Host
                 Wire(info, "BestResultInfo", best);
                 Wire(info, "Conditions", new ConditionIcons());
                 Wire(info, "BonusPrizeInfo", new BonusPrizeInformation());
-                Wire(info, "FacebookInfo", new FacebookInformation());
+                Wire(info, "FacebookInfo", FacebookInfo(button.transform));
                 Wire(race, "m_info", info);
             }
             return group;
+        }
+
+        /// <summary>A race's Facebook leaderboard: the player's name and row, and the hidden friend's row that is copied for each friend's time.</summary>
+        private static FacebookInformation FacebookInfo(Transform p_race)
+        {
+            Transform leaderboard = New("Leaderboard", p_race).transform;
+            FacebookInformation info = new FacebookInformation { Leaderboard = leaderboard.gameObject, PlayerName = AddText("PlayerName", leaderboard, string.Empty) };
+            foreach (string row in new[] { "Player", "Friend" })
+            {
+                FacebookScoreComponent score = New(row, leaderboard, typeof(FacebookScoreComponent), typeof(RawImage)).GetComponent<FacebookScoreComponent>();
+                Wire(score, "m_name", AddText("Name", score.transform, string.Empty));
+                Wire(score, "m_time", AddText("Time", score.transform, string.Empty));
+                Wire(score, "m_picture", score.GetComponent<RawImage>());
+                info.PlayerScore = info.PlayerScore ?? score;
+                info.FriendScore = score;
+            }
+            info.FriendScore.gameObject.SetActive(false);
+            return info;
         }
 
         /// <summary>The car selection: the garage's cars snapped one at a time, with their name, stats and the installed upgrades' preview, and the race button.</summary>

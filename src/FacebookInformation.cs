@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The Facebook part of a race panel: the player's own row while logged in, the connect button
-/// otherwise.
+/// The Facebook part of a race panel: the player's own row and the friends' times while logged in,
+/// the connect button otherwise.
 /// </summary>
 [Serializable]
 public class FacebookInformation
@@ -13,4 +13,9 @@ public class FacebookInformation
     public GameObject ConnectButton;
     public Text PlayerName;
     public FacebookScoreComponent PlayerScore;
+
+    /// <summary>
+    /// The hidden row that is copied beside it for each friend's time.
+    /// </summary>
+    public FacebookScoreComponent FriendScore;
 }

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using Branevia.hcapi;
+using Branevia.hcapi.services;
+using Branevia.Utilities;
 using Branevia.HorizonChase.UINavigation.UIAction;
 using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.player.race;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,6 +32,7 @@ public class RaceComponent : MonoBehaviour, IMapRaceComponent<RaceSelectionCompo
 
     private RaceSelectionComponent m_selection;
     private Race m_selectedRace;
+    private List<FacebookScoreComponent> m_friendRows = new List<FacebookScoreComponent>();
 
     public virtual Race race
     {
@@ -144,7 +149,8 @@ public class RaceComponent : MonoBehaviour, IMapRaceComponent<RaceSelectionCompo
     }
 
     /// <summary>
-    /// Shows the player's own row while logged in to Facebook, the connect button otherwise.
+    /// Shows the player's own row and the friends' times while logged in to Facebook, the connect button
+    /// otherwise.
     /// </summary>
     protected void SetupFacebookLeaderboard()
     {
@@ -173,6 +179,47 @@ public class RaceComponent : MonoBehaviour, IMapRaceComponent<RaceSelectionCompo
             if (info.PlayerScore != null)
             {
                 FacebookManager.Instance.GetPlayerPicture(info.PlayerScore);
+            }
+
+            // The friends' times follow once the friend list is there.
+            FacebookManager.Instance.OnFriendlistFetched -= ShowFriendsTimes;
+            if (FacebookManager.Instance.FriendIds != null)
+            {
+                ShowFriendsTimes();
+            }
+            else
+            {
+                FacebookManager.Instance.OnFriendlistFetched += ShowFriendsTimes;
+            }
+        }
+    }
+
+    private void ShowFriendsTimes()
+    {
+        CoroutineTools.Invoke(() => HorizonChaseServices.getScores(GoogleCloudSettingsProvider.Settings, race.ItemId, ShowFriendsTimes));
+    }
+
+    /// <summary>
+    /// Lists the friends among the race's scores, best first: a row each, copied from the friends' row, with
+    /// the friend's name, time and picture.
+    /// </summary>
+    private void ShowFriendsTimes(JsonData p_scores)
+    {
+        FacebookInformation info = FacebookInfo;
+        m_friendRows.ForEach(p_row => Destroy(p_row.gameObject));
+        m_friendRows.Clear();
+        List<string> friends = new List<string>(FacebookManager.Instance.FriendIds ?? new string[0]);
+        for (int i = 0; p_scores != null && info.FriendScore != null && i < p_scores.Count; i++)
+        {
+            string friendId = p_scores[i]["fbid"].ToString();
+            if (friends.Contains(friendId))
+            {
+                FacebookScoreComponent row = Instantiate(info.FriendScore, info.FriendScore.transform.parent);
+                row.gameObject.name = "Friend" + (m_friendRows.Count + 1);
+                row.gameObject.SetActive(true);
+                row.SetScore(FacebookManager.Instance.GetUserName(friendId), long.Parse(p_scores[i]["time"].ToString()));
+                FacebookManager.Instance.GetUserPicture(friendId, row);
+                m_friendRows.Add(row);
             }
         }
     }

@@ -63,6 +63,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRacePanelListsTheFriendsBestTimesFromTheLeaderboardBestFirst()
+        {
+            File.WriteAllText(Path.Combine(DataDir, "facebook_friends.json"), "[{\"id\":\"f1\",\"first_name\":\"Ana\"},{\"id\":\"f2\",\"first_name\":\"Bruno\"}]");
+            LeaderboardServer server = LeaderboardServer.Start(0);
+            Environment.SetEnvironmentVariable("LEADERBOARD_PORT", server.Port.ToString());
+            try
+            {
+                foreach (string score in new[] { "f1\",\"time\":83456", "f2\",\"time\":71020", "stranger\",\"time\":60000" })
+                {
+                    new HttpClient().PostAsync("http://127.0.0.1:" + server.Port + "/scores", new StringContent("{\"track\":\"san_francisco_01\",\"fbid\":\"" + score + "}")).Result.EnsureSuccessStatusCode();
+                }
+                PlayerItemValidator.Validate();
+                UserProfilePersistence.Instance.SetSeenUnlockAnimation();
+                UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FinishedTutorialRace);
+                UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FirstClickedCity);
+                Host.Launcher.Start("map");
+                FacebookManager.Instance.LoginToFacebook();
+                Player.Run(2.5f);
+                FacebookManager.Instance.LoginToFacebook();
+                Assert.True(Player.Click("Canvas/WorldMap/Cups/Content/01_california/city_1/city_button_select"));
+                Player.Run(0.5f);
+
+                string leaderboard = "  (Canvas/WorldMap/RaceSelection/Tracks/ThreeRaces/Race1/Leaderboard/";
+                Assert.Contains("\"Player\"" + leaderboard + "PlayerName)\n\"Bruno\"" + leaderboard + "Friend1/Name)\n\"01:11.02\"" + leaderboard
+                    + "Friend1/Time)\n\"Ana\"" + leaderboard + "Friend2/Name)\n\"01:23.45\"" + leaderboard + "Friend2/Time)\n[", Player.Screen());
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void RefusedLogInTurnsAutoLoginOff()
         {
             Environment.SetEnvironmentVariable("SIGNIN", "off");

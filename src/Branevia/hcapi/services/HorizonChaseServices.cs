@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Text;
 using LitJson;
 using UnityEngine.Networking;
@@ -14,6 +15,8 @@ namespace Branevia.hcapi.services
 	public class HorizonChaseServices
 	{
 		const string SET_SCORE_PATH = "/scores";
+		const string TRACK_QUERY = "?track=";
+		const string SCORES_KEY = "scores";
 		const string MESSAGE_KEY = "message";
 		const string SUCCESS_KEY = "success";
 
@@ -36,6 +39,17 @@ namespace Branevia.hcapi.services
 			// Listen before starting: the helper may complete on its next frame.
 			m_helper.OnRequestComplete += p_helper => p_callback.SafeCall(ReadResponse(p_helper.GetRequest().webRequest));
 			m_helper.StartRequest(m_settings.Url + SET_SCORE_PATH, data, "Content-Type", "application/json");
+		}
+
+		/// <summary>
+		/// Reads a track's best times, best first, with a GET of its own, as the helper's GETs keep no answer. The
+		/// callback gets the scores, each an fbid and a time in milliseconds, or null when the call failed.
+		/// </summary>
+		public static IEnumerator getScores(GoogleCloudSettings p_settings, string p_track, Action<JsonData> p_callback)
+		{
+			UnityWebRequest request = UnityWebRequest.Get(p_settings.Url + SET_SCORE_PATH + TRACK_QUERY + Uri.EscapeDataString(p_track));
+			yield return request.SendWebRequest();
+			p_callback.SafeCall(request.isNetworkError || request.isHttpError ? null : JsonMapper.ToObject(request.downloadHandler.text)[SCORES_KEY]);
 		}
 
 		/// <summary>
