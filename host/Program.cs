@@ -9,7 +9,7 @@ namespace Host
 {
     /// <summary>
     /// dotnet run --project host [-- --scene NAME] [--add TYPE], then commands on standard input:
-    /// key NAME[+NAME] [SECONDS], pad BUTTON, click PATH, wait SECONDS, screen, quit.
+    /// key NAME[+NAME] [SECONDS], pad BUTTON, click PATH, tilt X, suspend, resume, wait SECONDS, screen, quit.
     /// </summary>
     public static class Program
     {
@@ -75,6 +75,13 @@ namespace Host
                             p_output.WriteLine("nothing active at " + argument);
                         }
                         Player.Frame();
+                        break;
+                    case "tilt":
+                        Player.Tilt(float.Parse(argument, CultureInfo.InvariantCulture));
+                        break;
+                    case "suspend":
+                    case "resume":
+                        Player.Pause(words[0] == "suspend");
                         break;
                     case "wait":
                         Player.Run(Seconds(argument));

@@ -18,6 +18,7 @@ namespace Game.Tests
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             Environment.SetEnvironmentVariable("SIGNIN", null);
+            Environment.SetEnvironmentVariable("STORAGE_PERMISSION", null);
             Environment.SetEnvironmentVariable("LEADERBOARD_PORT", null);
             Player.Reset();
             ForgetSingletons();

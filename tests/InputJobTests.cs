@@ -88,6 +88,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHostsTiltSteersATiltSchemeRace()
+        {
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            RRApplication.Instance.Input.EnableInputType(EInputType.Tilt1);
+            Assert.Equal(0f, RRApplication.Instance.Input.GetHorizontalAxis());
+            Program.Run(new System.IO.StringReader("tilt 0.4\n"), System.IO.TextWriter.Null);
+            Assert.Equal(-1f, RRApplication.Instance.Input.GetHorizontalAxis(), 3);
+        }
+
+        [Fact]
         public void ClassicWaitsForThePedalAutoAccelerateDrivesUntilItBrakesAndTheControllerReadsOnlyThePad()
         {
             Launcher.Start("game");

@@ -33,6 +33,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARefusedStoragePermissionShowsItsPanelAndTheCheckWaits()
+        {
+            System.Environment.SetEnvironmentVariable("STORAGE_PERMISSION", "denied");
+            Launcher.Start("obb_check");
+            Player.Run(1f);
+            Assert.Contains("\"ALLOW ACCESS TO STORAGE TO READ THE GAME DATA\"  (Canvas/PermissionInfo/Message)", Player.Screen());
+            Assert.DoesNotContain("DownloadOBB", Player.Screen());
+        }
+
+        [Fact]
         public void APresentExpansionFileGoesStraightToTheTitle()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(MainObb));

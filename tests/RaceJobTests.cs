@@ -270,7 +270,7 @@ namespace Game.Tests
             Assert.DoesNotContain("PAUSED", Player.Screen());
 
             Player.Run(1f);
-            Player.Pause(true);
+            Program.Run(new StringReader("suspend\n"), TextWriter.Null);
             Assert.Contains("\"PAUSED\"  (IngameUI/Pause/Title)", Player.Screen());
             Assert.True(TimeManager.IsPaused);
             TimeManager.Reset();

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaObject: an object on the Android side. This machine's Android side holds only what the game asks of it: the player's activity, which runs code on its UI thread at once, and the game's permission requester, which finds the permission given.
+// Stand-in for UnityEngine.AndroidJavaObject: an object on the Android side. This machine's Android side holds only what the game asks of it: the player's activity, which runs code on its UI thread at once, and the game's permission requester, which finds the permission given unless STORAGE_PERMISSION=denied.
 using System;
 
 namespace UnityEngine
@@ -14,7 +14,7 @@ namespace UnityEngine
         {
         }
 
-        /// <summary>A new Java object; new PermissionRequester(activity, listener) answers its listener that the permission is given.</summary>
+        /// <summary>A new Java object; new PermissionRequester(activity, listener) answers its listener whether the permission is given.</summary>
         public AndroidJavaObject(string p_className, params object[] p_args)
         {
             m_className = p_className;
@@ -22,8 +22,9 @@ namespace UnityEngine
             {
                 throw Missing("class " + p_className);
             }
-            Debug.Log("[Android] Storage permission given (nothing to ask on this machine).");
-            ((AndroidJavaProxy)p_args[1]).Invoke("onPermissionRequestComplete", new object[] { true });
+            bool given = Environment.GetEnvironmentVariable("STORAGE_PERMISSION") != "denied";
+            Debug.Log(given ? "[Android] Storage permission given (nothing to ask on this machine)." : "[Android] Storage permission refused (STORAGE_PERMISSION=denied).");
+            ((AndroidJavaProxy)p_args[1]).Invoke("onPermissionRequestComplete", new object[] { given });
         }
 
         /// <summary>The running activity.</summary>

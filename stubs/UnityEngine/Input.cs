@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: the keys that the host presses and the arrow axes they make; the device lies flat in landscape.
+// Stand-in for UnityEngine.Input: the keys that the host presses and the arrow axes they make; the device is in landscape, flat unless the host tilts it.
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -29,11 +29,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The host's device lies flat and still: gravity straight down through the screen.</summary>
-        public static Vector3 acceleration
-        {
-            get { return new Vector3(0f, 0f, -1f); }
-        }
+        /// <summary>Gravity as the device feels it: straight down through the screen while it lies flat, with a sideways part once the host tilts it.</summary>
+        public static Vector3 acceleration { get; internal set; } = new Vector3(0f, 0f, -1f);
 
         /// <summary>The host's screen is landscape.</summary>
         public static DeviceOrientation deviceOrientation

@@ -120,6 +120,13 @@ namespace UnityEngine.StandIn
             get { return Debug.s_lines; }
         }
 
+        /// <summary>Tilts the device sideways: the sideways part of gravity, from -1 to 1 (0 lies flat).</summary>
+        public static void Tilt(float p_sideways)
+        {
+            p_sideways = Mathf.Clamp(p_sideways, -1f, 1f);
+            Input.acceleration = new Vector3(p_sideways, 0f, -(float)Math.Sqrt(1f - p_sideways * p_sideways));
+        }
+
         /// <summary>The app is suspended (true) or resumed (false).</summary>
         public static void Pause(bool p_paused)
         {
@@ -140,7 +147,7 @@ namespace UnityEngine.StandIn
             PlayerPrefs.Save();
         }
 
-        /// <summary>Forgets every object, scene, key, attached pad, log line, stored preference read and social sign-in, and restarts the clock.</summary>
+        /// <summary>Forgets every object, scene, key, attached pad, tilt, log line, stored preference read and social sign-in, and restarts the clock.</summary>
         public static void Reset()
         {
             InControl.InputManager.Reset();
@@ -149,6 +156,7 @@ namespace UnityEngine.StandIn
             Time.Reset();
             PlayerPrefs.Reset();
             InputState.Reset();
+            Tilt(0f);
             Social.Reset();
             GooglePlayGames.PlayGamesPlatform.Reset();
             Facebook.Unity.FB.Reset();
