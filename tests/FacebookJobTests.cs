@@ -87,7 +87,8 @@ namespace Game.Tests
 
                 string leaderboard = "  (Canvas/WorldMap/RaceSelection/Tracks/ThreeRaces/Race1/Leaderboard/";
                 Assert.Contains("\"Player\"" + leaderboard + "PlayerName)\n\"Bruno\"" + leaderboard + "Friend1/Name)\n\"01:11.02\"" + leaderboard
-                    + "Friend1/Time)\n\"Ana\"" + leaderboard + "Friend2/Name)\n\"01:23.45\"" + leaderboard + "Friend2/Time)\n[", Player.Screen());
+                    + "Friend1/Time)\n\"Ana\"" + leaderboard + "Friend2/Name)\n\"01:23.45\"" + leaderboard + "Friend2/Time)", Player.Screen());
+                Assert.DoesNotContain("Friend3", Player.Screen());
             }
             finally
             {

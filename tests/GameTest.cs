@@ -32,7 +32,7 @@ namespace Game.Tests
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    bool runState = field.FieldType == type || type == typeof(StaticData) || field.Name == "m_played";
+                    bool runState = field.FieldType == type || type == typeof(StaticData) || field.Name == "m_played" || field.Name == "m_gamepadConnected";
                     if (runState && !field.IsInitOnly && !field.IsLiteral && !type.ContainsGenericParameters)
                     {
                         field.SetValue(null, null);
