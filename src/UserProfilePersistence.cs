@@ -365,9 +365,13 @@ public class UserProfilePersistence
 		return UserProfile.InputType;
 	}
 
+	/// <summary>
+	/// Stored at once, as the input selection saves the choice when it is made.
+	/// </summary>
 	public void SetInputType(EInputType p_inputType)
 	{
 		Change(p => p.InputType = p_inputType);
+		CommitProfile();
 	}
 
 	#endregion

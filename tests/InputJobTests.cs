@@ -88,6 +88,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSchemeChosenInARaceStartedDirectlyStaysAfterQuittingToTheMap()
+        {
+            OpenControls();
+            Player.Click(c_schemes + "Tilt1");
+            Player.Click("IngameUI/Controls/Back");
+            Player.Click("IngameUI/Pause/Quit");
+            Player.Click("IngameUI/Confirmation/Yes");
+            Player.Run(2f);
+            Assert.Equal("map", Application.loadedLevelName);
+            Assert.Contains("\"InputType\":" + (int)EInputType.Tilt1, PlayerPrefs.GetString("user_profile"));
+        }
+
+        [Fact]
         public void TheHostsTiltSteersATiltSchemeRace()
         {
             Launcher.Start("game");
