@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Branevia.HorizonChase.UINavigation.UIAction;
 using Host;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -136,6 +138,21 @@ namespace Game.Tests
             Player.Run(1f);
             Nav("pad:Action1");
             Assert.True(System.IO.File.Exists(System.IO.Path.Combine(DataDir, "obb", "main.obb")));
+        }
+
+        [Fact]
+        public void ASelectionHiddenSinceGivesWayToTheFirstShownControlAndTheListenersHearIt()
+        {
+            UINavControl hidden = new GameObject("Hidden").AddComponent<UINavControl>();
+            UINavControl shown = new GameObject("Shown").AddComponent<UINavControl>();
+            UINavControlGrid grid = new UINavControlGrid();
+            grid.AddRow(new List<UINavControl> { hidden, shown });
+            hidden.gameObject.SetActive(false);
+            UINavControl heard = null;
+            grid.AddControlActivationListener(p_control => heard = p_control);
+
+            Assert.Equal(shown, grid.ActiveControl);
+            Assert.Equal(shown, heard);
         }
 
         [Fact]

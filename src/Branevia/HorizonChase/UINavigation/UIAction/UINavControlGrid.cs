@@ -46,7 +46,8 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
         }
 
         /// <summary>
-        /// Keeps the selected control while it is available, else selects the first available one.
+        /// Keeps the selected control while it is available, else selects the first available one;
+        /// listeners hear of the change, as when the selection moves.
         /// </summary>
         public void Initialize()
         {
@@ -55,12 +56,14 @@ namespace Branevia.HorizonChase.UINavigation.UIAction
                 return;
             }
 
+            UINavControl oldControl = Current;
             for (int i = 0; i < m_rows.Count; i++)
             {
                 if (m_rows[i].HasAvailableControls)
                 {
                     m_currentRow = i;
                     m_rows[i].SelectNearest(0);
+                    CheckControlChange(oldControl);
                     return;
                 }
             }
