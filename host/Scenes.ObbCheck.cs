@@ -1,3 +1,4 @@
+using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
@@ -23,7 +24,7 @@ namespace Host
         {
             GameObject panel = Add(p_name, p_canvas);
             AddText("Message", panel.transform, p_message);
-            Add(p_button, panel.transform, typeof(Button), typeof(Branevia.HorizonChase.UINavigation.UIAction.UINavControl)).GetComponent<Button>().onClick.AddListener(p_onClick);
+            Add(p_button, panel.transform, typeof(Button), typeof(UINavControl)).GetComponent<Button>().onClick.AddListener(p_onClick);
             panel.SetActive(false);
             return panel;
         }
