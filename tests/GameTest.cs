@@ -20,6 +20,7 @@ namespace Game.Tests
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             Environment.SetEnvironmentVariable("SIGNIN", null);
+            Environment.SetEnvironmentVariable("STORAGE_PERMISSION", null);
             Environment.SetEnvironmentVariable("LEADERBOARD_PORT", null);
             Player.Reset();
             ForgetSingletons();
@@ -33,7 +34,7 @@ namespace Game.Tests
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    bool runState = field.FieldType == type || type == typeof(StaticData) || field.Name == "m_played";
+                    bool runState = field.FieldType == type || type == typeof(StaticData) || field.Name == "m_played" || field.Name == "m_gamepadConnected";
                     if (runState && !field.IsInitOnly && !field.IsLiteral && !type.ContainsGenericParameters)
                     {
                         field.SetValue(null, null);

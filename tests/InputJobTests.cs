@@ -20,7 +20,7 @@ namespace Game.Tests
             {
                 Launcher.Start("game");
                 Player.Run(5.2f);
-                Player.Press("Escape");
+                Player.Press("Pause");
             }
             Assert.True(Player.Click("IngameUI/Pause/Controls"));
             Player.Run(0.6f);
@@ -85,6 +85,30 @@ namespace Game.Tests
             Player.Click(c_schemes + "Classic2");
             Assert.DoesNotContain("InputSelection", Player.Screen());
             Assert.True(Player.Click("IngameUI/Pause/Resume"));
+        }
+
+        [Fact]
+        public void TheSchemeChosenInARaceStartedDirectlyStaysAfterQuittingToTheMap()
+        {
+            OpenControls();
+            Player.Click(c_schemes + "Tilt1");
+            Player.Click("IngameUI/Controls/Back");
+            Player.Click("IngameUI/Pause/Quit");
+            Player.Click("IngameUI/Confirmation/Yes");
+            Player.Run(2f);
+            Assert.Equal("map", Application.loadedLevelName);
+            Assert.Contains("\"InputType\":" + (int)EInputType.Tilt1, PlayerPrefs.GetString("user_profile"));
+        }
+
+        [Fact]
+        public void TheHostsTiltSteersATiltSchemeRace()
+        {
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            RRApplication.Instance.Input.EnableInputType(EInputType.Tilt1);
+            Assert.Equal(0f, RRApplication.Instance.Input.GetHorizontalAxis());
+            Program.Run(new System.IO.StringReader("tilt 0.4\n"), System.IO.TextWriter.Null);
+            Assert.Equal(-1f, RRApplication.Instance.Input.GetHorizontalAxis(), 3);
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Branevia.HorizonChase.UINavigation.UIAction;
 using Host;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -27,7 +29,7 @@ namespace Game.Tests
             UserProfilePersistence.Instance.SetSeenTutorialStep(TutorialSteps.FirstClickedCity);
             Launcher.Start("game");
             Player.Run(5.2f);
-            Nav("pad:Action2");
+            Nav("pad:Start");
             Nav("pad:DPadDown", 4);
             Nav("pad:Action1");
             Assert.Contains("[ ] IngameUI/Pause/Music", Player.Screen());
@@ -88,11 +90,88 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnceAPadIsUsedTheSelectedControlIsHighlightedAndTheHighlightMovesWithTheDPad()
+        {
+            Launcher.Start("game");
+            Player.Run(5.2f);
+            Nav("Pause");
+            Assert.DoesNotContain("SELECTED", Player.Screen());
+            Nav("pad:DPadDown");
+            Assert.Contains("\"SELECTED\"  (IngameUI/Pause/Retry/Highlight)", Player.Screen());
+            Nav("pad:DPadDown");
+            Assert.Contains("\"SELECTED\"  (IngameUI/Pause/Controls/Highlight)", Player.Screen());
+            Assert.DoesNotContain("Retry/Highlight", Player.Screen());
+        }
+
+        [Fact]
+        public void ThePadReachesTheHeartFromThePauseMenuThenPagesTheCardsAndTakesTheMapButton()
+        {
+            Player.Register("map", () => new GameObject("WorldMap"));
+            Launcher.Start("san_francisco_01");
+            Player.Run(6f);
+            Nav("pad:Start");
+            Nav("pad:DPadUp");
+            Nav("pad:Action1");
+            Player.Run(1f);
+            Assert.Equal("easter_egg", Application.loadedLevelName);
+            for (int card = 1; card <= 3; card++)
+            {
+                Nav("pad:Action1");
+                Player.Run(1f);
+            }
+            Assert.Contains("CARD 3 OF 3", Player.Screen());
+            Nav("pad:DPadDown");
+            Assert.Contains("\"SELECTED\"  (Canvas/Map/Highlight)", Player.Screen());
+            Nav("pad:Action1");
+            Player.Run(1f);
+            Assert.Equal("map", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void ThePadTakesTheExpansionChecksDownloadButton()
+        {
+            Launcher.Start("obb_check");
+            Player.Run(1f);
+            Nav("pad:Action1");
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(DataDir, "obb", "main.obb")));
+        }
+
+        [Fact]
+        public void ASelectionHiddenSinceGivesWayToTheFirstShownControlAndTheListenersHearIt()
+        {
+            UINavControl hidden = new GameObject("Hidden").AddComponent<UINavControl>();
+            UINavControl shown = new GameObject("Shown").AddComponent<UINavControl>();
+            UINavControlGrid grid = new UINavControlGrid();
+            grid.AddRow(new List<UINavControl> { hidden, shown });
+            hidden.gameObject.SetActive(false);
+            UINavControl heard = null;
+            grid.AddControlActivationListener(p_control => heard = p_control);
+
+            Assert.Equal(shown, grid.ActiveControl);
+            Assert.Equal(shown, heard);
+        }
+
+        [Fact]
+        public void ActionTwoFiresTheControllerSchemesNitroAndNeverPausesTheRace()
+        {
+            PlayerItemValidator.Validate();
+            UserProfilePersistence.Instance.SetInputType(EInputType.Controller);
+            Launcher.Start("game");
+            Player.Run(6f);
+            int nitros = RRApplication.Instance.Game.PlayerCar.PropertyManager.RemainingNitroUses;
+            Nav("pad:Action2");
+            Assert.DoesNotContain("PAUSED", Player.Screen());
+            Assert.Equal(nitros - 1, RRApplication.Instance.Game.PlayerCar.PropertyManager.RemainingNitroUses);
+            Nav("pad:Start");
+            Assert.Contains("PAUSED", Player.Screen());
+        }
+
+        [Fact]
         public void CancelLeavesTheConfirmationForThePauseMenuAndTheResultsFirstConfirmOnlySkipsTheCounting()
         {
             Launcher.Start("game");
             Player.Run(5.2f);
-            Nav("Escape");
+            Nav("Pause");
             Nav("pad:DPadDown");
             Nav("pad:Action1");
             Assert.Contains("\"RETRY\"  (IngameUI/Confirmation/Title)", Player.Screen());

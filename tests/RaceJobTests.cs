@@ -208,14 +208,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EscapePausesTheRaceWhoseMenuResumesTogglesSoundAndQuitsAfterConfirming()
+        public void ThePauseKeyPausesTheRaceWhoseMenuResumesTogglesSoundAndQuitsAfterConfirming()
         {
             Player.Register("map", () => new GameObject("WorldMap"));
             Launcher.Start("game");
             Player.Run(5.2f);
             Player.Press("UpArrow", 2f);
 
-            Player.Press("Escape");
+            Player.Press("Pause");
             float travelled = RRApplication.Instance.Game.PlayerCar.CurrentTravelled;
             Player.Run(2f);
             Assert.Contains("\"PAUSED\"  (IngameUI/Pause/Title)", Player.Screen());
@@ -228,7 +228,7 @@ namespace Game.Tests
             Assert.True(RRApplication.Instance.Game.PlayerCar.CurrentTravelled > travelled);
             Assert.False(LitJson.JsonMapper.ToObject<UserProfile>(PlayerPrefs.GetString("user_profile")).MusicOn);
 
-            Player.Press("Escape");
+            Player.Press("Pause");
             Player.Click("IngameUI/Pause/Quit");
             Assert.Contains("\"QUIT\"  (IngameUI/Confirmation/Title)", Player.Screen());
             Player.Click("IngameUI/Confirmation/No");
@@ -248,7 +248,7 @@ namespace Game.Tests
             string race = StaticData.Race.ItemId;
             Assert.Equal("tutorial", race);
             Player.Press("UpArrow", 3f);
-            Player.Press("Escape");
+            Player.Press("Pause");
             Player.Click("IngameUI/Pause/Retry");
             Assert.Contains("\"RETRY\"  (IngameUI/Confirmation/Title)", Player.Screen());
             Player.Click("IngameUI/Confirmation/Yes");
@@ -272,7 +272,7 @@ namespace Game.Tests
             Assert.DoesNotContain("PAUSED", Player.Screen());
 
             Player.Run(1f);
-            Player.Pause(true);
+            Program.Run(new StringReader("suspend\n"), TextWriter.Null);
             Assert.Contains("\"PAUSED\"  (IngameUI/Pause/Title)", Player.Screen());
             Assert.True(TimeManager.IsPaused);
             TimeManager.Reset();
