@@ -1,5 +1,6 @@
 using System;
 using Branevia.HorizonChase.UINavigation;
+using UIAction = Branevia.HorizonChase.UINavigation.UIAction;
 using com.branevia.retroracers.model.item.game.city;
 using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.game.race.ui;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Branevia.HorizonChase.UINavigation;
+using UIAction = Branevia.HorizonChase.UINavigation.UIAction;
 using Branevia.HorizonChase.UINavigation.Helper;
 using UnityEngine;
 using UnityEngine.UI;
