@@ -116,6 +116,7 @@ namespace Game.Tests
             string results = Player.Screen();
             Assert.Equal("dustdriver", RRApplication.Instance.Game.LastCarUnlockedId);
             Assert.Contains("\"Cars unlocked\"  (IngameUI/ResultsAndRewards/CarReward/Title)", results);
+            Assert.Contains("\"Dustdriver\"  (IngameUI/ResultsAndRewards/CarReward/Car)", results);
             Assert.Contains("[button] IngameUI/ResultsAndRewards/CarReward/NextButtonUpgrade", results);
             Assert.DoesNotContain("CarReward/NextButtonRewards", results);
         }
