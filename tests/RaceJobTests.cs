@@ -90,7 +90,9 @@ namespace Game.Tests
 
                 Player.Click("IngameUI/ResultsAndRewards/Share");
                 Player.Run(0.2f);
-                Assert.Contains(Player.Log, l => l.Contains("[Sharing] Share sheet: \"Check out my time!\" with a screenshot."));
+                TimeSpan total = TimeSpan.FromSeconds(RRApplication.Instance.Game.PlayerCar.LapTimes.TotalTime);
+                string shared = string.Format("Check out my time on San Francisco 1: {0:00}'{1:00}\"{2:00}!", (int)total.TotalMinutes, total.Seconds, total.Milliseconds / 10);
+                Assert.Contains(Player.Log, l => l.Contains("[Sharing] Share sheet: \"" + shared + "\" with a screenshot."));
             }
             finally
             {
