@@ -126,20 +126,26 @@ namespace Host
             return language;
         }
 
-        /// <summary>The full-game offer: F2PManager's call trigger opens it (a locked city's unlock button asks for it), its buy button buys.</summary>
+        /// <summary>
+        /// The full-game offer: its controller with its pop-ups, of which the map's is the discounted one (title, buy, close).
+        /// F2PManager's call trigger (a locked city's unlock button asks for it) activates it; the buy button buys.
+        /// </summary>
         private static void Purchase(Transform p_canvas)
         {
-            GameObject offer = Add("UnlockPopup", p_canvas, typeof(BuyGameHelper));
-            BuyGameHelper helper = offer.GetComponent<BuyGameHelper>();
+            GameObject offers = New("UnlockPopup", p_canvas, typeof(UnlockPopUpController), typeof(EventTrigger), typeof(BuyGameHelper));
+            UnlockPopUpController controller = offers.GetComponent<UnlockPopUpController>();
+            BuyGameHelper helper = offers.GetComponent<BuyGameHelper>();
+            GameObject offer = Add("Discounted", offers.transform);
+            controller.UnlockPopUpDiscounted = offer;
             MenuLabel("Title", offer.transform, "unlock_popup_title");
             UINavContext context = offer.AddComponent<UINavContext>();
             Trigger(Add("Buy", offer.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl)), helper.BuyGame, () => offer.SetActive(false), context.RequestRevertContext);
             Trigger(Add("Close", offer.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl)), () => offer.SetActive(false), context.RequestRevertContext);
             Context(offer, UINavContextId.UnlockPopup, offer.transform.Find("Close").gameObject).SetControls(NavRow(offer.transform, "Buy Close"));
-            GameObject call = Add("UnlockCall", p_canvas, typeof(EventTrigger));
-            MenuTrigger(call, () => offer.SetActive(true));
             offer.SetActive(false);
-            Wire(UnityEngine.Object.FindObjectOfType(typeof(RRMap).Assembly.GetType("F2PManager")), "m_callTrigger", call.GetComponent<EventTrigger>());
+            MenuTrigger(offers, controller.ActivateUnlockPopUp);
+            offers.GetComponents<Component>().ToList().ForEach(Player.Fill);
+            Wire(UnityEngine.Object.FindObjectOfType(typeof(RRMap).Assembly.GetType("F2PManager")), "m_callTrigger", offers.GetComponent<EventTrigger>());
             foreach (CityButtonComponent city in Resources.FindObjectsOfTypeAll<CityButtonComponent>())
             {
                 GameObject unlock = (GameObject)typeof(CityButtonComponent).GetField("m_f2pUnlockButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(city);

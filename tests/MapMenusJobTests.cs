@@ -94,12 +94,12 @@ namespace Game.Tests
             StartMap();
             Click("Canvas/WorldMap/NextCup", "Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock");
             int before = Player.Log.Count;
-            Click("Canvas/UnlockPopup/Buy");
+            Click("Canvas/UnlockPopup/Discounted/Buy");
             Assert.Contains("[Billing] Purchase of hc_full_game_unlock: not bought.", Player.Log.Skip(before));
             Assert.NotNull(Player.Find("Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock"));
 
             Billing.MarkBought("hc_full_game_unlock");
-            Click("Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock", "Canvas/UnlockPopup/Buy");
+            Click("Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock", "Canvas/UnlockPopup/Discounted/Buy");
             Assert.Null(Player.Find("Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock"));
             Assert.True(UserProfilePersistence.Instance.IsGameUnlocked());
             Assert.NotNull(Player.Find("Canvas/WorldMap/Cups/Content/02_brazil/city_3/city_button_select"));
