@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using com.branevia.retroracers.model.item.game.race;
+using com.branevia.retroracers.model.item.game.upgrade;
 using com.branevia.retroracers.model.item.player.race;
 using Branevia.HorizonChase.UINavigation.Context;
 using Branevia.HorizonChase.UINavigation.UIAction;
@@ -55,11 +56,15 @@ namespace Host
                 model.ModelPrefab = Add(model.ItemId, models.transform);
             }
             foreach (Type type in new[] { typeof(StandaloneInputModule), typeof(RRApplication), typeof(SplineManager), typeof(RaceDataManager),
-                typeof(Animation), typeof(EnvironmentManager), typeof(ResourceMapper), typeof(GlobalConfiguration), typeof(EnemyCarManager), typeof(TrackManager) })
+                typeof(Animation), typeof(EnvironmentManager), typeof(ResourceMapper), typeof(GlobalConfiguration), typeof(EnemyCarManager), typeof(TrackManager), typeof(UpgradeManager) })
             {
                 Player.Fill(app.AddComponent(type));
             }
             Wire(app.GetComponent<SplineManager>(), "m_trackToBake", track);
+            // The upgrades on offer come in the content's order, the first ones too.
+            List<string> upgrades = GameItemContainer.Instance.GetItemsOfType<Upgrade>().Select(u => u.ItemId).ToList();
+            Wire(app.GetComponent<UpgradeManager>(), "m_firstUpgrades", upgrades);
+            Wire(app.GetComponent<UpgradeManager>(), "m_upgradeOrder", upgrades);
             foreach (string mesh in new[] { "m_backgroundMesh", "m_SkyMesh", "m_CloudMesh" })
             {
                 ((Renderer)typeof(EnvironmentManager).GetField(mesh, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(app.GetComponent<EnvironmentManager>())).sharedMaterial = new Material();
@@ -158,9 +163,11 @@ namespace Host
             Click(results.transform, "Share", () => RRApplication.Instance.UI.ResultsRewards.OnShareClick(shareIn));
             Wire(results, "m_shareBaloon", Hidden(AddText("ShareBalloon", results.transform, "SHARE YOUR WIN").gameObject));
             Trigger(Add("_call_results_after_share", ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => results.SetShareBaloonVisibility(false));
-            Wire(results, "m_carRewards", CarRewards(results.transform));
+            Wire(results, "m_carRewards", CarRewards(results));
+            UpgradeOffer(results);
             // The map button's first press skips the rewards' counting; the next passes through to the context, which goes to the map.
-            UINavContext resultsContext = NavContext(results.gameObject, UINavContextId.Results, resultsMap, "CarReward/NextButton CarReward/NextButtonRewards CarReward/NextButtonUpgrade", "Map Facebook Share");
+            UINavContext resultsContext = NavContext(results.gameObject, UINavContextId.Results, resultsMap, "UpgradeOffer/Upgrade1 UpgradeOffer/Upgrade2 UpgradeOffer/Upgrade3",
+                "CarReward/NextButton CarReward/NextButtonRewards CarReward/NextButtonUpgrade", "Map Facebook Share");
             resultsContext.DefaultActions.ConfirmAction = resultsContext.DefaultActions.CancelAction;
             UINavSkipRewardsAnimAction skip = resultsMap.AddComponent<UINavSkipRewardsAnimAction>();
             Wire(skip, "m_rewardsComp", rewards);
@@ -170,20 +177,42 @@ namespace Host
             Wire(Add("Navigation", ui, typeof(UIInitializer)).AddComponent<UINavContextManager>(), "m_initialContext", hudContext);
         }
 
-        /// <summary>The car a race unlocked: its title and name, the model under its camera, and the next buttons (all lead to the map).</summary>
-        private static CarRewardsComponent CarRewards(Transform p_parent)
+        /// <summary>
+        /// The car a race unlocked: its title and name, the model under its camera, and the next buttons: to the map (the plain and the
+        /// rewards one) and to the upgrade offer.
+        /// </summary>
+        private static CarRewardsComponent CarRewards(ResultsRewardsView p_results)
         {
-            CarRewardsComponent rewards = Hidden(Add("CarReward", p_parent, typeof(CarRewardsComponent))).GetComponent<CarRewardsComponent>();
+            CarRewardsComponent rewards = Hidden(Add("CarReward", p_results.transform, typeof(CarRewardsComponent))).GetComponent<CarRewardsComponent>();
             Wire(rewards, "m_txtTitle", AddText("Title", rewards.transform, string.Empty));
             Wire(rewards, "m_txtCar", AddText("Car", rewards.transform, string.Empty));
             Wire(rewards, "m_rewardCarTransform", Add("Model", Add("Stage", rewards.transform, typeof(Camera)).transform).transform);
-            foreach (string next in new[] { "m_goNextButton", "m_goNextButtonRewards", "m_goNextButtonUpgrade" })
+            string[] next = { "m_goNextButton", "m_goNextButtonRewards", "m_goNextButtonUpgrade" };
+            for (int i = 0; i < next.Length; i++)
             {
-                GameObject button = Add(next.Substring(4), rewards.transform, typeof(Button), typeof(LoadingAssist), typeof(UINavControl));
-                button.GetComponent<Button>().onClick.AddListener(() => button.GetComponent<LoadingAssist>().GoToMap());
-                Wire(rewards, next, button);
+                GameObject button = Add(next[i].Substring(4), rewards.transform, typeof(Button), typeof(LoadingAssist), typeof(UINavControl));
+                LoadingAssist loading = button.GetComponent<LoadingAssist>();
+                button.GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction[] { () => loading.GoToMap(), () => loading.GoToMap(), p_results.ShowUpgradeOffer }[i]);
+                Wire(rewards, next[i], button);
             }
             return rewards;
+        }
+
+        /// <summary>The upgrade offer: a title and three buttons, each naming an upgrade on offer; a click installs it.</summary>
+        private static void UpgradeOffer(ResultsRewardsView p_results)
+        {
+            GameObject offer = Hidden(Add("UpgradeOffer", p_results.transform));
+            AddText("Title", offer.transform, string.Empty).gameObject.AddComponent<TextLocalize>().key = "card_upgrades";
+            List<Button> buttons = new List<Button>();
+            for (int i = 0; i < 3; i++)
+            {
+                int index = i;
+                Click(offer.transform, "Upgrade" + (i + 1), () => p_results.OnUpgradeChosen(index));
+                buttons.Add(offer.transform.GetChild(i + 1).GetComponent<Button>());
+                AddText("Name", buttons[i].transform, string.Empty);
+            }
+            Wire(p_results, "m_upgradeOffer", offer);
+            Wire(p_results, "m_upgradeButtons", buttons);
         }
 
         /// <summary>A view on an inactive object under the in-game UI, so that it wakes only once wired (Show).</summary>

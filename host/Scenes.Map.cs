@@ -8,7 +8,7 @@ using com.branevia.retroracers.model.item.game.city;
 using com.branevia.retroracers.model.item.game.cup;
 using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.game.race.ui;
-using com.branevia.retroracers.model.item.player.upgrade;
+using com.branevia.retroracers.model.item.game.upgrade;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
@@ -223,7 +223,7 @@ namespace Host
             return group;
         }
 
-        /// <summary>The car selection: the garage's cars snapped one at a time, with their name, stats and the installed upgrades' preview, and the race button.</summary>
+        /// <summary>The car selection: the garage's cars snapped one at a time, with their name, stats (the installed upgrades counted) and an upgrade's preview, and the race button.</summary>
         private static GameObject CarSelection(Transform p_selection, WorldMapView p_view, TextLocalize p_header, GameObject p_tracks)
         {
             GameObject prefabs = Add("CarModels", null);
@@ -275,9 +275,9 @@ namespace Host
             Wire(view, "m_carStatsComponent", stats);
             Add("UpgradeManager", p_selection.root, typeof(UpgradeManager));
             New("Upgrades", go.transform);
-            foreach (PlayerUpgrade upgrade in PlayerItemContainer.Instance.GetPlayerItemsByType<PlayerUpgrade>())
+            foreach (Upgrade upgrade in GameItemContainer.Instance.GetItemsOfType<Upgrade>())
             {
-                string id = upgrade.BaseGameItemId;
+                string id = upgrade.ItemId;
                 Add(id, go.transform.Find("Upgrades"), typeof(Button)).GetComponent<Button>().onClick.AddListener(() => stats.OnUpgradeClick(id));
             }
             GameObject race = NavButton("Race", go.transform, p_view.OnRaceClick);

@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using com.branevia.retroracers.model.item.game.upgrade;
 
 /// <summary>
-/// Results and rewards screen: the player's tokens, the race rewards and the share balloon. A race
-/// time kept while not logged in to Facebook is posted once the player logs in from here.
+/// Results and rewards screen: the player's tokens, the race rewards, the upgrade offer and the
+/// share balloon. A race time kept while not logged in to Facebook is posted once the player logs
+/// in from here.
 /// </summary>
 public class ResultsRewardsView : BaseView
 {
@@ -11,6 +14,10 @@ public class ResultsRewardsView : BaseView
 	[SerializeField] private Text m_tokensText;
 	[SerializeField] private GameObject m_shareBaloon;
 	[SerializeField] private CarRewardsComponent m_carRewards;
+	[SerializeField] private GameObject m_upgradeOffer;
+	[SerializeField] private List<Button> m_upgradeButtons;
+
+	private List<Upgrade> m_offeredUpgrades;
 
 	private double m_pendingFacebookScore = -1;
 
@@ -48,6 +55,35 @@ public class ResultsRewardsView : BaseView
 			m_carRewards.SetCar(p_carId);
 			m_carRewards.SetNextButton(profile.HasPendingUpgrade, profile.CongratsPending.Count > 0);
 		}
+	}
+
+	/// <summary>
+	/// The upgrade next button opens the offer: a button for each upgrade the player can get, named
+	/// after it.
+	/// </summary>
+	public void ShowUpgradeOffer()
+	{
+		m_offeredUpgrades = RRApplication.Instance.Upgrades.GetAvailableUpgrades();
+		for (int i = 0; i < m_upgradeButtons.Count; i++)
+		{
+			m_upgradeButtons[i].gameObject.SetActive(i < m_offeredUpgrades.Count);
+			if (i < m_offeredUpgrades.Count)
+			{
+				m_upgradeButtons[i].GetComponentInChildren<Text>(true).text = TextLocalization.Localize(m_offeredUpgrades[i].ItemName);
+			}
+		}
+		m_upgradeOffer.SetActive(true);
+	}
+
+	/// <summary>
+	/// The chosen upgrade is installed; the offer closes and the next button leads on, to the
+	/// completed cup's rewards or back to the map.
+	/// </summary>
+	public void OnUpgradeChosen(int p_index)
+	{
+		m_controller.OnInstallClick(m_offeredUpgrades[p_index]);
+		m_upgradeOffer.SetActive(false);
+		m_carRewards.SetNextButton(false, UserProfilePersistence.Instance.UserProfile.CongratsPending.Count > 0);
 	}
 
 	private void OnDestroy()

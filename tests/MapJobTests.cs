@@ -96,7 +96,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnInstalledUpgradeRaisesTheCarsStatAndItsButtonPreviewsItsShare()
+        public void AnInstalledUpgradeRaisesTheCarsStatAndEachUpgradesButtonPreviewsItsShare()
         {
             PlayerItemValidator.Validate();
             UserProfilePersistence.Instance.AddPlayerUpgradeToUserProfile(new PlayerUpgrade(GameItemContainer.Instance.GetGameItem<Upgrade>("nitro")), true);
@@ -109,6 +109,8 @@ namespace Game.Tests
             Assert.Contains("\"+33%\"  (" + c_cars + "Stats/Nitro/Upgrade)", Player.Screen());
             Click(c_cars + "Upgrades/nitro");
             Assert.DoesNotContain("+33%", Player.Screen());
+            Click(c_cars + "Upgrades/engine");
+            Assert.Contains("\"+5%\"  (" + c_cars + "Stats/Speed/Upgrade)", Player.Screen());
         }
 
         [Fact]

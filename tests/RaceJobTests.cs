@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
+using com.branevia.retroracers.model.item.game.upgrade;
 using com.branevia.retroracers.model.item.player.race;
+using com.branevia.retroracers.model.item.player.upgrade;
 using Host;
 using LeaderboardServerStandIn;
 using UnityEngine;
@@ -100,9 +102,13 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void ACarUnlockedByTheRaceIsShownInTheResultsWithItsNextButton()
+        /// <summary>
+        /// Every race of California's cities won and the upgrades installed, then its last race run again to the results;
+        /// signed out, so that no cloud copy is merged into the profile at the race end.
+        /// </summary>
+        private static void FinishCalifornia(params string[] p_upgrades)
         {
+            Environment.SetEnvironmentVariable("SIGNIN", "off");
             PlayerItemValidator.Validate();
             foreach (string id in new[] { "tutorial", "san_francisco_01", "san_francisco_02", "san_francisco_03", "sequoia_national_park_01", "sequoia_national_park_02" })
             {
@@ -111,9 +117,19 @@ namespace Game.Tests
                 UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(race, false);
                 race.BestPosition = 1;
             }
+            foreach (string id in p_upgrades)
+            {
+                UserProfilePersistence.Instance.AddPlayerUpgradeToUserProfile(new PlayerUpgrade(GameItemContainer.Instance.GetGameItem<Upgrade>(id)), false);
+            }
 
             Launcher.Start("san_francisco_03");
             CrossTheLine();
+        }
+
+        [Fact]
+        public void ACarUnlockedByTheRaceIsShownInTheResultsWithTheUpgradeOfferWhoseChoiceIsInstalled()
+        {
+            FinishCalifornia();
 
             string results = Player.Screen();
             Assert.Equal("dustdriver", RRApplication.Instance.Game.LastCarUnlockedId);
@@ -121,6 +137,15 @@ namespace Game.Tests
             Assert.Contains("\"Dustdriver\"  (IngameUI/ResultsAndRewards/CarReward/Car)", results);
             Assert.Contains("[button] IngameUI/ResultsAndRewards/CarReward/NextButtonUpgrade", results);
             Assert.DoesNotContain("CarReward/NextButtonRewards", results);
+
+            Assert.True(Player.Click("IngameUI/ResultsAndRewards/CarReward/NextButtonUpgrade"));
+            Assert.Contains("\"Gearbox\"  (IngameUI/ResultsAndRewards/UpgradeOffer/Upgrade2/Name)", Player.Screen());
+            Assert.True(Player.Click("IngameUI/ResultsAndRewards/UpgradeOffer/Upgrade2"));
+            Player.Frame();
+            Assert.Equal("gearbox", UserProfilePersistence.Instance.UserProfile.Upgrades.Single().BaseGameItemId);
+            Assert.Contains(Player.Log, l => l.StartsWith("Analytics event UpgradeUnlocked"));
+            Assert.DoesNotContain("UpgradeOffer", Player.Screen());
+            Assert.Contains("[button] IngameUI/ResultsAndRewards/CarReward/NextButtonRewards", Player.Screen());
         }
 
         [Fact]
