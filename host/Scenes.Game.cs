@@ -178,8 +178,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The car a race unlocked: its title and name, the model under its camera, and the next buttons: to the map (the plain and the
-        /// rewards one) and to the upgrade offer.
+        /// The car a race unlocked: its title and name, the model under its camera, and the next buttons: to the map, to the
+        /// completed cup's congratulations, and to the upgrade offer.
         /// </summary>
         private static CarRewardsComponent CarRewards(ResultsRewardsView p_results)
         {
@@ -192,7 +192,7 @@ namespace Host
             {
                 GameObject button = Add(next[i].Substring(4), rewards.transform, typeof(Button), typeof(LoadingAssist), typeof(UINavControl));
                 LoadingAssist loading = button.GetComponent<LoadingAssist>();
-                button.GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction[] { () => loading.GoToMap(), () => loading.GoToMap(), p_results.ShowUpgradeOffer }[i]);
+                button.GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction[] { () => loading.GoToMap(), () => loading.GoToCongratulations(), p_results.ShowUpgradeOffer }[i]);
                 Wire(rewards, next[i], button);
             }
             return rewards;

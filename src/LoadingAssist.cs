@@ -8,6 +8,9 @@ public class LoadingAssist : MonoBehaviour {
    public void GoToCredits(float p_delay = 0.0f) {
       LoadingManager.LoadScene(EProjectScene.Credits, p_delay, false);
    }
+   public void GoToCongratulations(float p_delay = 0.0f) {
+      LoadingManager.LoadScene(EProjectScene.Congratulations, p_delay, false);
+   }
 
    /// <summary>
    /// An unknown race name only logs a warning and the scene does not change.

@@ -149,6 +149,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRewardsButtonAfterACupsLastRaceLeadsToItsCongratulationsThenToTheMap()
+        {
+            FinishCalifornia("nitro", "gearbox", "exhaust");
+            Player.Register("map", () => new GameObject("WorldMap"));
+
+            Assert.True(Player.Click("IngameUI/ResultsAndRewards/CarReward/NextButtonRewards"));
+            Player.Run(0.5f);
+            Assert.Contains("\"California cup\"  (Canvas/Congratulations/Finished/CupName)", Player.Screen());
+            Assert.True(Player.Click("Canvas/Continue"));
+            Player.Run(0.2f);
+            Assert.Equal("map", Application.loadedLevelName);
+        }
+
+        [Fact]
         public void TheRaceCountsDownThenHoldingUpDrivesTheLapsToTheResultsAndBackToTheMap()
         {
             Player.Register("map", () => new GameObject("WorldMap"));
