@@ -69,19 +69,31 @@ namespace Host
             {
                 ((Renderer)typeof(EnvironmentManager).GetField(mesh, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(app.GetComponent<EnvironmentManager>())).sharedMaterial = new Material();
             }
+            // The race's laps, and its coins spread over each lap's two straights; a sign to hit at the road's right edge, fuel on its left.
+            Race race = StaticData.Race ?? GameItemContainer.Instance.GetGameItem<Race>(Application.loadedLevelName);
             RaceData data = ScriptableObject.CreateInstance<RaceData>();
-            data.NumberOfLaps = 2;
-            GameObject sign = Hidden(Add("Sign", app.transform));
-            GameObject coin = Hidden(Add("Coin", app.transform, typeof(BoxCollider), typeof(CoinProp)));
-            coin.GetComponent<BoxCollider>().isTrigger = true;
-            for (int i = 1; i <= 4; i++)
+            data.NumberOfLaps = race.NumberOfLaps;
+            GameObject coin = Prop("Coin", app, typeof(CoinProp));
+            int coins = race.NumberOfCoins / race.NumberOfLaps;
+            for (int i = 0; i < coins; i++)
             {
-                data.PropData.Add(new PropData { Prefab = i % 2 == 0 ? sign : coin, SplinePercentage = i * 0.2f, LateralOffset = i % 2 == 0 ? 6f : 0f });
+                data.PropData.Add(new PropData { Prefab = coin, SplinePercentage = (i % 2 == 0 ? 0.1f : 0.6f) + 0.3f * (i / 2) / ((coins + 1) / 2) });
             }
+            data.PropData.Add(new PropData { Prefab = Prop("Sign", app, typeof(Collidable)), SplinePercentage = 0.35f, LateralOffset = 6f });
+            data.PropData.Add(new PropData { Prefab = Prop("Fuel", app, typeof(FuelProp)), SplinePercentage = 0.85f, LateralOffset = -3f });
+            data.PropData.Sort((a, b) => a.SplinePercentage.CompareTo(b.SplinePercentage));
             data.TextureInfos.Add(new SplineTextureInfo { TrackInfo = new TrackInfo { NumberOfLanes = 3 } });
             app.GetComponent<RaceDataManager>().Data = data;
             GameExtras(app);
             app.SetActive(true);
+        }
+
+        /// <summary>A prop's hidden prefab, which the car runs into: a trigger box with the prop's component.</summary>
+        private static GameObject Prop(string p_name, GameObject p_app, Type p_prop)
+        {
+            GameObject prop = Hidden(Add(p_name, p_app.transform, typeof(BoxCollider), p_prop));
+            prop.GetComponent<BoxCollider>().isTrigger = true;
+            return prop;
         }
 
         /// <summary>The in-game UI: the HUD, the speech bubbles, the pause menu, the confirmation, the controls and the results.</summary>

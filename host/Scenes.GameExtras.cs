@@ -45,7 +45,6 @@ namespace Host
         /// <summary>The tutorial is one lap: a hint early on, and the tank dropped low halfway, with enough left to finish.</summary>
         private static void TutorialTriggers(GameObject p_app, Transform p_ui)
         {
-            p_app.GetComponent<RaceDataManager>().Data.NumberOfLaps = 1;
             GameObject hint = Hidden(AddText("TutorialHint", p_ui, "HITTING A CAR COSTS FUEL").gameObject);
             Trigger(Add("hint_in_call", p_ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => hint.SetActive(true));
             Trigger(Add("hint_out_call", p_ui, typeof(EventTrigger)).GetComponent<EventTrigger>(), () => hint.SetActive(false));

@@ -136,7 +136,8 @@ public class PlayerCar : BaseCar
 	}
 
 	/// <summary>
-	/// Each contact with another car is told to the listeners and costs fuel.
+	/// Each contact with another car is told to the listeners and costs fuel; hitting a prop costs
+	/// fuel too.
 	/// </summary>
 	protected override void TreatCollision(Collidable p_collidable)
 	{
@@ -145,6 +146,10 @@ public class PlayerCar : BaseCar
 		{
 			OnCarCollision.SafeCall();
 			m_fuelTank.LoseCarCollisionFuel();
+		}
+		else
+		{
+			m_fuelTank.LosePropCollisionFuel();
 		}
 	}
 

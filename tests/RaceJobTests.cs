@@ -39,7 +39,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SteeringOnTheCurvesWithNitroWinsTheRaceAndItsEndReportsTheAchievementScoreAndEvents()
+        public void SteeringOnTheCurvesWithNitroWinsTheRaceWithAllItsCoinsAndItsEndReportsTheAchievementScoreAndEvents()
         {
             SocialManager.Instance.Authenticate();
             Launcher.Start("san_francisco_01");
@@ -66,6 +66,7 @@ namespace Game.Tests
             Assert.Contains("\"1st\"  (IngameUI/HUD/Position)", results);
             Assert.Contains("\"10\"  (IngameUI/ResultsAndRewards/Rewards/PositionPrize)", results);
             Assert.Equal(1, RaceRecord().BestPosition);
+            Assert.Contains("\"10\"  (IngameUI/ResultsAndRewards/Rewards/Coins)", results);
             Assert.Equal(0, game.Collisions);
             Assert.Equal(100, PlayServices.GetProperty("Achievements").GetProperty(AchievementDataHolder.GetAchievementId(AchievementDataHolder.AchievementType.NotASingleScratch)).GetDouble());
             Assert.Equal(UserProfilePersistence.Instance.UserProfile.NumberOfTokens, PlayServices.GetProperty("Scores").GetProperty("YOUR_LEADERBOARD_ID").GetInt64());
@@ -182,7 +183,7 @@ namespace Game.Tests
             Player.Release("UpArrow");
             Player.Frame();
             string driving = Player.Screen();
-            Assert.Contains("\"1/2\"  (IngameUI/HUD/Lap)", driving);
+            Assert.Contains("\"1/1\"  (IngameUI/HUD/Lap)", driving);
             Assert.DoesNotContain("\"100%\"", driving);
             Assert.True(RRApplication.Instance.Game.PlayerCar.CurrentTravelled > 0.3f);
 
@@ -201,6 +202,28 @@ namespace Game.Tests
             Player.Click("IngameUI/ResultsAndRewards/Map");
             Player.Run(0.1f);
             Assert.Equal("map", Application.loadedLevelName);
+        }
+
+        /// <summary>One of the race's props, by its name, put on the road where the player's car is.</summary>
+        private static void PropAtTheCar(string p_name)
+        {
+            GameObject prefab = RRApplication.Instance.RaceDataManager.Data.PropData.Find(p => p.Prefab.name == p_name).Prefab;
+            UnityEngine.Object.Instantiate(prefab, RRApplication.Instance.Game.PlayerCar.View.CarTransform.position, Quaternion.identity).SetActive(true);
+            Player.Frame();
+        }
+
+        [Fact]
+        public void TheTracksSignCostsFuelWhenHitAndItsFuelRefillsATenthOfTheTank()
+        {
+            Launcher.Start("san_francisco_01");
+            Player.Run(6f);
+            CarFuelTank tank = RRApplication.Instance.Game.PlayerCar.FuelTank;
+            PropAtTheCar("Sign");
+            Assert.Equal(100f - RRApplication.Instance.Configuration.PropCollisionFuelLoss, tank.FuelLevel, 3);
+
+            tank.TutorialLowFuel();
+            PropAtTheCar("Fuel");
+            Assert.Equal(30f, tank.FuelLevel, 3);
         }
 
         [Fact]
