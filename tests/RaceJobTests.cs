@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
+using com.branevia.retroracers.model.item.game.upgrade;
 using com.branevia.retroracers.model.item.player.race;
+using com.branevia.retroracers.model.item.player.upgrade;
 using Host;
 using LeaderboardServerStandIn;
 using UnityEngine;
@@ -37,7 +39,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SteeringOnTheCurvesWithNitroWinsTheRaceAndItsEndReportsTheAchievementScoreAndEvents()
+        public void SteeringOnTheCurvesWithNitroWinsTheRaceWithAllItsCoinsAndItsEndReportsTheAchievementScoreAndEvents()
         {
             SocialManager.Instance.Authenticate();
             Launcher.Start("san_francisco_01");
@@ -64,6 +66,7 @@ namespace Game.Tests
             Assert.Contains("\"1st\"  (IngameUI/HUD/Position)", results);
             Assert.Contains("\"10\"  (IngameUI/ResultsAndRewards/Rewards/PositionPrize)", results);
             Assert.Equal(1, RaceRecord().BestPosition);
+            Assert.Contains("\"10\"  (IngameUI/ResultsAndRewards/Rewards/Coins)", results);
             Assert.Equal(0, game.Collisions);
             Assert.Equal(100, PlayServices.GetProperty("Achievements").GetProperty(AchievementDataHolder.GetAchievementId(AchievementDataHolder.AchievementType.NotASingleScratch)).GetDouble());
             Assert.Equal(UserProfilePersistence.Instance.UserProfile.NumberOfTokens, PlayServices.GetProperty("Scores").GetProperty("YOUR_LEADERBOARD_ID").GetInt64());
@@ -90,7 +93,9 @@ namespace Game.Tests
 
                 Player.Click("IngameUI/ResultsAndRewards/Share");
                 Player.Run(0.2f);
-                Assert.Contains(Player.Log, l => l.Contains("[Sharing] Share sheet: \"Check out my time!\" with a screenshot."));
+                TimeSpan total = TimeSpan.FromSeconds(RRApplication.Instance.Game.PlayerCar.LapTimes.TotalTime);
+                string shared = string.Format("Check out my time on San Francisco 1: {0:00}'{1:00}\"{2:00}!", (int)total.TotalMinutes, total.Seconds, total.Milliseconds / 10);
+                Assert.Contains(Player.Log, l => l.Contains("[Sharing] Share sheet: \"" + shared + "\" with a screenshot."));
             }
             finally
             {
@@ -98,9 +103,13 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void ACarUnlockedByTheRaceIsShownInTheResultsWithItsNextButton()
+        /// <summary>
+        /// Every race of California's cities won and the upgrades installed, then its last race run again to the results;
+        /// signed out, so that no cloud copy is merged into the profile at the race end.
+        /// </summary>
+        private static void FinishCalifornia(params string[] p_upgrades)
         {
+            Environment.SetEnvironmentVariable("SIGNIN", "off");
             PlayerItemValidator.Validate();
             foreach (string id in new[] { "tutorial", "san_francisco_01", "san_francisco_02", "san_francisco_03", "sequoia_national_park_01", "sequoia_national_park_02" })
             {
@@ -109,16 +118,50 @@ namespace Game.Tests
                 UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(race, false);
                 race.BestPosition = id == "san_francisco_03" ? 0 : 1;
             }
+            foreach (string id in p_upgrades)
+            {
+                UserProfilePersistence.Instance.AddPlayerUpgradeToUserProfile(new PlayerUpgrade(GameItemContainer.Instance.GetGameItem<Upgrade>(id)), false);
+            }
 
             Launcher.Start("san_francisco_03");
             RaceRecord().BestPosition = 1;
             CrossTheLine();
+        }
+
+        [Fact]
+        public void ACarUnlockedByTheRaceIsShownInTheResultsWithTheUpgradeOfferWhoseChoiceIsInstalled()
+        {
+            FinishCalifornia();
 
             string results = Player.Screen();
             Assert.Equal("dustdriver", RRApplication.Instance.Game.LastCarUnlockedId);
             Assert.Contains("\"Cars unlocked\"  (IngameUI/ResultsAndRewards/CarReward/Title)", results);
+            Assert.Contains("\"Dustdriver\"  (IngameUI/ResultsAndRewards/CarReward/Car)", results);
             Assert.Contains("[button] IngameUI/ResultsAndRewards/CarReward/NextButtonUpgrade", results);
             Assert.DoesNotContain("CarReward/NextButtonRewards", results);
+
+            Assert.True(Player.Click("IngameUI/ResultsAndRewards/CarReward/NextButtonUpgrade"));
+            Assert.Contains("\"Gearbox\"  (IngameUI/ResultsAndRewards/UpgradeOffer/Upgrade2/Name)", Player.Screen());
+            Assert.True(Player.Click("IngameUI/ResultsAndRewards/UpgradeOffer/Upgrade2"));
+            Player.Frame();
+            Assert.Equal("gearbox", UserProfilePersistence.Instance.UserProfile.Upgrades.Single().BaseGameItemId);
+            Assert.Contains(Player.Log, l => l.StartsWith("Analytics event UpgradeUnlocked"));
+            Assert.DoesNotContain("UpgradeOffer", Player.Screen());
+            Assert.Contains("[button] IngameUI/ResultsAndRewards/CarReward/NextButtonRewards", Player.Screen());
+        }
+
+        [Fact]
+        public void TheRewardsButtonAfterACupsLastRaceLeadsToItsCongratulationsThenToTheMap()
+        {
+            FinishCalifornia("nitro", "gearbox", "exhaust");
+            Player.Register("map", () => new GameObject("WorldMap"));
+
+            Assert.True(Player.Click("IngameUI/ResultsAndRewards/CarReward/NextButtonRewards"));
+            Player.Run(0.5f);
+            Assert.Contains("\"California cup\"  (Canvas/Congratulations/Finished/CupName)", Player.Screen());
+            Assert.True(Player.Click("Canvas/Continue"));
+            Player.Run(0.2f);
+            Assert.Equal("map", Application.loadedLevelName);
         }
 
         [Fact]
@@ -160,6 +203,28 @@ namespace Game.Tests
             Player.Click("IngameUI/ResultsAndRewards/Map");
             Player.Run(0.1f);
             Assert.Equal("map", Application.loadedLevelName);
+        }
+
+        /// <summary>One of the race's props, by its name, put on the road where the player's car is.</summary>
+        private static void PropAtTheCar(string p_name)
+        {
+            GameObject prefab = RRApplication.Instance.RaceDataManager.Data.PropData.Find(p => p.Prefab.name == p_name).Prefab;
+            UnityEngine.Object.Instantiate(prefab, RRApplication.Instance.Game.PlayerCar.View.CarTransform.position, Quaternion.identity).SetActive(true);
+            Player.Frame();
+        }
+
+        [Fact]
+        public void TheTracksSignCostsFuelWhenHitAndItsFuelRefillsATenthOfTheTank()
+        {
+            Launcher.Start("san_francisco_01");
+            Player.Run(6f);
+            CarFuelTank tank = RRApplication.Instance.Game.PlayerCar.FuelTank;
+            PropAtTheCar("Sign");
+            Assert.Equal(100f - RRApplication.Instance.Configuration.PropCollisionFuelLoss, tank.FuelLevel, 3);
+
+            tank.TutorialLowFuel();
+            PropAtTheCar("Fuel");
+            Assert.Equal(30f, tank.FuelLevel, 3);
         }
 
         [Fact]
