@@ -347,8 +347,8 @@ public class UserProfile
 
 	private static List<PlayerRace> MergePlayerRaces(List<PlayerRace> p_listA, List<PlayerRace> p_listB)
 	{
-		List<PlayerRace> list = ((p_listA.Count <= p_listB.Count) ? p_listB : p_listA);
-		List<PlayerRace> list2 = ((p_listA.Count <= p_listB.Count) ? p_listA : p_listB);
+		List<PlayerRace> list = p_listA;
+		List<PlayerRace> list2 = p_listB;
 		List<PlayerRace> list3 = new List<PlayerRace>();
 		for (int i = 0; i < list.Count; i++)
 		{

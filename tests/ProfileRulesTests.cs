@@ -27,15 +27,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MergeKeepsTheBetterResultOfEachRace()
+        public void MergeKeepsTheBetterResultOfEachRaceAndThisDevicesOnATie()
         {
             UserProfile local = WithRaces(Race("a", 10, 3, 90), Race("b", 8, 0), Race("c", 8, 4), Race("d", 5, 2));
-            UserProfile remote = WithRaces(Race("a", 12, 5, 80), Race("b", 8, 6), Race("c", 8, 2, 70), Race("e", 1, 1));
+            UserProfile remote = WithRaces(Race("a", 12, 5, 80), Race("b", 8, 6), Race("c", 8, 2, 70), Race("e", 1, 1), Race("f", 10, 1));
+            local.Races.Add(Race("f", 10, 1));
+            local.Races[4].HasProScore = true;
 
             List<PlayerRace> races = UserProfile.Merge(local, remote).Races;
             PlayerRace Get(string p_id) => races.Find(r => r.BaseGameItemId == p_id);
 
-            Assert.Equal(5, races.Count);
+            Assert.Equal(6, races.Count);
+            Assert.True(Get("f").HasProScore);
             Assert.Equal(12, Get("a").Score);
             Assert.Equal(80, Get("a").BestTime);
             Assert.Equal(6, Get("b").BestPosition);
