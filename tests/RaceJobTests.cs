@@ -67,6 +67,7 @@ namespace Game.Tests
             Assert.Contains("\"10\"  (IngameUI/ResultsAndRewards/Rewards/PositionPrize)", results);
             Assert.Equal(1, RaceRecord().BestPosition);
             Assert.Contains("\"10\"  (IngameUI/ResultsAndRewards/Rewards/Coins)", results);
+            Assert.True(RaceRecord().HasProScore);
             Assert.Equal(0, game.Collisions);
             Assert.Equal(100, PlayServices.GetProperty("Achievements").GetProperty(AchievementDataHolder.GetAchievementId(AchievementDataHolder.AchievementType.NotASingleScratch)).GetDouble());
             Assert.Equal(UserProfilePersistence.Instance.UserProfile.NumberOfTokens, PlayServices.GetProperty("Scores").GetProperty("YOUR_LEADERBOARD_ID").GetInt64());
@@ -104,12 +105,10 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Every race of California's cities won and the upgrades installed, then its last race run again to the results;
-        /// signed out, so that no cloud copy is merged into the profile at the race end.
+        /// Every race of California's cities won and the upgrades installed, then its last race run again to the results.
         /// </summary>
         private static void FinishCalifornia(params string[] p_upgrades)
         {
-            Environment.SetEnvironmentVariable("SIGNIN", "off");
             PlayerItemValidator.Validate();
             foreach (string id in new[] { "tutorial", "san_francisco_01", "san_francisco_02", "san_francisco_03", "sequoia_national_park_01", "sequoia_national_park_02" })
             {
