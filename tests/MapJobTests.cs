@@ -164,8 +164,8 @@ namespace Game.Tests
             Click("Canvas/Hud/Leaderboards");
             Click("Canvas/Hud/Quests");
             Assert.Contains("[PlayGames] Showed the quests screen.", Player.Log);
-            Assert.Contains(Player.Log, l => l.Contains("achievements"));
-            Assert.Contains(Player.Log, l => l.Contains("leaderboard"));
+            Assert.Contains("[PlayGames] Showed the achievements screen.", Player.Log);
+            Assert.Contains("[PlayGames] Showed the leaderboard screen.", Player.Log);
         }
 
         #endregion

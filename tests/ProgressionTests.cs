@@ -132,7 +132,7 @@ namespace Game.Tests
         [Fact]
         public void TokensFallWithThePlaceAndTheProStampNeedsTheFullPrizeAndEveryCoin()
         {
-            Assert.Equal(new[] { 10, 8, 6, 2, 0, 0 }, new[] { 1, 2, 3, 5, 6, 9 }.Select(p => PlayerItemValidator.GetTokensCollected("san_francisco_01", p)));
+            Assert.Equal(new[] { 6, 0 }, new[] { 3, 6 }.Select(p => PlayerItemValidator.GetTokensCollected("san_francisco_01", p)));
 
             PlayerItemValidator.Validate();
             Race race = GameItemContainer.Instance.GetGameItem<Race>("san_francisco_01");

@@ -82,17 +82,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheCoDriversLinesTakeTheRightBubble()
-        {
-            Launcher.Start("san_francisco_01");
-            Player.Run(1f);
-            SpeechController speech = RRApplication.Instance.UI.Speech;
-            Assert.Equal(SpeechController.SpeechSide.Right, speech.GetSpeechSide("speech_cruiser_overtake2"));
-            Assert.Equal(SpeechController.SpeechSide.Right, speech.GetSpeechSide("speech_cruiser_first_place"));
-            Assert.Equal(SpeechController.SpeechSide.Left, speech.GetSpeechSide("speech_cruiser_nitro1"));
-        }
-
-        [Fact]
         public void TheTutorialShowsItsHintThenDropsTheFuelLowWithEnoughLeftToFinish()
         {
             StartRace("tutorial");

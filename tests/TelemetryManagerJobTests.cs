@@ -26,7 +26,7 @@ namespace Game.Tests
         [Fact]
         public void ASessionStartsOnLaunchAndUnlocksCarryTheCurrentRaceAndCar()
         {
-            Launcher.Start("title", "TelemetryManager");
+            Launcher.Start("title");
             Player.Frame();
             TelemetryManager.DispatchCarUnlocked("bliss");
             TelemetryManager.Instance.CurrentRaceId = "san_francisco_02";
@@ -45,7 +45,7 @@ namespace Game.Tests
         public void ASessionIsEndedAndRestartedAfterMoreThanFifteenMinutesAway()
         {
             StoppedMinutesAgo(60, 20);
-            Launcher.Start("title", "TelemetryManager");
+            Launcher.Start("title");
             Player.Frame();
 
             Assert.Equal(new[] { "SessionEnded {\"SessionGameplayTime\":2400,\"SessionRaceCount\":3}", "SessionStarted {}" }, Events);
@@ -55,7 +55,7 @@ namespace Game.Tests
         [Fact]
         public void AShortPauseKeepsTheSessionGoing()
         {
-            Launcher.Start("title", "TelemetryManager");
+            Launcher.Start("title");
             Player.Frame();
             Player.Pause(true);
             StoppedMinutesAgo(30, 10);
@@ -68,14 +68,14 @@ namespace Game.Tests
         [Fact]
         public void TheLengthOfASessionEndedByQuittingIsReportedAtALaterLaunch()
         {
-            Launcher.Start("title", "TelemetryManager");
+            Launcher.Start("title");
             Player.Frame();
             UserProfilePersistence.Instance.SetSessionStarted(DateTime.UtcNow.AddMinutes(-5).Ticks);
             Relaunch();
             ProfileTelemetryData data = UserProfilePersistence.Instance.UserProfile.TelemetryData;
             data.SessionStartedTicks -= TimeSpan.FromMinutes(20).Ticks;
             data.SessionStoppedTicks -= TimeSpan.FromMinutes(20).Ticks;
-            Launcher.Start("title", "TelemetryManager");
+            Launcher.Start("title");
             Player.Frame();
 
             Assert.Equal("SessionEnded {\"SessionGameplayTime\":300,\"SessionRaceCount\":0}", Events.First());
