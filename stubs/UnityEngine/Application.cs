@@ -35,11 +35,6 @@ namespace UnityEngine
             StandIn.Player.Quit();
         }
 
-        public static void LoadLevel(string p_name)
-        {
-            Engine.LoadScene(p_name);
-        }
-
         /// <summary>The loaded scene's index in the order the scenes were registered (the build's order).</summary>
         public static int loadedLevel
         {

@@ -26,11 +26,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(System.Type p_type)
-        {
-            return m_gameObject.GetComponent(p_type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_gameObject.GetComponents<T>();

@@ -31,11 +31,6 @@ namespace UnityEngine
             get { return (Transform)m_components[0]; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public int layer { get; set; }
 
         public bool activeSelf

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float Max(float p_a, float p_b) { return p_a > p_b ? p_a : p_b; }
         public static int Max(int p_a, int p_b) { return p_a > p_b ? p_a : p_b; }
         public static float Abs(float p_value) { return Math.Abs(p_value); }
-        public static int Abs(int p_value) { return Math.Abs(p_value); }
         public static float Clamp(float p_value, float p_min, float p_max) { return p_value < p_min ? p_min : p_value > p_max ? p_max : p_value; }
         public static int Clamp(int p_value, int p_min, int p_max) { return p_value < p_min ? p_min : p_value > p_max ? p_max : p_value; }
         public static float Clamp01(float p_value) { return Clamp(p_value, 0f, 1f); }

@@ -105,11 +105,6 @@ namespace UnityEngine
             return clone;
         }
 
-        public static Object Instantiate(Object p_original)
-        {
-            return Engine.Clone(p_original, null);
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));

@@ -14,11 +14,6 @@ namespace UnityEngine.Events
             m_calls.Add(p_call);
         }
 
-        public void RemoveListener(UnityAction p_call)
-        {
-            m_calls.Remove(p_call);
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in m_calls.ToArray())
