@@ -3,7 +3,6 @@ namespace InControl
 {
     public enum InputControlType
     {
-        None,
         Action1,
         Action2,
         Action3,

@@ -3,7 +3,5 @@ namespace UnityEngine
 {
     public enum AnimationCullingType
     {
-        AlwaysAnimate = 0,
-        BasedOnRenderers = 1
     }
 }

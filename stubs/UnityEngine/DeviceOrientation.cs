@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum DeviceOrientation
     {
-        Unknown = 0,
         LandscapeLeft = 3
     }
 }

@@ -3,10 +3,8 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
         Return,
         Escape,
-        Space,
         Pause,
         UpArrow,
         DownArrow,

@@ -1,18 +1,12 @@
-// Stand-in for UnityEngine.Rect: a rectangle by its corner and size.
+// Stand-in for UnityEngine.Rect: a rectangle by its corner and size; only the height, which the game reads, is kept.
 namespace UnityEngine
 {
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
         public float height;
 
         public Rect(float p_x, float p_y, float p_width, float p_height)
         {
-            x = p_x;
-            y = p_y;
-            width = p_width;
             height = p_height;
         }
     }
