@@ -1,3 +1,5 @@
+using com.branevia.retroracers.model.item.game.city;
+using com.branevia.retroracers.model.item.game.race;
 using UnityEngine;
 
 /// <summary>
@@ -23,10 +25,11 @@ class SpecialEventView : MonoBehaviour
     }
 
     /// <summary>
-    /// The decoration's button: opens the race selection of the event's city.
+    /// The decoration's button: opens the race selection on the event city's race.
     /// </summary>
     public void OpenEventCity()
     {
-        RRMap.Instance.WorldMap.RaceSelection.SetupTracks(GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.city.City>(EventData.EventCityId));
+        City city = GameItemContainer.Instance.GetGameItem<City>(EventData.EventCityId);
+        RRMap.Instance.WorldMap.ShowRace(GameItemContainer.Instance.GetGameItem<Race>(city.RacesIds[0]));
     }
 }
