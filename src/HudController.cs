@@ -214,16 +214,6 @@ public class HudController : BaseController
 		}
 	}
 
-	internal void PressLeft(bool p_pressed)
-	{
-		onLeftPress.SafeCall(p_pressed);
-	}
-
-	internal void PressRight(bool p_pressed)
-	{
-		onRightPress.SafeCall(p_pressed);
-	}
-
 	internal void PressAccelerator(bool p_pressed)
 	{
 		onAcceleratorPress.SafeCall(p_pressed);

@@ -81,16 +81,6 @@ public class HudView : BaseView
 		m_nitroCountText.text = p_count.ToString();
 	}
 
-	public void OnLeftPress(bool p_pressed)
-	{
-		m_controller.PressLeft(p_pressed);
-	}
-
-	public void OnRightPress(bool p_pressed)
-	{
-		m_controller.PressRight(p_pressed);
-	}
-
 	public void OnAcceleratorPress(bool p_pressed)
 	{
 		m_controller.PressAccelerator(p_pressed);
