@@ -18,8 +18,6 @@ public class LapTimeCounter
 
 	public float TotalTime => (m_running ? TimeManager.time : m_stopTime) - m_startTime;
 
-	public List<float> LapTimes => m_lapTimes;
-
 	public void StartTimer()
 	{
 		if (m_running)

@@ -5,7 +5,6 @@ public static class SpeedConverterUtils
 {
 	public enum SpeedUnity
 	{
-		KilometersPerHour,
-		MilesPerHour
+		MilesPerHour = 1
 	}
 }

@@ -13,11 +13,6 @@ namespace Branevia.hcapi
 		[SerializeField]
 		int m_port;
 
-		public string Host
-		{
-			get { return m_host; }
-		}
-
 		public int Port
 		{
 			get { return m_port; }

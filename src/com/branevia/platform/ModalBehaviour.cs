@@ -5,8 +5,6 @@ namespace com.branevia.platform
 	/// </summary>
 	public enum ModalBehaviour
 	{
-		NoButton = 0,
-		OneButton = 1,
-		TwoButtons = 2
+		OneButton = 1
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using UnityEngine.Networking;
 
 namespace Branevia.hcapi.services.util
@@ -10,11 +9,6 @@ namespace Branevia.hcapi.services.util
 	public interface IWebRequestHelper
 	{
 		event Action<IWebRequestHelper> OnRequestComplete;
-		event Action<IWebRequestHelper, string> OnPictureRequestComplete;
-
-		void StartRequest(string p_url);
-
-		void StartRequest(string p_url, WWWForm p_data);
 
 		void StartRequest(string p_url, byte[] p_data, string headerName, string headerValue);
 
