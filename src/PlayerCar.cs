@@ -25,25 +25,11 @@ public class PlayerCar : BaseCar
 
 	private CarFuelTank m_fuelTank;
 
-	private float m_minMotorPitch = 1f;
-
-	private float m_maxMotorPitch = 1f;
-
 	public override bool IsPlayer => true;
 
 	public PlayerCarTrackView PlayerView => View as PlayerCarTrackView;
 
 	public CarFuelTank FuelTank => m_fuelTank;
-
-	public List<AudioClip> MotorSounds { get; private set; }
-
-	public string EngineMixerGroup { get; private set; }
-
-	/// <summary>
-	/// The motor's pitch at the car's speed, from the model's lowest at rest to its highest at top
-	/// speed.
-	/// </summary>
-	public float MotorPitch => Mathf.Lerp(m_minMotorPitch, m_maxMotorPitch, NormalizedSpeed);
 
 	public PlayerCar(CurvePosition p_evaluator)
 		: base(p_evaluator)
@@ -87,12 +73,11 @@ public class PlayerCar : BaseCar
 		m_engine.OutOfFuel = m_fuelTank.FuelLevel <= 0f;
 	}
 
+	/// <summary>
+	/// The motor's sounds and pitch range: nothing in the race plays the motor, so none is kept.
+	/// </summary>
 	public void SetMotorData(List<AudioClip> p_motorSounds, float p_minPitch, float p_maxPitch, string p_engineMixerGroup)
 	{
-		MotorSounds = p_motorSounds;
-		m_minMotorPitch = p_minPitch;
-		m_maxMotorPitch = p_maxPitch;
-		EngineMixerGroup = p_engineMixerGroup;
 	}
 
 	public void TutorialSetLowFuel()
