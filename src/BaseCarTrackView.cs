@@ -47,12 +47,6 @@ public abstract class BaseCarTrackView : MonoBehaviour, ICarTrackView
 
 	public CarAnimationController AnimController => m_animController;
 
-	public float TurningDirection { get; private set; }
-
-	public bool IsBrakeLightOn { get; private set; }
-
-	public bool IsNitroOn { get; private set; }
-
 	protected virtual void Awake()
 	{
 		m_tireListener = GetComponent<TireBoundsListener>() ?? gameObject.AddComponent<TireBoundsListener>();
@@ -108,19 +102,19 @@ public abstract class BaseCarTrackView : MonoBehaviour, ICarTrackView
 		}
 	}
 
+	/// <summary>
+	/// The turn, the brake light and the nitro are only drawn; nothing of them is kept.
+	/// </summary>
 	public void SetTurningDirection(float p_direction)
 	{
-		TurningDirection = p_direction;
 	}
 
 	public void SetBrakeLightOn(bool p_state)
 	{
-		IsBrakeLightOn = p_state;
 	}
 
 	public virtual void SetNitroOn(bool p_on)
 	{
-		IsNitroOn = p_on;
 	}
 
 	/// <summary>

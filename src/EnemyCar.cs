@@ -7,11 +7,6 @@ using UnityEngine;
 public class EnemyCar : BaseCar
 {
 	/// <summary>
-	/// Track units ahead of the player within which an opponent is drawn.
-	/// </summary>
-	public const float SightDistance = 300f;
-
-	/// <summary>
 	/// Units ahead within which an opponent behind the player moves over to pass.
 	/// </summary>
 	private const float PassDistance = 15f;
@@ -28,8 +23,6 @@ public class EnemyCar : BaseCar
 	/// Track units the car is ahead of the player (negative behind).
 	/// </summary>
 	public float DistanceToPlayer { get; private set; }
-
-	public override bool IsInSight => DistanceToPlayer >= -m_trackView.Length && DistanceToPlayer <= SightDistance;
 
 	public EnemyCar(CurvePosition p_evaluator, CarData p_data, float p_speedFactor)
 		: base(p_evaluator)

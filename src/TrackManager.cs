@@ -3,18 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// The road in view, in track space under this object: the nodes sampled by the reference sampler,
-/// the props standing on them, and the scroll of the road texture.
+/// and the props standing on them.
 /// </summary>
 public class TrackManager : MonoBehaviour, ITrackNodeSetter
 {
     [SerializeField]
     private FrictionDebuffData m_baseTerrainFrictionData = new FrictionDebuffData();
-
-    /// <summary>
-    /// Distance covered by one tile of the road texture.
-    /// </summary>
-    [SerializeField]
-    private float m_textureTileLength = 10f;
 
     private List<Vector3> m_nodePositions = new List<Vector3>();
     private List<PropData> m_activeProps = new List<PropData>();
@@ -29,16 +23,6 @@ public class TrackManager : MonoBehaviour, ITrackNodeSetter
     /// </summary>
     public float TrackPlayerOffset { get; set; }
 
-    /// <summary>
-    /// Scroll of the road texture, 0 to 1 of a tile.
-    /// </summary>
-    public float ViewOffset { get; private set; }
-
-    /// <summary>
-    /// Where in the view, as a share from its far end, the next road texture begins.
-    /// </summary>
-    public float TransitionOffsetPercentage { get; private set; }
-
     public void SetAllNodePositions(List<Vector3> p_nodePositions)
     {
         m_nodePositions.Clear();
@@ -46,16 +30,17 @@ public class TrackManager : MonoBehaviour, ITrackNodeSetter
     }
 
     /// <summary>
-    /// Scrolls the road texture by the distance the player covers this frame at p_speed.
+    /// The road texture's scroll is only drawn; nothing of it is kept.
     /// </summary>
     public void SetViewOffset(float p_speed)
     {
-        ViewOffset = BakedCurve.Wrap(ViewOffset + p_speed * TimeManager.deltaTime / m_textureTileLength);
     }
 
+    /// <summary>
+    /// Where the next road texture begins is only drawn; nothing of it is kept.
+    /// </summary>
     public void SetTransitionOffsetPercentage(float p_offset)
     {
-        TransitionOffsetPercentage = p_offset;
     }
 
     /// <summary>
