@@ -73,7 +73,11 @@ namespace Host
                         Array.ForEach(held, Player.Hold);
                         Player.Run(key.Length > 1 ? Seconds(key[1]) : 0f);
                         Array.ForEach(held, Player.Release);
-                        Player.Frame();
+                        // A press of one frame takes its frame; a key held for seconds and named again at once stays down between.
+                        if (key.Length == 1)
+                        {
+                            Player.Frame();
+                        }
                         break;
                     case "pad":
                         Player.Press("pad:" + argument);
