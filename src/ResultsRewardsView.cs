@@ -42,19 +42,20 @@ public class ResultsRewardsView : BaseView
 	}
 
 	/// <summary>
-	/// A car unlocked by the race is shown with the next button that leads on: to the upgrade on
-	/// offer, to the completed cup's rewards, or back to the map.
+	/// A car unlocked by the race, an upgrade deserved or a cup's congratulations due is shown with
+	/// the next button that leads on: to the upgrade on offer, to the completed cup's rewards, or
+	/// back to the map.
 	/// </summary>
 	private void ShowCarReward(string p_carId)
 	{
-		m_carRewards.gameObject.SetActive(p_carId != null);
+		UserProfile profile = UserProfilePersistence.Instance.UserProfile;
+		m_carRewards.gameObject.SetActive(p_carId != null || profile.HasPendingUpgrade || profile.CongratsPending.Count > 0);
 		if (p_carId != null)
 		{
-			UserProfile profile = UserProfilePersistence.Instance.UserProfile;
 			m_carRewards.SetTitle("card_cars_unlocked");
 			m_carRewards.SetCar(p_carId);
-			m_carRewards.SetNextButton(profile.HasPendingUpgrade, profile.CongratsPending.Count > 0);
 		}
+		m_carRewards.SetNextButton(profile.HasPendingUpgrade, profile.CongratsPending.Count > 0);
 	}
 
 	/// <summary>

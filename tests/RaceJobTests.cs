@@ -105,9 +105,9 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Every race of California's cities won and the upgrades installed, then its last race run again to the results.
+        /// Every race of California's cities finished in that place, its last race run again to the results.
         /// </summary>
-        private static void FinishCalifornia(params string[] p_upgrades)
+        private static void FinishCalifornia(int p_position)
         {
             PlayerItemValidator.Validate();
             foreach (string id in new[] { "tutorial", "san_francisco_01", "san_francisco_02", "san_francisco_03", "sequoia_national_park_01", "sequoia_national_park_02" })
@@ -115,22 +115,18 @@ namespace Game.Tests
                 PlayerRace race = PlayerItemContainer.Instance.GetPlayerItemByTypeId<PlayerRace>(id)
                     ?? new PlayerRace(GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.race.Race>(id));
                 UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(race, false);
-                race.BestPosition = id == "san_francisco_03" ? 0 : 1;
-            }
-            foreach (string id in p_upgrades)
-            {
-                UserProfilePersistence.Instance.AddPlayerUpgradeToUserProfile(new PlayerUpgrade(GameItemContainer.Instance.GetGameItem<Upgrade>(id)), false);
+                race.BestPosition = id == "san_francisco_03" ? 0 : p_position;
             }
 
             Launcher.Start("san_francisco_03");
-            RaceRecord().BestPosition = 1;
+            RaceRecord().BestPosition = p_position;
             CrossTheLine();
         }
 
         [Fact]
         public void ACarUnlockedByTheRaceIsShownInTheResultsWithTheUpgradeOfferWhoseChoiceIsInstalled()
         {
-            FinishCalifornia();
+            FinishCalifornia(1);
 
             string results = Player.Screen();
             Assert.Equal("dustdriver", RRApplication.Instance.Game.LastCarUnlockedId);
@@ -150,11 +146,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRewardsButtonAfterACupsLastRaceLeadsToItsCongratulationsThenToTheMap()
+        public void TheRewardsButtonAfterACupsLastRaceLeadsToItsCongratulationsThenToTheMapThoughNoCarIsUnlocked()
         {
-            FinishCalifornia("nitro", "gearbox", "exhaust");
+            FinishCalifornia(3);
             Player.Register("map", () => new GameObject("WorldMap"));
 
+            Assert.DoesNotContain("CarReward/Car)", Player.Screen());
             Assert.True(Player.Click("IngameUI/ResultsAndRewards/CarReward/NextButtonRewards"));
             Player.Run(0.5f);
             Assert.Contains("\"California cup\"  (Canvas/Congratulations/Finished/CupName)", Player.Screen());
