@@ -42,11 +42,12 @@ public class GameItemContainer
 	}
 
 	/// <summary>
-	/// The cup's place among all cups in content order, which is the map's order; -1 for none.
+	/// The cup's page on the map, which holds the valid cups in content order; a cup without a
+	/// page (a time-trial event's, or none) gives the first.
 	/// </summary>
 	public static int GetIndexOfCup(Cup p_cup)
 	{
-		return Instance.GetItemsOfType<Cup>().IndexOf(p_cup);
+		return Mathf.Max(0, Instance.GetValidCups().IndexOf(p_cup));
 	}
 
 	/// <summary>

@@ -136,6 +136,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterTheEventRaceTheMapStillShowsItsCupsCitiesAndTheBanner()
+        {
+            StartMap();
+            Click("Canvas/SpecialEvents/ChineseNewYear", "Canvas/WorldMap/RaceSelection/Tracks/Event/Race1", "Canvas/WorldMap/RaceSelection/Tracks/Next", "Canvas/WorldMap/RaceSelection/CarSelection/Race");
+            Relaunch();
+            StartMap();
+            string screen = Player.Screen();
+            Assert.Contains("[button] Canvas/WorldMap/Cups/Content/01_california/city_tutorial/city_button_select", screen);
+            Assert.Contains("\"Chinese New Year\"  (Canvas/SpecialEvents/ChineseNewYear/Banner)", screen);
+        }
+
+        [Fact]
         public void TheStartPromoServedFromTheDataFolderShowsItsBannerOnceAndOpensItsLink()
         {
             ServePromo("{\"PromoDatas\":[{\"Image\":\"spring.png\",\"Link\":\"https://example.org/spring\",\"Event\":\"start\"},{\"Image\":\"city.png\",\"Event\":\"city_9\"}]}");
