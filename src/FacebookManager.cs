@@ -379,11 +379,13 @@ public class FacebookManager
         Texture2D _texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         // Get whatever is inside Screen (mainly Camera view).
         _texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-        // Apply uploads the read pixels before encoding. The texture is not destroyed afterwards.
+        // Apply uploads the read pixels before encoding; the texture is destroyed once encoded.
         _texture.Apply();
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", _texture.EncodeToPNG(), "Screenshot.png");
+        wwwForm.AddField("message", m_screenshotMessage);
+        UnityEngine.Object.Destroy(_texture);
 
         FB.API(@"me/photos", HttpMethod.POST, ShareScreenshotCallback, wwwForm);
     }

@@ -110,7 +110,7 @@ public class GPSPersistenceProvider : IUserProfilePersistenceProvider
 
     /// <summary>
     /// Prefers whichever copy deserializes; when both do, the original is chosen and the unmerged
-    /// one is kept for merging on the next Save.
+    /// one is kept for merging on the next successful Save.
     /// </summary>
     private void OnLoadSaveConflicted(IConflictResolver resolver, ISavedGameMetadata original, byte[] originalData, ISavedGameMetadata unmerged, byte[] unmergedData)
     {
@@ -156,8 +156,8 @@ public class GPSPersistenceProvider : IUserProfilePersistenceProvider
     }
 
     /// <summary>
-    /// Deletes whatever metadata the last load or save cached; afterwards Save refuses to run until
-    /// another Load succeeds.
+    /// Deletes whatever metadata the last load or save cached, and any copy pending a merge;
+    /// afterwards Save refuses to run until another Load succeeds.
     /// </summary>
     public void ResetData()
     {
@@ -165,6 +165,7 @@ public class GPSPersistenceProvider : IUserProfilePersistenceProvider
         
         PlayGamesPlatform.Instance.SavedGame.Delete(m_cachedMetadata);
         m_cachedMetadata = null;
+        m_profileToMerge = null;
     }
 
     public void Save(UserProfile p_profile, Action<UserProfile> p_profileStoredCallback)
@@ -184,8 +185,8 @@ public class GPSPersistenceProvider : IUserProfilePersistenceProvider
         }
 
         UserProfile profileToSave = p_profile;
-        // The merge result replaces the caller's profile, but m_profileToMerge is not cleared, so
-        // later saves merge it again.
+        // The merge result replaces the caller's profile; m_profileToMerge is cleared once it is
+        // committed, so later saves don't merge it again.
         if (m_profileToMerge != null)
         {
             profileToSave = UserProfile.Merge(p_profile, m_profileToMerge);
@@ -215,6 +216,7 @@ public class GPSPersistenceProvider : IUserProfilePersistenceProvider
                 // The committed metadata replaces the cached one so the next commit targets the
                 // latest revision.
                 m_cachedMetadata = updated; // Keep a local cache of the latest saved game metadata
+                m_profileToMerge = null;
                 Debug.LogFormat("[GPSPersistenceProvider] Game successfully saved. {0}", m_cachedMetadata);
                 p_profileStoredCallback.SafeCall(profileToSave);
             }

@@ -46,10 +46,11 @@ public class GooglePlayPersistenceProvider : IUserProfilePersistenceProvider
         }
 
         // A call made while another operation is running is answered at once with null rather than
-        // queued, so callers must treat null as "not stored".
+        // queued, so callers must treat null as "not stored"; the running operation goes on.
         if (m_currentState != ActivityState.Idle)
         {
-            DispatchProfileLoaded(null);
+            m_onProfileLoaded -= p_profileLoadedCallback;
+            p_profileLoadedCallback.SafeCall(null);
             return;
         }
 
@@ -69,14 +70,14 @@ public class GooglePlayPersistenceProvider : IUserProfilePersistenceProvider
 
         if (m_currentState != ActivityState.Idle)
         {
-            DispatchProfileSaved(null);
+            m_onProfileStored -= p_profileStoredCallback;
+            p_profileStoredCallback.SafeCall(null);
             return;
         }
 
-        // Returning here leaves the state Idle but never invokes the callback just added, so it
-        // stays subscribed and fires on the next save dispatch.
         if (p_profile == null)
         {
+            DispatchProfileSaved(null);
             return;
         }
 
@@ -154,21 +155,24 @@ public class GooglePlayPersistenceProvider : IUserProfilePersistenceProvider
 
     /// <summary>
     /// May run several times for one open; each unmerged copy is folded into m_profileToMerge and
-    /// the original is kept, so the open retries until no conflict remains.
+    /// the original is kept, unless only the unmerged copy has data, so the open retries until no
+    /// conflict remains.
     /// </summary>
     private void OnConflictDetected(IConflictResolver p_resolver, ISavedGameMetadata p_original, byte[] p_originalData,
         ISavedGameMetadata p_unmerged, byte[] p_unmergedData)
     {
-        // Merging happens only when both copies have data; otherwise the original is kept and
+        bool originalHasData = p_originalData != null && p_originalData.Length > 0;
+        bool unmergedHasData = p_unmergedData != null && p_unmergedData.Length > 0;
+        // Merging happens only when both copies have data; otherwise the copy with data is kept and
         // nothing is cached for merging.
-        if (p_originalData != null && p_unmergedData != null)
+        if (originalHasData && unmergedHasData)
         {
             UserProfile unmergedProfile = UserProfile.Deserialize(p_unmergedData);
             m_profileToMerge = m_profileToMerge == null ?
                 unmergedProfile :
                 UserProfile.Merge(m_profileToMerge, unmergedProfile);
         }
-        p_resolver.ChooseMetadata(p_original);
+        p_resolver.ChooseMetadata(!originalHasData && unmergedHasData ? p_unmerged : p_original);
     }
 
     private void OnSavedGameOpened(SavedGameRequestStatus p_status, ISavedGameMetadata p_game)
@@ -252,9 +256,9 @@ public class GooglePlayPersistenceProvider : IUserProfilePersistenceProvider
             if (m_profileToMerge != null)
             {
                 loadedProfile = UserProfile.Merge(loadedProfile, m_profileToMerge);
-                // Save is allowed here because it runs while the state is still Loading only if
-                // the state was reset; it starts a second open, and the load callback fires only
-                // after that save finishes.
+                // The load is over, so the state goes back to Idle for the save; it starts a second
+                // open, and the load callback fires only after that save finishes.
+                m_currentState = ActivityState.Idle;
                 Save(loadedProfile, OnMergedProfileSaved);
             }
             else
@@ -282,13 +286,15 @@ public class GooglePlayPersistenceProvider : IUserProfilePersistenceProvider
 
     private void DispatchProfileLoaded(UserProfile p_profile)
     {
-        // State goes back to Idle before callbacks run, so a callback may start a new operation.
+        // State goes back to Idle and the load's state is cleared before callbacks run, so a
+        // callback may start a new operation.
         m_currentState = ActivityState.Idle;
 
-        m_onProfileLoaded.SafeCall(p_profile);
-        // Subscribers are one-shot: the event is cleared after each dispatch.
+        Action<UserProfile> callbacks = m_onProfileLoaded;
+        // Subscribers are one-shot: the event is cleared on each dispatch.
         m_onProfileLoaded = null;
         m_profileToMerge = null;
+        callbacks.SafeCall(p_profile);
     }
 
     private void SaveGame(ISavedGameMetadata p_game, byte[] p_saveData, TimeSpan p_totalPlaytime, string p_description)
@@ -319,11 +325,12 @@ public class GooglePlayPersistenceProvider : IUserProfilePersistenceProvider
     {
         m_currentState = ActivityState.Idle;
 
-        m_onProfileStored.SafeCall(p_profile);
+        Action<UserProfile> callbacks = m_onProfileStored;
         m_onProfileStored = null;
-        // Save state is cleared after callbacks so a new save started from a callback gets its own
+        // Save state is cleared before callbacks so a new save started from a callback keeps its own
         // profile and merge set.
         m_profileToSave = null;
         m_profileToMerge = null;
+        callbacks.SafeCall(p_profile);
     }
 }

@@ -76,7 +76,14 @@ public class PlayerPrefsPersistenceProvider : IUserProfilePersistenceProvider
             }
             else
             {
-                profile = JsonMapper.ToObject<UserProfile>(serializedData);
+                try
+                {
+                    profile = JsonMapper.ToObject<UserProfile>(serializedData);
+                }
+                catch (JsonException)
+                {
+                    // Unreadable data is replaced by a new default profile below.
+                }
                 
                 if (profile == null)
                 {

@@ -95,15 +95,12 @@ public class PromoPopup : MonoBehaviour
                 {
                     if (promo.HasSeenPromo)
                         continue;
-                    promo.HasSeenPromo = true;
 
                 }
                 else if (StaticData.Race != null && promo.Event == StaticData.Race.CityId)
                 {
                     if (promo.HasSeenPromo)
                         continue;
-
-                    promo.HasSeenPromo = true;
                 }
                 else
                     continue;
@@ -124,6 +121,7 @@ public class PromoPopup : MonoBehaviour
                         TargetRawImage.texture = banner.texture;
                         TargetRawImage.SetNativeSize();
                         TargetAnimator.SetBool(TargetAnimatorShowParameter, true);
+                        promo.HasSeenPromo = true;
                     }
                 }
                 yield break;

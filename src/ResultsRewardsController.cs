@@ -164,6 +164,11 @@ public class ResultsRewardsController : BaseController
 
 	private void OnShareComplete(eShareResult p_result)
 	{
+		// The plug-in's answer after a return already counted as a closed share is not counted again.
+		if (!m_isSharing)
+		{
+			return;
+		}
 		m_isSharing = false;
 
 		CallManager callManager = new CallManager(RRApplication.Instance.UI.IngameUITransform.gameObject);

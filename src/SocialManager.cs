@@ -87,11 +87,11 @@ public abstract class SocialManager
     }
 
     /// <summary>
-    /// If already signed in, pending callbacks fire with true and the new callback is not added or
-    /// called.
+    /// If already signed in, pending callbacks and the new one fire with true.
     /// </summary>
     public virtual void Authenticate(System.Action<bool> p_onAuthenticationCallback = null)
     {
+        m_onAuthentication += p_onAuthenticationCallback;
         if (IsAuthenticated)
         {
             m_onAuthentication.SafeCall(true);
@@ -102,7 +102,6 @@ public abstract class SocialManager
         // Persists the queue first so requests survive if the app is killed during the sign-in
         // flow; ProcessAuthentication reloads it.
         SaveMessages();
-        m_onAuthentication += p_onAuthenticationCallback;
         PreAuthInit();
         UnityEngine.Social.localUser.Authenticate(ProcessAuthentication);
     }

@@ -91,6 +91,7 @@ public class SplashScreenManager : MonoBehaviour
         {
             if (timeout.HasTimedOut())
             {
+                connectionSuccess = false;
                 break;
             }
 

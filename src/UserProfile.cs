@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using com.branevia.retroracers.model.item.player.city;
 using com.branevia.retroracers.model.item.player.cup;
@@ -276,6 +277,7 @@ public class UserProfile
 	{
 		UserProfile result = null;
 		BinaryFormatter binaryFormatter = new BinaryFormatter();
+		binaryFormatter.Binder = new ProfileTypesBinder();
 		using (MemoryStream serializationStream = new MemoryStream(p_data))
 		{
 			result = (UserProfile)binaryFormatter.Deserialize(serializationStream);
@@ -398,5 +400,35 @@ public class UserProfile
 			}
 		}
 		return list3;
+	}
+
+	/// <summary>
+	/// Lets the formatter make only the profile's own types, plain values and generic collections
+	/// of them; any other type in the data is refused before it is made.
+	/// </summary>
+	private sealed class ProfileTypesBinder : SerializationBinder
+	{
+		public override Type BindToType(string p_assemblyName, string p_typeName)
+		{
+			Type type = Type.GetType(p_typeName + ", " + p_assemblyName);
+			if (type == null || !IsAllowed(type))
+			{
+				throw new SerializationException("A profile can't hold the type " + p_typeName);
+			}
+			return type;
+		}
+
+		private static bool IsAllowed(Type p_type)
+		{
+			if (p_type.IsArray)
+			{
+				return IsAllowed(p_type.GetElementType());
+			}
+			if (p_type.Assembly == typeof(UserProfile).Assembly || p_type.IsPrimitive || p_type.IsEnum || p_type == typeof(string))
+			{
+				return true;
+			}
+			return p_type.IsGenericType && p_type.Namespace == "System.Collections.Generic" && Array.TrueForAll(p_type.GetGenericArguments(), IsAllowed);
+		}
 	}
 }

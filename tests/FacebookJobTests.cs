@@ -46,6 +46,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AScreenshotIsPostedWithTheSharedText()
+        {
+            FacebookManager.Instance.LoginToFacebook();
+            Player.Run(2.5f);
+            bool shared = false;
+
+            FacebookManager.Instance.ShareScreenshotToFacebook("My best time", () => shared = true);
+            Player.Run(0.1f);
+
+            Assert.True(shared);
+            Assert.Contains("\"message\": \"My best time\"", File.ReadAllText(Path.Combine(DataDir, "facebook_posts.json")));
+        }
+
+        [Fact]
         public void RefusedLogInTurnsAutoLoginOff()
         {
             Environment.SetEnvironmentVariable("SIGNIN", "off");

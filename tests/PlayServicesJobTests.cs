@@ -34,6 +34,9 @@ namespace Game.Tests
             Assert.False(UserProfilePersistence.Instance.UserProfile.ShouldDoSocialLogin);
             Environment.SetEnvironmentVariable("SIGNIN", null);
             SocialManager.Instance.Authenticate();
+            bool toldSignedIn = false;
+            SocialManager.Instance.Authenticate(p_success => toldSignedIn = p_success);
+            Assert.True(toldSignedIn);
 
             Assert.Equal(100, Record.GetProperty("Achievements").GetProperty(HCAndroidConstants.achievement_pathfinder).GetDouble());
             Assert.Empty(Record.GetProperty("Events").EnumerateObject());

@@ -110,6 +110,8 @@ namespace Game.Tests
             Assert.Equal("01_california", provider.LoadSynchronous().LastPlayedCup);
             PlayerPrefs.SetString("user_profile", "");
             Assert.Equal(0, provider.LoadSynchronous().NumberOfTokens);
+            PlayerPrefs.SetString("user_profile", "{\"NumberOfTokens\":");
+            Assert.Equal(0, provider.LoadSynchronous().NumberOfTokens);
 
             provider.Save(new UserProfile { RevisionNumber = 7, LastSyncRevisionNumber = 6, NumberOfTokens = 80 }, null);
             provider.ResetData();
@@ -135,6 +137,60 @@ namespace Game.Tests
             Assert.Null(loaded);
             Assert.Null(stored);
             Assert.False(Directory.Exists(Path.Combine(DataDir, "cloud_saves")));
+        }
+
+        [Fact]
+        public void EachCloudCallIsAnsweredOnceThoughACallbackStartsTheNext()
+        {
+            SocialManager.Instance.Authenticate();
+            GooglePlayPersistenceProvider cloud = new GooglePlayPersistenceProvider();
+            int loads = 0, saves = 0;
+            UserProfile reloaded = null, resaved = null;
+            bool nullAnswered = false;
+
+            cloud.Save(null, p => nullAnswered = p == null);
+            cloud.Save(new UserProfile { NumberOfTokens = 5 }, p =>
+            {
+                if (++saves == 1)
+                {
+                    cloud.Save(new UserProfile { NumberOfTokens = 6 }, q => resaved = q);
+                }
+            });
+            cloud.Load(p =>
+            {
+                if (++loads == 1)
+                {
+                    cloud.Load(q => reloaded = q);
+                }
+            });
+
+            Assert.True(nullAnswered);
+            Assert.Equal(1, saves);
+            Assert.Equal(6, resaved.NumberOfTokens);
+            Assert.Equal(1, loads);
+            Assert.Equal(6, reloaded.NumberOfTokens);
+        }
+
+        [Serializable]
+        private class NotAProfile
+        {
+            public static bool Made;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void OnDeserialized(System.Runtime.Serialization.StreamingContext p_context)
+            {
+                Made = true;
+            }
+        }
+
+        [Fact]
+        public void ACloudCopyOfAnotherTypeIsRefusedBeforeItIsMade()
+        {
+            MemoryStream data = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(data, new NotAProfile());
+
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => UserProfile.Deserialize(data.ToArray()));
+            Assert.False(NotAProfile.Made);
         }
 
         [Fact]

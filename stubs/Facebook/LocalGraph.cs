@@ -150,7 +150,7 @@ namespace Facebook.Unity
             return friends;
         }
 
-        /// <summary>Appends the post (its query and the names of the form's files) to the posts file and answers its id.</summary>
+        /// <summary>Appends the post (its query, the names of the form's files and its text fields) to the posts file and answers its id.</summary>
         private static IGraphResult Post(string p_call, string p_query, WWWForm p_form)
         {
             List<string> names = new List<string>();
@@ -172,11 +172,13 @@ namespace Facebook.Unity
                     Debug.LogError(LOG + POSTS_FILE + " is not a JSON array, started again: " + e.Message);
                 }
             }
-            posts.Add(new JsonObject
+            JsonObject post = new JsonObject
             {
                 ["query"] = p_query,
                 ["fields"] = new JsonArray(names.Select(n => (JsonNode)JsonValue.Create(n)).ToArray()),
-            });
+            };
+            p_form?.m_fields.ForEach(f => post[f.Name] = f.Value);
+            posts.Add(post);
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(file, posts.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWWForm: the files of a form post.
+// Stand-in for UnityEngine.WWWForm: the files and text fields of a form post.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,6 +10,13 @@ namespace UnityEngine
         public void AddBinaryData(string p_name, byte[] p_data, string p_fileName)
         {
             m_files.Add((p_name, p_data, p_fileName));
+        }
+
+        internal readonly List<(string Name, string Value)> m_fields = new List<(string, string)>();
+
+        public void AddField(string p_fieldName, string p_value)
+        {
+            m_fields.Add((p_fieldName, p_value));
         }
     }
 }

@@ -42,6 +42,7 @@ namespace Branevia.HorizonChase.Services {
 				return;
 			}
 
+			m_instance = this;
 			Preprocess();
 		}
 
