@@ -211,7 +211,7 @@ public class BaseCar : IComparable<BaseCar>
 	{
 		m_lateralController = new CarLateralController();
 		m_lapTimeCounter = new LapTimeCounter();
-		m_propertyManager = new BaseCarPropertyManager();
+		m_propertyManager = m_propertyManager ?? CreatePropertyManager();
 		if (m_curvePosition != null)
 		{
 			m_curvePosition.ReferenceCar = this;

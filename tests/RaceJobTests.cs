@@ -338,5 +338,13 @@ namespace Game.Tests
             Assert.True(TimeManager.IsPaused);
             TimeManager.Reset();
         }
+
+        [Fact]
+        public void ACarMadeWithCarDataKeepsThatDataAsItsBase()
+        {
+            Launcher.Start("game");
+            Player.Frame();
+            Assert.Equal(150f, new BaseCar(null, new CarData { MaxSpeedKPH = 150f }).PropertyManager.BaseCarData.MaxSpeedKPH);
+        }
     }
 }
