@@ -172,6 +172,7 @@ public class RaceDataManager : MonoBehaviour {
             // Initialize with the correct texture, can still transition depending on the transition texture tile
             OnInitializeTexture.SafeCall(Data.TextureInfos[activeTextureIndex], Data.GetTransitionTexture(activeLanes, activeLanes));
             m_lastTextureInfo = Data.TextureInfos[activeTextureIndex];
+            m_activeTextureInfos.Add(m_lastTextureInfo);
             m_nextTextureIndex = GetNextIndex(Data.TextureInfos, activeTextureIndex);
             
             // Check for first transition

@@ -346,5 +346,18 @@ namespace Game.Tests
             Player.Frame();
             Assert.Equal(150f, new BaseCar(null, new CarData { MaxSpeedKPH = 150f }).PropertyManager.BaseCarData.MaxSpeedKPH);
         }
+
+        [Fact]
+        public void OnATrackOfSeveralRoadsTheRoadInViewAtTheStartIsFoundBeforeAnyChange()
+        {
+            RaceData data = ScriptableObject.CreateInstance<RaceData>();
+            data.PropData.Add(new PropData { SplinePercentage = 0.7f });
+            data.TextureInfos.Add(new SplineTextureInfo { SplinePosition = 0f, TrackInfo = new TrackInfo { NumberOfLanes = 3 } });
+            data.TextureInfos.Add(new SplineTextureInfo { SplinePosition = 0.5f, TrackInfo = new TrackInfo { NumberOfLanes = 2 } });
+            RaceDataManager manager = new GameObject("Race").AddComponent<RaceDataManager>();
+            manager.Data = data;
+            manager.HandleTrackPositionChange(0.1f, 0.2f);
+            Assert.Equal(3, manager.GetTextureInfoForPercentage(0.15f)?.TrackInfo.NumberOfLanes);
+        }
     }
 }
