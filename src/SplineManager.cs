@@ -111,11 +111,10 @@ public class SplineManager : MonoBehaviour {
         var distance = Vector3.Distance(splineChildList[0].transform.position, splineChildList[splineChildList.Count - 1].transform.position);
         if (distance < 0.01f)
         {
-            // Deactivates the last point and drops it from the list; the point destroyed next is
-            // the one that was second to last.
+            // Deactivates the last point, destroys it and drops it from the list.
             splineChildList[splineChildList.Count - 1].gameObject.SetActive(false);
-            splineChildList.Remove(splineChildList[splineChildList.Count - 1]);
             DestroyImmediate(splineChildList[splineChildList.Count - 1].gameObject);
+            splineChildList.Remove(splineChildList[splineChildList.Count - 1]);
         }
     }
 

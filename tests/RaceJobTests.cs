@@ -359,5 +359,19 @@ namespace Game.Tests
             manager.HandleTrackPositionChange(0.1f, 0.2f);
             Assert.Equal(3, manager.GetTextureInfoForPercentage(0.15f)?.TrackInfo.NumberOfLanes);
         }
+
+        [Fact]
+        public void AClosedSplineLosesOnlyItsRepeatedLastPoint()
+        {
+            Transform track = new GameObject("Track").transform;
+            foreach (Vector3 position in new[] { Vector3.zero, new Vector3(0f, 0f, 10f), new Vector3(5f, 0f, 10f), Vector3.zero })
+            {
+                Transform node = new GameObject("Node" + track.childCount).transform;
+                node.parent = track;
+                node.position = position;
+            }
+            new GameObject("Splines").AddComponent<SplineManager>().SetSceneSpline(track);
+            Assert.Equal(new[] { "Node0", "Node1", "Node2" }, Enumerable.Range(0, track.childCount).Select(i => track.GetChild(i).name));
+        }
     }
 }
