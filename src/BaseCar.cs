@@ -564,9 +564,9 @@ public class BaseCar : IComparable<BaseCar>
 		CarCollidable p_otherCollidable = p_collidable as CarCollidable;
 		if (!_collisionMap.ContainsKey(p_collidable))
 		{
-			// When a contact started without an Enter, the side is taken from current x and the
-			// opposite mapping to TreatCollision is used.
-			int value = ((p_collidable.Transform.position.x < CollisionLastWorldPosition.x) ? 1 : 0);
+			// When a contact started without an Enter, the side is taken from current x with the
+			// mapping TreatCollision uses.
+			int value = ((p_collidable.Transform.position.x < CollisionLastWorldPosition.x) ? 0 : 1);
 			_collisionMap[p_collidable] = value;
 		}
 		switch (_collisionMap[p_collidable])
