@@ -79,15 +79,15 @@ public class CarFuelTank
 	public void RegainFuel()
 	{
 		m_currentFuelLevel = Mathf.Min(m_currentFuelLevel + m_regainAmount, m_tankCapacity);
-		// Refuelling after empty re-arms both warnings; above the low threshold only the low
-		// warning is re-armed, so OnFuelRegain can fire twice in one call.
+		// Refuelling after empty re-arms both warnings; after a low warning, refuelling above the low
+		// threshold re-arms it.
 		if (m_outOfFuelWarned)
 		{
 			OnFuelRegain.SafeCall();
 			m_outOfFuelWarned = false;
 			m_lowFuelWarned = false;
 		}
-		if (FuelLevelNormalized > m_configRef.FuelLowThreshold)
+		if (m_lowFuelWarned && FuelLevelNormalized > m_configRef.FuelLowThreshold)
 		{
 			OnFuelRegain.SafeCall();
 			m_lowFuelWarned = false;
