@@ -18,7 +18,7 @@ public class LevelManager : MonoBehaviour {
       m_path = string.Format( "LevelData/{0}_level", p_level );
       LevelData data = Resources.Load( m_path ) as LevelData;
       if (data != null) {
-         m_data = data;
+         SetLevelData(data);
          SetInfo();
       } else {
          Debug.LogError( string.Format( "Couldn't find LevelData from Resources path={0}", m_path ) );
