@@ -338,5 +338,40 @@ namespace Game.Tests
             Assert.True(TimeManager.IsPaused);
             TimeManager.Reset();
         }
+
+        [Fact]
+        public void ACarMadeWithCarDataKeepsThatDataAsItsBase()
+        {
+            Launcher.Start("game");
+            Player.Frame();
+            Assert.Equal(150f, new BaseCar(null, new CarData { MaxSpeedKPH = 150f }).PropertyManager.BaseCarData.MaxSpeedKPH);
+        }
+
+        [Fact]
+        public void OnATrackOfSeveralRoadsTheRoadInViewAtTheStartIsFoundBeforeAnyChange()
+        {
+            RaceData data = ScriptableObject.CreateInstance<RaceData>();
+            data.PropData.Add(new PropData { SplinePercentage = 0.7f });
+            data.TextureInfos.Add(new SplineTextureInfo { SplinePosition = 0f, TrackInfo = new TrackInfo { NumberOfLanes = 3 } });
+            data.TextureInfos.Add(new SplineTextureInfo { SplinePosition = 0.5f, TrackInfo = new TrackInfo { NumberOfLanes = 2 } });
+            RaceDataManager manager = new GameObject("Race").AddComponent<RaceDataManager>();
+            manager.Data = data;
+            manager.HandleTrackPositionChange(0.1f, 0.2f);
+            Assert.Equal(3, manager.GetTextureInfoForPercentage(0.15f)?.TrackInfo.NumberOfLanes);
+        }
+
+        [Fact]
+        public void AClosedSplineLosesOnlyItsRepeatedLastPoint()
+        {
+            Transform track = new GameObject("Track").transform;
+            foreach (Vector3 position in new[] { Vector3.zero, new Vector3(0f, 0f, 10f), new Vector3(5f, 0f, 10f), Vector3.zero })
+            {
+                Transform node = new GameObject("Node" + track.childCount).transform;
+                node.parent = track;
+                node.position = position;
+            }
+            new GameObject("Splines").AddComponent<SplineManager>().SetSceneSpline(track);
+            Assert.Equal(new[] { "Node0", "Node1", "Node2" }, Enumerable.Range(0, track.childCount).Select(i => track.GetChild(i).name));
+        }
     }
 }
