@@ -147,8 +147,9 @@ public class CityButtonComponent : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on the unlock event: re-enables the race buttons DisableButton hid and hides the unlock
-    /// button, then unsubscribes.
+    /// Runs on the unlock event: re-enables the race buttons DisableButton hid, hides the unlock
+    /// button and unsubscribes; the shown cup is set up again, so the map's navigation and
+    /// highlights take the race buttons instead of the unlock button.
     /// </summary>
     private void UnlockCity()
     {
@@ -163,6 +164,11 @@ public class CityButtonComponent : MonoBehaviour
         }
 
         RRMap.Instance.F2PManager.OnGameUnlock -= UnlockCity;
+
+        if (gameObject.activeInHierarchy)
+        {
+            RRMap.Instance.WorldMap.RefreshCup();
+        }
     }
 
     void OnDestroy()

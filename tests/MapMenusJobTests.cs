@@ -1,5 +1,6 @@
 using System.Linq;
 using com.branevia.retroracers.model.item.game.race;
+using com.branevia.retroracers.model.item.player.city;
 using com.branevia.retroracers.model.item.player.race;
 using Host;
 using LitJson;
@@ -105,6 +106,32 @@ namespace Game.Tests
             Assert.Null(Player.Find("Canvas/WorldMap/Cups/Content/02_brazil/city_3/Unlock"));
             Assert.True(UserProfilePersistence.Instance.IsGameUnlocked());
             Assert.NotNull(Player.Find("Canvas/WorldMap/Cups/Content/02_brazil/city_3/city_button_select"));
+        }
+
+        [Fact]
+        public void ACityUnlockedWhileShownIsReachedByThePadAndOpensItsRaces()
+        {
+            OpenSecondCup();
+            foreach (TutorialSteps step in new[] { TutorialSteps.FinishedTutorialRace, TutorialSteps.FirstClickedCity, TutorialSteps.FirstBonusCity })
+            {
+                UserProfilePersistence.Instance.SetSeenTutorialStep(step);
+            }
+            PlayerItemContainer.Instance.GetPlayerItemsByType<PlayerCity>().ForEach(city => city.IsBonusAndSeenPopup = true);
+            UserProfilePersistence.Instance.SaveCurrent();
+            StartMap();
+            Billing.MarkBought("hc_full_game_unlock");
+            // The pad picks Niteroi's unlock button and buys the game; a city's races and back give the pad the map again.
+            foreach (string input in new[] { "DPadRight", "DPadRight", "Action1", "Action1", "Action1" })
+            {
+                Player.Press("pad:" + input);
+                Player.Run(1f);
+            }
+            Click("Canvas/WorldMap/Cups/Content/02_brazil/city_4/city_button_select", "Canvas/WorldMap/RaceSelection/Tracks/Back");
+            Player.Run(1f);
+            Assert.Contains("\"SELECTED\"  (Canvas/WorldMap/Cups/Content/02_brazil/city_3/city_button_select/Highlight)", Player.Screen());
+            Player.Press("pad:Action1");
+            Player.Run(1f);
+            Assert.Contains("\"Niteroi 1\"", Player.Screen());
         }
 
         [Fact]
