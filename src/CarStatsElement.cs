@@ -35,13 +35,13 @@ public class CarStatsElement : MonoBehaviour
         m_combinedUpgradeValue = p_upgradeValues[(int)Type];
 
         float carPercentage = GetPercentage(m_carValue, MinMax.x, MinMax.y);
-        // The upgrade bar leaves out the selected upgrade preview; with none selected it is car
-        // plus all upgrades.
+        // The upgrade bar leaves out the selected upgrade preview, which the selected bar shows on
+        // top of it up to car plus all upgrades.
         float upgradePercentage = GetPercentage(m_carValue + m_combinedUpgradeValue - m_selectedUpgradeValue, MinMax.x, MinMax.y);
 
         m_imgBarCar.fillAmount = carPercentage;
         m_imgBarUpgrade.fillAmount = upgradePercentage;
-        m_imgBarSelectedUpgrade.fillAmount = upgradePercentage;
+        m_imgBarSelectedUpgrade.fillAmount = GetPercentage(m_carValue + m_combinedUpgradeValue, MinMax.x, MinMax.y);
 
         string localizationKey = GetLocalizationKey();
         m_txtInfo.text = TextLocalization.Localize(localizationKey);

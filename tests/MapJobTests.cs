@@ -115,6 +115,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnUpgradesPreviewStaysShownOnTheBarAsTheCarChanges()
+        {
+            StartMap();
+            Click(c_california + "city_1/city_button_select");
+            Click(c_tracks + "ThreeRaces/Race1");
+            Click(c_tracks + "Next");
+            Click(c_cars + "Upgrades/nitro");
+            Click(c_cars + "Next");
+            Click(c_cars + "Previous");
+
+            CarStatsElement nitro = Player.Find(c_cars + "Stats/Nitro").GetComponent<CarStatsElement>();
+            System.Func<string, float> fill = p_bar => ((UnityEngine.UI.Image)typeof(CarStatsElement).GetField(p_bar, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(nitro)).fillAmount;
+            Assert.Contains("\"+33%\"  (" + c_cars + "Stats/Nitro/Upgrade)", Player.Screen());
+            Assert.True(fill("m_imgBarSelectedUpgrade") > fill("m_imgBarUpgrade"));
+        }
+
+        [Fact]
         public void ThePadAndTheKeysMoveTheSelectionAndConfirmThroughCityRaceAndCar()
         {
             StartMap();
