@@ -6,8 +6,7 @@ public static class ProjectSceneExtensionMethods {
 
    static ProjectSceneExtensionMethods() {
       m_stringMap = new Dictionary<EProjectScene, string>();
-      // InvalidScene shares the name "title" with Title, so by-name lookups can resolve either of
-      // them.
+      // InvalidScene shares the name "title" with Title; GetCurrentScene reports that name as Title.
       m_stringMap.Add( EProjectScene.InvalidScene, "title" );
       m_stringMap.Add( EProjectScene.Title, "title" );
       m_stringMap.Add( EProjectScene.Map, "map" );
@@ -31,7 +30,7 @@ public static class ProjectSceneExtensionMethods {
       // only in case falls through to Game.
       if (m_stringMap.ContainsValue( currentSceneName )) {
          foreach (KeyValuePair<EProjectScene, string> pair in m_stringMap) {
-            if (pair.Value.Equals( currentSceneName, System.StringComparison.InvariantCultureIgnoreCase )) {
+            if (pair.Key != EProjectScene.InvalidScene && pair.Value.Equals( currentSceneName, System.StringComparison.InvariantCultureIgnoreCase )) {
                return pair.Key;
             }
          }

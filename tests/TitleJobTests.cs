@@ -36,6 +36,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTitleSceneIsReportedAsTheTitle()
+        {
+            Launcher.Start();
+            Player.Run(1.5f);
+            Assert.Equal("title", Application.loadedLevelName);
+            Assert.Equal(EProjectScene.Title, ProjectSceneExtensionMethods.GetCurrentScene());
+        }
+
+        [Fact]
         public void ASecondLaunchKeepsTheSavedProfile()
         {
             Launcher.Start();
