@@ -157,6 +157,16 @@ namespace Branevia.HorizonChase.UINavigation.Context
 
         private void OnDestroy()
         {
+            if (RRMap.Instance != null)
+            {
+                RRMap.Instance.UIInitHelper.OnActivationComplete -= ActivateManager;
+            }
+
+            if (RRApplication.Instance != null)
+            {
+                RRApplication.Instance.UIInitHelper.OnActivationComplete -= ActivateManager;
+            }
+
             if (m_instance == this)
             {
                 m_instance = null;
