@@ -305,9 +305,9 @@ public class InputHandler : MonoBehaviour {
    }
 
    private float GetDigitalTilt() {
-      // Unlike the analog path, this ignores the Y-sign flip, so only the raw X sign picks the
-      // direction.
-      float input = (Mathf.Abs(GetControlAccelerationX()) < TiltUsableRange.RangeStart) ? 0.0f : GetControlAccelerationX();
+      // As in the analog path, the sign of the Y reading flips the X reading; only the sign picks
+      // the direction.
+      float input = (Mathf.Abs(GetControlAccelerationX()) < TiltUsableRange.RangeStart) ? 0.0f : GetControlAccelerationX() * -Mathf.Sign(GetControlAccelerationY());
       if (input < 0.0f) {
          input = -1.0f;
       } else if (input > 0.0f) {
