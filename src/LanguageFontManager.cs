@@ -52,7 +52,7 @@ public class LanguageFontManager : MonoBehaviour {
 				Text allText = allTexts[i];
 
 				// check if its participates in the language rule
-				if (ShouldOverride(allText.font))
+				if (allText.font != null && ShouldOverride(allText.font))
 				{
 					allText.font = overrideFont;
 					count++;
@@ -79,7 +79,6 @@ public class LanguageFontManager : MonoBehaviour {
 
 		// it should not override it
 		int language;
-		// A null font would throw here.
 		return !int.TryParse(fontNameChops[1], out language);
 	}
 
