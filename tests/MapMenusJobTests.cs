@@ -120,14 +120,12 @@ namespace Game.Tests
             UserProfilePersistence.Instance.SaveCurrent();
             StartMap();
             Billing.MarkBought("hc_full_game_unlock");
-            // The pad picks Niteroi's unlock button and buys the game; a city's races and back give the pad the map again.
+            // The pad picks Niteroi's unlock button, buys the game and closes the message that follows.
             foreach (string input in new[] { "DPadRight", "DPadRight", "Action1", "Action1", "Action1" })
             {
                 Player.Press("pad:" + input);
                 Player.Run(1f);
             }
-            Click("Canvas/WorldMap/Cups/Content/02_brazil/city_4/city_button_select", "Canvas/WorldMap/RaceSelection/Tracks/Back");
-            Player.Run(1f);
             Assert.Contains("\"SELECTED\"  (Canvas/WorldMap/Cups/Content/02_brazil/city_3/city_button_select/Highlight)", Player.Screen());
             Player.Press("pad:Action1");
             Player.Run(1f);

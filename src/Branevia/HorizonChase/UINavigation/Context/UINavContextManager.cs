@@ -35,6 +35,7 @@ namespace Branevia.HorizonChase.UINavigation.Context
 
         private UINavContext m_activeContext;
         private UINavContext m_previousContext;
+        private UINavContext m_pendingContext;
 
         private NavActionSet m_navActions;
 
@@ -223,8 +224,8 @@ namespace Branevia.HorizonChase.UINavigation.Context
         }
 
         /// <summary>
-        /// The previous context is overwritten even when no context is active, so two calls in a
-        /// row leave it null and RevertContext does nothing.
+        /// With no context active, the context of a pending switch becomes the previous one, so a
+        /// switch that cancels it can still be reverted to it.
         /// </summary>
         public void DeactivateCurrentContext()
         {
@@ -239,7 +240,7 @@ namespace Branevia.HorizonChase.UINavigation.Context
                 m_navActions.RemoveListener(m_activeContext);
             }
 
-            m_previousContext = m_activeContext;
+            m_previousContext = m_activeContext != null ? m_activeContext : m_pendingContext;
             m_activeContext = null;
         }
 
@@ -286,9 +287,11 @@ namespace Branevia.HorizonChase.UINavigation.Context
             // Runs synchronously when the coroutine starts. During the delay no context receives
             // input.
             DeactivateCurrentContext();
+            m_pendingContext = p_context;
 
             yield return new WaitForSeconds(p_delay);
 
+            m_pendingContext = null;
             m_activeContext = p_context;
             if (m_activeContext != null)
             {
