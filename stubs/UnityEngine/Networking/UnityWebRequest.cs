@@ -95,7 +95,6 @@ namespace UnityEngine.Networking
             }
             MultipartFormDataContent multipart = new MultipartFormDataContent();
             m_form.m_files.ForEach(f => multipart.Add(new ByteArrayContent(f.Data), f.Name, f.FileName));
-            m_form.m_fields.ForEach(f => multipart.Add(new StringContent(f.Value ?? string.Empty), f.Name));
             return multipart;
         }
     }
