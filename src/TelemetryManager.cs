@@ -224,7 +224,7 @@ public class TelemetryManager : MonoBehaviour {
     }
 
     public static void DispatchRaceFailed(int p_raceTimesPlayed, int p_upgradesUsed, bool p_raceForfeit) {
-        RaceFailedEvent.RaceFailedEventEventBuilder builder = new RaceFailedEvent.RaceFailedEventEventBuilder();
+        RaceFailedEvent.RaceFailedEventBuilder builder = new RaceFailedEvent.RaceFailedEventBuilder();
         builder.CarId = Instance.CurrentCarId;
         builder.RaceId = Instance.CurrentRaceId;
         builder.GameRaceCount = Instance.GetTotalRaceCount();

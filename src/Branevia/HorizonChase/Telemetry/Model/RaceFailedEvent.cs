@@ -18,7 +18,7 @@ namespace Branevia.HorizonChase.Telemetry.Model
 		/// </summary>
 		public bool RaceForfeit { get; private set; }
 		
-		private RaceFailedEvent(RaceFailedEventEventBuilder p_builder)
+		private RaceFailedEvent(RaceFailedEventBuilder p_builder)
 			: base(TelemetryEventType.RaceFailed) {
 			RaceId = p_builder.RaceId;
 			CarId = p_builder.CarId;
@@ -45,7 +45,7 @@ namespace Branevia.HorizonChase.Telemetry.Model
 		/// <summary>
 		/// RaceForfeit defaults to false, so a quit is only recorded when it is set explicitly.
 		/// </summary>
-		public class RaceFailedEventEventBuilder {
+		public class RaceFailedEventBuilder {
 			public string RaceId;
 			public string CarId;
 			public int RaceTimesPlayed;
@@ -54,7 +54,7 @@ namespace Branevia.HorizonChase.Telemetry.Model
 			public int GameRaceCount;
 			public bool RaceForfeit;
 			
-			public RaceFailedEventEventBuilder() {
+			public RaceFailedEventBuilder() {
 				RaceId = "Invalid";
 				CarId = "Invalid";
 				RaceTimesPlayed = 0;

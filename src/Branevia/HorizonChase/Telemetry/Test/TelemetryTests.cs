@@ -181,7 +181,7 @@ namespace Branevia.HorizonChase.Telemetry.Test
         {
             Debug.Log("Submiting RaceFailedEvent...");
 
-            RaceFailedEvent.RaceFailedEventEventBuilder l_builder = new RaceFailedEvent.RaceFailedEventEventBuilder();
+            RaceFailedEvent.RaceFailedEventBuilder l_builder = new RaceFailedEvent.RaceFailedEventBuilder();
             l_builder.CarId = "bliss";
             l_builder.GameRaceCount = 100;
             l_builder.GameTotalCoins = 30000;
