@@ -35,7 +35,7 @@ public class AndroidSocialManager : SocialManager
 
     protected override void DoReportScore(int p_score) {
         // The result of the report is ignored.
-        PlayGamesPlatform.Instance.ReportScore(p_score, LeaderboardID, (bool sucess) => { });
+        PlayGamesPlatform.Instance.ReportScore(p_score, LeaderboardID, (bool success) => { });
     }
 
     protected override void DoReportEvent(string p_eventID, uint p_steps) {

@@ -139,7 +139,7 @@ public abstract class SocialManager
     protected virtual void DoReportScore(int p_score)
     {
         UnityEngine.Social.ReportScore(p_score, LeaderboardID,
-                (bool sucess) =>
+                (bool success) =>
                 {
                 });
     }
@@ -368,14 +368,14 @@ public abstract class SocialManager
 
     private void SaveMessages()
     {
-        string messageList_JSON_rep = LitJson.JsonMapper.ToJson(m_messages);
-        UnityEngine.PlayerPrefs.SetString("SocialMessageQueue", messageList_JSON_rep);
+        string messagesJson = LitJson.JsonMapper.ToJson(m_messages);
+        UnityEngine.PlayerPrefs.SetString("SocialMessageQueue", messagesJson);
     }
     private void LoadMessages()
     {
         // Defaults to an empty JSON array so a first run yields an empty list.
-        string messageList_JSON_rep = UnityEngine.PlayerPrefs.GetString("SocialMessageQueue", "[]");
-        m_messages = LitJson.JsonMapper.ToObject<List<Message>>(messageList_JSON_rep);
+        string messagesJson = UnityEngine.PlayerPrefs.GetString("SocialMessageQueue", "[]");
+        m_messages = LitJson.JsonMapper.ToObject<List<Message>>(messagesJson);
         foreach (var message in m_messages)
         {
             UnityEngine.Debug.Log(message.Type);
