@@ -21,15 +21,9 @@ public class GooglePlayPersistenceProvider : IUserProfilePersistenceProvider
     private event Action<UserProfile> m_onProfileLoaded;
     private event Action<UserProfile> m_onProfileStored;
 
-    private ActivityState m_currentState
-    {
-        get { return _currentState; }
-        set { _currentState = value; }
-    }
-
     private const string SAVE_FILENAME = "horizon_cloud_save";
 
-    private ActivityState _currentState;
+    private ActivityState m_currentState;
     private ISavedGameMetadata m_cachedSavedGame;
 
     private UserProfile m_profileToMerge;
