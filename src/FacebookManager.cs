@@ -296,7 +296,7 @@ public class FacebookManager
     {
         // Adds a helper component to the given object each time it is called. It lives as long as
         // that object does.
-        WebRequestHelper httpHelper = (WebRequestHelper)p_go.AddComponent<Branevia.hcapi.services.util.WebRequestHelper>();
+        WebRequestHelper httpHelper = p_go.AddComponent<WebRequestHelper>();
         GoogleCloudSettings settings = GoogleCloudSettingsProvider.Settings;
         HorizonChaseServices services = new HorizonChaseServices(settings, httpHelper);
         SetScoreRequest request = new SetScoreRequest();

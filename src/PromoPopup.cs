@@ -69,10 +69,9 @@ public class PromoPopup : MonoBehaviour
                 yield break;
             }
 
-            string parser = www.text;
             try
             {
-                _currentPromoArray = JsonUtility.FromJson<PromoArray>(parser);
+                _currentPromoArray = JsonUtility.FromJson<PromoArray>(www.text);
             }
             catch (Exception e)
             {
