@@ -73,7 +73,7 @@ public static class PlayerItemValidator
 				
 				// Random.Range with ints excludes the upper bound, so non-gold runs get positions
 				// 2 to 4, all within MIN_RACE_POSITION_REQUIREMENT.
-				pRace.BestPosition = gold ? 1 : Random.Range(0x2,0x5);
+				pRace.BestPosition = gold ? 1 : Random.Range(2, 5);
 				if(proScore)
 					pRace.HasProScore = true;
 			}

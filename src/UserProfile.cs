@@ -336,70 +336,68 @@ public class UserProfile
 
 	private static List<T> MergeLists<T>(List<T> p_listA, List<T> p_listB)
 	{
-		List<T> list3 = new List<T>(p_listA);
+		List<T> mergedList = new List<T>(p_listA);
 		for (int i = 0; i < p_listB.Count; i++)
 		{
-			if (!list3.Contains(p_listB[i]))
+			if (!mergedList.Contains(p_listB[i]))
 			{
-				list3.Add(p_listB[i]);
+				mergedList.Add(p_listB[i]);
 			}
 		}
-		return list3;
+		return mergedList;
 	}
 
 	private static List<PlayerRace> MergePlayerRaces(List<PlayerRace> p_listA, List<PlayerRace> p_listB)
 	{
-		List<PlayerRace> list = p_listA;
-		List<PlayerRace> list2 = p_listB;
-		List<PlayerRace> list3 = new List<PlayerRace>();
-		for (int i = 0; i < list.Count; i++)
+		List<PlayerRace> mergedRaces = new List<PlayerRace>();
+		for (int i = 0; i < p_listA.Count; i++)
 		{
-			PlayerRace playerRace = list[i];
-			if (!list2.Contains(playerRace))
+			PlayerRace playerRace = p_listA[i];
+			if (!p_listB.Contains(playerRace))
 			{
-				list3.Add(playerRace);
+				mergedRaces.Add(playerRace);
 				continue;
 			}
-			PlayerRace playerRace2 = list2[list2.IndexOf(playerRace)];
-			PlayerRace playerRace3;
-			if (playerRace.Score == playerRace2.Score)
+			PlayerRace otherRace = p_listB[p_listB.IndexOf(playerRace)];
+			PlayerRace bestRace;
+			if (playerRace.Score == otherRace.Score)
 			{
 				if (playerRace.BestPosition == 0)
 				{
-					playerRace3 = playerRace2;
+					bestRace = otherRace;
 				}
-				else if (playerRace2.BestPosition == 0)
+				else if (otherRace.BestPosition == 0)
 				{
-					playerRace3 = playerRace;
+					bestRace = playerRace;
 				}
-				else if (playerRace.BestPosition <= playerRace2.BestPosition)
+				else if (playerRace.BestPosition <= otherRace.BestPosition)
 				{
-					playerRace3 = playerRace;
+					bestRace = playerRace;
 				}
 				else
 				{
-					playerRace3 = playerRace2;
+					bestRace = otherRace;
 				}
 			}
 			else
 			{
-				playerRace3 = ((playerRace.Score <= playerRace2.Score) ? playerRace2 : playerRace);
+				bestRace = ((playerRace.Score <= otherRace.Score) ? otherRace : playerRace);
 			}
-			if (playerRace.BestTime > 0.01 && playerRace2.BestTime > 0.01)
+			if (playerRace.BestTime > 0.01 && otherRace.BestTime > 0.01)
 			{
-				playerRace3.BestTime = Math.Min(playerRace.BestTime, playerRace2.BestTime);
+				bestRace.BestTime = Math.Min(playerRace.BestTime, otherRace.BestTime);
 			}
-			list3.Add(playerRace3);
+			mergedRaces.Add(bestRace);
 		}
-		for (int j = 0; j < list2.Count; j++)
+		for (int j = 0; j < p_listB.Count; j++)
 		{
-			PlayerRace playerRace = list2[j];
-			if (!list3.Contains(playerRace))
+			PlayerRace playerRace = p_listB[j];
+			if (!mergedRaces.Contains(playerRace))
 			{
-				list3.Add(playerRace);
+				mergedRaces.Add(playerRace);
 			}
 		}
-		return list3;
+		return mergedRaces;
 	}
 
 	/// <summary>
