@@ -486,7 +486,7 @@ public class BaseCar : IComparable<BaseCar>
 		}
 		else
 		{
-			m_engine.ApplySpeedBostKPH(p_force);
+			m_engine.ApplySpeedBoostKPH(p_force);
 		}
 	}
 
@@ -620,13 +620,13 @@ public class BaseCar : IComparable<BaseCar>
 		// Matches the car ahead's speed first, then subtracts a flat loss plus a share of the
 		// speed gap.
 		m_engine.OverrideSpeed(p_otherCollidable.View.Controller.CurrentSpeed);
-		m_engine.ApplySpeedBostKPH(-(View.ModelCollidable.SpeedLoss + p_speedDiff * View.ModelCollidable.SpeedDifferenceFactor) * num);
+		m_engine.ApplySpeedBoostKPH(-(View.ModelCollidable.SpeedLoss + p_speedDiff * View.ModelCollidable.SpeedDifferenceFactor) * num);
 	}
 
 	protected virtual void DoBackCollision(CarCollidable p_otherCollidable)
 	{
 		View.AnimController.OverridePlay(ECarAnimation.CollisionBack);
-		m_engine.ApplySpeedBostKPH(View.ModelCollidable.SpeedBoost);
+		m_engine.ApplySpeedBoostKPH(View.ModelCollidable.SpeedBoost);
 	}
 
 	public virtual void DoLateralCollision(CarCollidable p_otherCollidable, float p_forceSign)
@@ -640,7 +640,7 @@ public class BaseCar : IComparable<BaseCar>
 			gameObject.SetActive(value: true);
 		}
 		ApplyLateralImpact(View.ModelCollidable.LateralForce, p_forceSign);
-		m_engine.ApplySpeedBostKPH(-View.ModelCollidable.LateralSpeedLoss);
+		m_engine.ApplySpeedBoostKPH(-View.ModelCollidable.LateralSpeedLoss);
 	}
 
 	public virtual float GetTrackSlopeAngle()

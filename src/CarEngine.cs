@@ -214,7 +214,7 @@ public class CarEngine : Engine
 		m_auxiliarySpeeds = BoostEngine.CurrentSpeed + SlopeController.CurrentSpeed + DriftTractionEngine.CurrentSpeed;
 	}
 
-	public override void ApplySpeedBostKPH(float p_boost)
+	public override void ApplySpeedBoostKPH(float p_boost)
 	{
 		ApplySpeedBoost(p_boost * KPH_TO_UNITS_PER_SECOND);
 		if (m_controller.IsNitroOn)

@@ -171,7 +171,7 @@ public class Engine
 		UpdateAccelTimer();
 	}
 
-	public virtual void ApplySpeedBostKPH(float p_boost)
+	public virtual void ApplySpeedBoostKPH(float p_boost)
 	{
 		ApplySpeedBoost(p_boost * KPH_TO_UNITS_PER_SECOND);
 	}
