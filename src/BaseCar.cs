@@ -11,8 +11,7 @@ public class BaseCar : IComparable<BaseCar>
 	public Action<int> OnLapChange;
 
 	/// <summary>
-	/// Values stored in _collisionMap per colliding car; TreatCollisionStay switches on the raw
-	/// numbers 0 to 4, so keep them in step.
+	/// Values stored in _collisionMap per colliding car: the side the other car was met on.
 	/// </summary>
 	protected const int _leftCollision = 0;
 
@@ -100,7 +99,7 @@ public class BaseCar : IComparable<BaseCar>
 
 	public bool LostControl => m_lostControl;
 
-	public bool IsAccelerating => (!m_accelOverride) ? false : m_engine.IsAccelerating;
+	public bool IsAccelerating => m_accelOverride && m_engine.IsAccelerating;
 
 	public CurvePosition Evaluator => m_curvePosition;
 
@@ -139,19 +138,19 @@ public class BaseCar : IComparable<BaseCar>
 	/// The speed getters return 0 until both a property manager and an engine exist, so they can be
 	/// read before InitializeEngine.
 	/// </summary>
-	public float CurrentSpeed => (!(m_propertyManager != null) || !(m_engine != null)) ? 0f : m_propertyManager.GetCurrentSpeed(m_engine);
+	public float CurrentSpeed => (m_propertyManager == null || m_engine == null) ? 0f : m_propertyManager.GetCurrentSpeed(m_engine);
 
-	public float CurrentSpeedKPH => (!(m_propertyManager != null) || !(m_engine != null)) ? 0f : m_propertyManager.GetCurrentSpeedKPH(m_engine);
+	public float CurrentSpeedKPH => (m_propertyManager == null || m_engine == null) ? 0f : m_propertyManager.GetCurrentSpeedKPH(m_engine);
 
-	public float NormalizedSpeed => (!(m_propertyManager != null) || !(m_engine != null)) ? 0f : m_propertyManager.GetNormalizedSpeed(m_engine);
+	public float NormalizedSpeed => (m_propertyManager == null || m_engine == null) ? 0f : m_propertyManager.GetNormalizedSpeed(m_engine);
 
-	public float CurrentSpeedKPHMasked => (!(m_propertyManager != null) || !(m_engine != null)) ? 0f : m_propertyManager.GetCurrentSpeedKPHMasked(m_engine);
+	public float CurrentSpeedKPHMasked => (m_propertyManager == null || m_engine == null) ? 0f : m_propertyManager.GetCurrentSpeedKPHMasked(m_engine);
 
-	public float MaxSpeedKPH => (!(m_propertyManager != null) || !(m_engine != null)) ? 0f : m_propertyManager.GetCarMaxSpeedKPH();
+	public float MaxSpeedKPH => (m_propertyManager == null || m_engine == null) ? 0f : m_propertyManager.GetCarMaxSpeedKPH();
 
-	public float MaxSpeed => (!(m_propertyManager != null) || !(m_engine != null)) ? 0f : m_propertyManager.GetCarMaxSpeed();
+	public float MaxSpeed => (m_propertyManager == null || m_engine == null) ? 0f : m_propertyManager.GetCarMaxSpeed();
 
-	public float MaxTurningStrength => (!(m_propertyManager != null) || !(m_engine != null)) ? 0f : m_propertyManager.GetMaxTurningStrength();
+	public float MaxTurningStrength => (m_propertyManager == null || m_engine == null) ? 0f : m_propertyManager.GetMaxTurningStrength();
 
 	public ICarPropertyManager PropertyManager
 	{
@@ -236,7 +235,7 @@ public class BaseCar : IComparable<BaseCar>
 	public virtual void InitializeModel(GameObject p_modelPrefab)
 	{
 		View.InitializeModel(p_modelPrefab);
-		View.SetBrakeLightOn(p_state: true);
+		View.SetBrakeLightOn(true);
 	}
 
 	protected virtual void OnSetView(ICarTrackView p_view)
@@ -492,15 +491,15 @@ public class BaseCar : IComparable<BaseCar>
 
 	public virtual void ApplyLateralImpact(float p_force, float p_forceSign = 0f)
 	{
-		float num = p_forceSign;
-		if (num == 0f)
+		float sign = p_forceSign;
+		if (sign == 0f)
 		{
 			// With no sign given, the push points toward the centre line: an offset of 3 gives
 			// sign -1.
-			num = Mathf.Sign(0f - m_lateralController.CurrentOffset);
+			sign = Mathf.Sign(-m_lateralController.CurrentOffset);
 		}
-		m_lateralController.ApplyForce(p_force * num);
-		m_lastLateralImpactSign = num;
+		m_lateralController.ApplyForce(p_force * sign);
+		m_lastLateralImpactSign = sign;
 	}
 
 	public virtual float GetCarWidth()
@@ -513,44 +512,44 @@ public class BaseCar : IComparable<BaseCar>
 		if (p_collidable is CarCollidable)
 		{
 			CarCollidable carCollidable = (CarCollidable)p_collidable;
-			Vector3 vector = p_collidable.Transform.position - CollisionLastWorldPosition;
+			Vector3 toOther = p_collidable.Transform.position - CollisionLastWorldPosition;
 			Vector3 lastFramePosition = View.LastFramePosition;
-			Vector3 lastFramePosition2 = carCollidable.View.LastFramePosition;
-			Vector3 vector2 = carCollidable.View.LastFramePosition - View.LastFramePosition;
-			float f = View.Length * RRApplication.Instance.Resources.CarModelList.CarLengthOffsetForBackCollision;
-			float f2 = carCollidable.View.Length * RRApplication.Instance.Resources.CarModelList.CarLengthOffsetForBackCollision;
-			float f3 = f + f2;
+			Vector3 otherLastFramePosition = carCollidable.View.LastFramePosition;
+			Vector3 lastFrameGap = otherLastFramePosition - lastFramePosition;
+			float length = View.Length * RRApplication.Instance.Resources.CarModelList.CarLengthOffsetForBackCollision;
+			float otherLength = carCollidable.View.Length * RRApplication.Instance.Resources.CarModelList.CarLengthOffsetForBackCollision;
+			float combinedLength = length + otherLength;
 			// Each car's z is moved back by half its scaled length; this car is hit from the front
 			// when its rear is at or behind the other's rear.
-			bool flag = lastFramePosition.z - f * 0.5f <= lastFramePosition2.z - f2 * 0.5f;
-			bool flag2 = lastFramePosition2.z - f2 * 0.5f <= lastFramePosition.z - f * 0.5f;
+			bool isBehind = lastFramePosition.z - length * 0.5f <= otherLastFramePosition.z - otherLength * 0.5f;
+			bool isAhead = otherLastFramePosition.z - otherLength * 0.5f <= lastFramePosition.z - length * 0.5f;
 			// Side contact counts only when the cars' z gap is no more than the sum of their
 			// scaled lengths.
-			bool flag3 = Mathf.Abs(vector2.z) - f3 * 1f <= 0f;
-			if (p_collidable.LateralImpact && flag3)
+			bool withinSideReach = Mathf.Abs(lastFrameGap.z) - combinedLength <= 0f;
+			if (p_collidable.LateralImpact && withinSideReach)
 			{
-				DoLateralCollision(carCollidable, 0f - Mathf.Sign(vector.x));
-				// Other car at smaller x maps to 0, otherwise 1.
-				_collisionMap[p_collidable] = ((vector.x < 0f) ? 0 : 1);
+				DoLateralCollision(carCollidable, -Mathf.Sign(toOther.x));
+				// Other car at smaller x is on the left, otherwise on the right.
+				_collisionMap[p_collidable] = ((toOther.x < 0f) ? _leftCollision : _rightCollision);
 			}
-			else if (flag)
+			else if (isBehind)
 			{
 				DoFrontCollision(carCollidable, Mathf.Abs(carCollidable.GetCurrentSpeed() - CurrentSpeed));
-				_collisionMap[p_collidable] = 2;
+				_collisionMap[p_collidable] = _frontCollision;
 			}
-			else if (flag2)
+			else if (isAhead)
 			{
 				DoBackCollision(carCollidable);
-				_collisionMap[p_collidable] = 3;
+				_collisionMap[p_collidable] = _backCollision;
 			}
-			else if (p_collidable.LateralImpact && flag3)
+			else if (p_collidable.LateralImpact && withinSideReach)
 			{
-				DoLateralCollision(carCollidable, 0f - Mathf.Sign(vector.x));
-				_collisionMap[p_collidable] = ((vector.x < 0f) ? 0 : 1);
+				DoLateralCollision(carCollidable, -Mathf.Sign(toOther.x));
+				_collisionMap[p_collidable] = ((toOther.x < 0f) ? _leftCollision : _rightCollision);
 			}
 			else
 			{
-				_collisionMap[p_collidable] = 4;
+				_collisionMap[p_collidable] = _unknownCollision;
 			}
 		}
 	}
@@ -561,31 +560,30 @@ public class BaseCar : IComparable<BaseCar>
 		{
 			return;
 		}
-		CarCollidable p_otherCollidable = p_collidable as CarCollidable;
+		CarCollidable otherCar = p_collidable as CarCollidable;
 		if (!_collisionMap.ContainsKey(p_collidable))
 		{
 			// When a contact started without an Enter, the side is taken from current x with the
 			// mapping TreatCollision uses.
-			int value = ((p_collidable.Transform.position.x < CollisionLastWorldPosition.x) ? 0 : 1);
-			_collisionMap[p_collidable] = value;
+			_collisionMap[p_collidable] = ((p_collidable.Transform.position.x < CollisionLastWorldPosition.x) ? _leftCollision : _rightCollision);
 		}
 		switch (_collisionMap[p_collidable])
 		{
-		case 2:
+		case _frontCollision:
 			// Staying in a frontal contact applies the debuff with the speed gap raised by 15%.
-			ApplyFrontCollisionDebuff(p_otherCollidable, Mathf.Abs(p_otherCollidable.GetCurrentSpeed() - CurrentSpeed) * 1.15f);
+			ApplyFrontCollisionDebuff(otherCar, Mathf.Abs(otherCar.GetCurrentSpeed() - CurrentSpeed) * 1.15f);
 			break;
-		case 0:
+		case _leftCollision:
 		{
 			// Each frame of side contact pushes the car 0.108 away, corrected by the curve force.
-			float p_offset3 = m_lateralController.CurrentOffset + 0.108f;
-			ForceLateralOffset(p_offset3 - GetCurrentCurveLateralForce());
+			float offset = m_lateralController.CurrentOffset + 0.108f;
+			ForceLateralOffset(offset - GetCurrentCurveLateralForce());
 			break;
 		}
-		case 1:
+		case _rightCollision:
 		{
-			float p_offset2 = m_lateralController.CurrentOffset - 0.108f;
-			ForceLateralOffset(p_offset2 - GetCurrentCurveLateralForce());
+			float offset = m_lateralController.CurrentOffset - 0.108f;
+			ForceLateralOffset(offset - GetCurrentCurveLateralForce());
 			break;
 		}
 		}
@@ -604,7 +602,7 @@ public class BaseCar : IComparable<BaseCar>
 		View.AnimController.OverridePlay(ECarAnimation.CollisionFront);
 		Vector3 position = (p_otherCollidable.Transform.position + CollisionLastWorldPosition) / 2f;
 		GameObject gameObject = ResourceMapper.Instance.Particles.FrontalCollisionParticle.Spawn(RRApplication.Instance.Track.transform, position);
-		gameObject.SetActive(value: true);
+		gameObject.SetActive(true);
 		// Restarts decay, so the first debuff frame gets the full factor (any factor to the power
 		// 0 is 1).
 		_frontalCollisionDuration = 0f;
@@ -615,12 +613,12 @@ public class BaseCar : IComparable<BaseCar>
 	{
 		// The debuff scales by factor^seconds in contact; with factor 0.5, after 1 s half the loss
 		// is applied.
-		float num = Mathf.Pow(RRApplication.Instance.Configuration.CollisionDebuffFactor, _frontalCollisionDuration);
+		float debuffScale = Mathf.Pow(RRApplication.Instance.Configuration.CollisionDebuffFactor, _frontalCollisionDuration);
 		_frontalCollisionDuration += Time.deltaTime;
 		// Matches the car ahead's speed first, then subtracts a flat loss plus a share of the
 		// speed gap.
 		m_engine.OverrideSpeed(p_otherCollidable.View.Controller.CurrentSpeed);
-		m_engine.ApplySpeedBoostKPH(-(View.ModelCollidable.SpeedLoss + p_speedDiff * View.ModelCollidable.SpeedDifferenceFactor) * num);
+		m_engine.ApplySpeedBoostKPH(-(View.ModelCollidable.SpeedLoss + p_speedDiff * View.ModelCollidable.SpeedDifferenceFactor) * debuffScale);
 	}
 
 	protected virtual void DoBackCollision(CarCollidable p_otherCollidable)
@@ -631,13 +629,13 @@ public class BaseCar : IComparable<BaseCar>
 
 	public virtual void DoLateralCollision(CarCollidable p_otherCollidable, float p_forceSign)
 	{
-		ECarAnimation p_pAnimation = ((!(p_forceSign >= 0f)) ? ECarAnimation.CollisionRight : ECarAnimation.CollisionLeft);
-		View.AnimController.OverridePlay(p_pAnimation);
-		if (p_pAnimation == ECarAnimation.CollisionLeft)
+		ECarAnimation animation = ((p_forceSign < 0f) ? ECarAnimation.CollisionRight : ECarAnimation.CollisionLeft);
+		View.AnimController.OverridePlay(animation);
+		if (animation == ECarAnimation.CollisionLeft)
 		{
 			Vector3 position = (p_otherCollidable.Transform.position + CollisionLastWorldPosition) / 2f;
 			GameObject gameObject = ResourceMapper.Instance.Particles.LateralCollisionParticle.Spawn(RRApplication.Instance.Track.transform, position);
-			gameObject.SetActive(value: true);
+			gameObject.SetActive(true);
 		}
 		ApplyLateralImpact(View.ModelCollidable.LateralForce, p_forceSign);
 		m_engine.ApplySpeedBoostKPH(-View.ModelCollidable.LateralSpeedLoss);
