@@ -76,10 +76,10 @@ public class CarEngine : Engine
 		}
 		set
 		{
-			bool isAccelerating = m_isAccelerating;
+			bool wasAccelerating = m_isAccelerating;
 			m_isAccelerating = value;
 			// Gears are refreshed only on the change from not accelerating to accelerating.
-			if (!isAccelerating && value)
+			if (!wasAccelerating && value)
 			{
 				OnStartAccelerating();
 				ReverseEngine.RefreshGears();
@@ -100,7 +100,7 @@ public class CarEngine : Engine
 			{
 				return base.BrakingForce;
 			}
-			return (!(CurrentSpeedKPH > m_brakingSpeedThreshold)) ? m_lesserBrakingForce : m_brakingForce;
+			return (CurrentSpeedKPH > m_brakingSpeedThreshold) ? m_brakingForce : m_lesserBrakingForce;
 		}
 	}
 

@@ -14,14 +14,14 @@ public class CarFeedback : MonoBehaviour
 	private void Update()
 	{
 		// Shake angle is capped at speed 60; with intensity 10 the maximum is 0.6 degrees.
-		float num = Mathf.Min(Speed, 60f) * (Intensity / 1000f);
-		if (num > 0f)
+		float shakeAngle = Mathf.Min(Speed, 60f) * (Intensity / 1000f);
+		if (shakeAngle > 0f)
 		{
-			base.transform.localRotation = Quaternion.Euler(new Vector3(Random.Range(0f - num, num), 0f, Random.Range(0f - num, num)));
+			transform.localRotation = Quaternion.Euler(new Vector3(Random.Range(-shakeAngle, shakeAngle), 0f, Random.Range(-shakeAngle, shakeAngle)));
 		}
 		else
 		{
-			base.transform.localRotation = Quaternion.identity;
+			transform.localRotation = Quaternion.identity;
 		}
 	}
 }

@@ -45,16 +45,16 @@ public class CarFuelTank
 
 	public void UpdateFuel()
 	{
-		if (!(m_engine == null))
+		if (m_engine != null)
 		{
 			// Fuel drains only while accelerating, and drains faster by the configured factor
 			// while nitro is on.
-			float num = ((!m_engine.IsAccelerating) ? 0f : m_configRef.FuelDepletionRate);
+			float depletionRate = (m_engine.IsAccelerating ? m_configRef.FuelDepletionRate : 0f);
 			if (m_engine.IsNitroOn)
 			{
-				num *= m_configRef.FuelNitroDepletionFactor;
+				depletionRate *= m_configRef.FuelNitroDepletionFactor;
 			}
-			m_currentFuelLevel = Mathf.Max(m_currentFuelLevel - num * TimeManager.deltaTime, 0f);
+			m_currentFuelLevel = Mathf.Max(m_currentFuelLevel - depletionRate * TimeManager.deltaTime, 0f);
 			CheckLowFuel();
 			CheckOutOfFuel();
 		}

@@ -92,10 +92,10 @@ public class EnemyCar : BaseCar
 		{
 			m_targetOffset = m_laneOffset;
 		}
-		float maxSpeed = GetCurrentTurningStrength();
-		float lateralSpeed = Mathf.Clamp((m_targetOffset - LateralOffset) * 3f, -maxSpeed, maxSpeed);
+		float maxLateralSpeed = GetCurrentTurningStrength();
+		float lateralSpeed = Mathf.Clamp((m_targetOffset - LateralOffset) * 3f, -maxLateralSpeed, maxLateralSpeed);
 		m_lateralController.SetSteering(lateralSpeed);
-		m_trackView.SetTurningDirection((maxSpeed <= 0f) ? 0f : (lateralSpeed / maxSpeed));
+		m_trackView.SetTurningDirection((maxLateralSpeed <= 0f) ? 0f : (lateralSpeed / maxLateralSpeed));
 	}
 
 	public override float GetTrackSlopeAngle()

@@ -622,18 +622,18 @@ public class GameManager : MonoBehaviour
         return m_allCars[p_index];
     }
 
-    internal BaseCar GetNextCar(int RacePosition)
+    internal BaseCar GetNextCar(int p_racePosition)
     {
-        int NextRacePosition = RacePosition - 1;
+        int nextRacePosition = p_racePosition - 1;
 
         // A car at index 0 is the leader and has no car ahead of it.
-        if (NextRacePosition < 0)
+        if (nextRacePosition < 0)
         {
             return null;
         }
         else
         {
-            return m_allCars[NextRacePosition];
+            return m_allCars[nextRacePosition];
         }
     }
 

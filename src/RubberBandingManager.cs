@@ -116,9 +116,9 @@ public class RubberBandingManager : MonoBehaviour
 
         // Positive when the player is behind the expected place, which slows enemies; negative
         // speeds them up.
-        float dif = m_playerPosition - m_playerExpectedPosition;
+        float placesBehind = m_playerPosition - m_playerExpectedPosition;
         float target = enemySpeed;
-        float buff = enemySpeed * dif * m_data.BuffFactorByPosition;
+        float buff = enemySpeed * placesBehind * m_data.BuffFactorByPosition;
         float distToPlayer = m_playerPosition - p_enemy.RacePosition - 1;
         // Each place between the enemy and the player adds 1.5% to the buff, e.g. 4 places gives a
         // factor of 1.06.
