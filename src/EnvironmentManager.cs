@@ -100,7 +100,7 @@ public class EnvironmentManager : MonoBehaviour, IWeatherEventHandler {
 			return;
 		}
 		Animation t_animation = this.GetComponent<Animation>();
-		if (this.GetComponent<Animation>() != null){
+		if (t_animation != null){
 			AnimationCullingType t_cullingType 	= t_animation.cullingType;
 			WrapMode t_wrapMode 				= t_animation.wrapMode;
 			bool t_playAutomatically	 		= t_animation.playAutomatically;

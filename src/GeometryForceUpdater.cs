@@ -4,12 +4,12 @@ using UnityEngine.UI;
 [ExecuteInEditMode] // this was done to make it work in the editor but it is not perfect as you need to do one change for it to be drawn again in the editor
 public class GeometryForceUpdater : MonoBehaviour {
 
-    private Graphic m_sprite;
+    private Graphic m_graphic;
     private RectTransform m_rectTransform;
     private Vector3 m_lastPosition;
 	
 	void Awake () {
-        m_sprite = GetComponent<Graphic>();
+        m_graphic = GetComponent<Graphic>();
         m_rectTransform = GetComponent<RectTransform>();
         m_lastPosition = m_rectTransform.position;
 	}
@@ -22,7 +22,7 @@ public class GeometryForceUpdater : MonoBehaviour {
         {
             // Invoke calls the method by name, so renaming UpdateGeometry on the Graphic silently
             // stops the rebuild.
-            m_sprite.Invoke("UpdateGeometry", 0);
+            m_graphic.Invoke("UpdateGeometry", 0);
             m_lastPosition = m_rectTransform.position;
         }
     }

@@ -92,7 +92,7 @@ public class SplineManager : MonoBehaviour {
     {
         var spline = Instantiate(p_spline).transform;
         m_trackToBake = spline;
-        m_trackToBake.transform.parent = m_splineParent;
+        m_trackToBake.parent = m_splineParent;
         m_trackToBake.localPosition = Vector3.zero;
         m_trackToBake.localRotation = Quaternion.identity;
         CheckSplineChildrenDistance();
@@ -106,9 +106,9 @@ public class SplineManager : MonoBehaviour {
     { 
         var spline = m_trackToBake.GetComponentsInChildren<Transform>();
         var splineChildList = new List<Transform>(spline);
-        splineChildList.Remove(m_trackToBake.transform);
+        splineChildList.Remove(m_trackToBake);
         splineChildList.Sort((a, b) => { return a.name.CompareTo(b.name); });
-        var distance = Vector3.Distance(splineChildList[0].transform.position, splineChildList[splineChildList.Count - 1].transform.position);
+        var distance = Vector3.Distance(splineChildList[0].position, splineChildList[splineChildList.Count - 1].position);
         if (distance < 0.01f)
         {
             // Deactivates the last point, destroys it and drops it from the list.

@@ -39,7 +39,7 @@ public class TutorialCollisionDetector : MonoBehaviour
 
         // Calls are collected once here, so call triggers added to the in-game UI later are not
         // found.
-        m_callManager = new CallManager(RRApplication.Instance.UI.IngameUITransform.gameObject);
+        m_callManager = new CallManager(ui.gameObject);
     }
 
     private void OnTriggerEnter(Collider p_collider)
