@@ -30,11 +30,11 @@ public static class ActionExtensionMethods
         }
     }
 
-    public static void SafeCall<T,U,V>(this Action<T,U,V> p_action, T p_parameter1, U p_parameter2, V p_paramenter3)
+    public static void SafeCall<T,U,V>(this Action<T,U,V> p_action, T p_parameter1, U p_parameter2, V p_parameter3)
     {
         if (p_action != null)
         {
-            p_action(p_parameter1, p_parameter2, p_paramenter3);
+            p_action(p_parameter1, p_parameter2, p_parameter3);
         }
     }
 }

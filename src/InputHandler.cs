@@ -189,7 +189,7 @@ public class InputHandler : MonoBehaviour {
       // Bindings are cleared first because the SetXActions methods only add; switching schemes
       // without clearing would stack old bindings on the new ones.
       if (m_carRemoteActions != null) {
-         m_carRemoteActions.ClearBindigs();
+         m_carRemoteActions.ClearBindings();
          m_carRemoteActions.SetActionsByInputType(m_inputType);
       }
       // Resets the pedal state for the new scheme; with the inversion above, auto-accelerate
@@ -470,7 +470,7 @@ public class InputHandler : MonoBehaviour {
          IncludeDevices.AddRange( GetInputDeviceListByString( m_remoteDevicesClassNames ) );
       }
 
-      public void ClearBindigs() {
+      public void ClearBindings() {
          Left.ClearBindings();
          Right.ClearBindings();
          Accelerate.ClearBindings();

@@ -14,7 +14,7 @@ public class RRApplication : MonoBehaviour
 
     public System.Action onInitializationComplete;
 
-    public GridPositioningCalulator GridPositioner { get; private set; }
+    public GridPositioningCalculator GridPositioner { get; private set; }
     public RubberBandingManager RubberBanding { get; private set; }
     public GlobalConfiguration Configuration { get; private set; }
     public CarModelManager CarModelManager { get; private set; }
@@ -107,7 +107,7 @@ public class RRApplication : MonoBehaviour
         this.Resources = ComponentFactory<ResourceMapper>.Get(this.transform);
         this.CameraMode = ComponentFactory<CameraModeController>.Get(this.transform);
         this.UIInitHelper = ComponentFactory<UIInitializationHelper>.Get(this.transform);
-        this.GridPositioner = new GridPositioningCalulator();
+        this.GridPositioner = new GridPositioningCalculator();
 
         // Spline cars are only created in play mode because this component also runs in the
         // editor.

@@ -11,7 +11,7 @@ using com.branevia.retroracers.model.item.player.upgrade;
 /// </summary>
 public class ResultsRewardsController : BaseController
 {
-	private bool m_baloonVisibility;
+	private bool m_balloonVisibility;
 	private bool m_isSharing;
 
 	protected override string m_path
@@ -38,7 +38,7 @@ public class ResultsRewardsController : BaseController
 		// UnityEngine.Random.
 		UnityEngine.Random.seed = Time.frameCount;
 		// Decides once per screen, with about a 30% chance, whether the share balloon may show.
-		m_baloonVisibility = UnityEngine.Random.value <= 0.3f;
+		m_balloonVisibility = UnityEngine.Random.value <= 0.3f;
 	}
 
 	private void HandleUpdatePlayerScore()
@@ -88,7 +88,7 @@ public class ResultsRewardsController : BaseController
 
 	public void OnShareClick(Animation p_animation)
 	{
-		m_view.SetShareBaloonVisibility(RRApplication.Instance.Game.EndPlayerPosition == 1 && m_baloonVisibility);
+		m_view.SetShareBaloonVisibility(RRApplication.Instance.Game.EndPlayerPosition == 1 && m_balloonVisibility);
 
 		// Stops an earlier pending share, so repeated clicks share only once.
 		StopAllCoroutines();

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The starting grid behind the finish line: positions counted from 1 at the front, one car every
 /// few track units, in two columns either side of the centre line.
 /// </summary>
-public class GridPositioningCalulator
+public class GridPositioningCalculator
 {
 	/// <summary>
 	/// Track units between one grid position and the next, on a track long enough for it.
