@@ -233,9 +233,8 @@ public class WorldMapView : MonoBehaviour
                 string description = TextLocalization.Localize(s_bonusUnlockedKey + gameCity.ItemId.Substring(gameCity.ItemId.IndexOf("_")));
 
 
-                // Priority 1; the tutorial popups use 2 and the cup unlock popup uses
-                // Int32.MinValue.
-                ModalManager.AddModal(title, description, acknowledgeAction, 1, () => { StartCoroutine(BonusUnlockCR(bonusCup));});
+                // Normal priority, behind the cup unlock popup and before the tutorial popups.
+                ModalManager.AddModal(title, description, acknowledgeAction, ModalManager.NormalPriority, () => { StartCoroutine(BonusUnlockCR(bonusCup));});
             }
         }
 
@@ -263,7 +262,7 @@ public class WorldMapView : MonoBehaviour
             string title = TextLocalization.Localize(s_tutorialRaceFinishedTitleKey);
             string description = TextLocalization.Localize(s_tutorialRaceFinishedKey);
 
-            ModalManager.AddModal(title, description, acknowledgeAction, 2);
+            ModalManager.AddModal(title, description, acknowledgeAction, ModalManager.TutorialPriority);
         }
 
         // The first popup has no action; the step is marked seen only when the second, explaining
@@ -273,7 +272,7 @@ public class WorldMapView : MonoBehaviour
             string title = TextLocalization.Localize(s_tutorialUnlockedBonusTitleKey);
             string description = TextLocalization.Localize(s_tutorialUnlockedBonusKey);
 
-            ModalManager.AddModal(title, description, null, 2);
+            ModalManager.AddModal(title, description, null, ModalManager.TutorialPriority);
 
             UnityAction bonusPurposeAction = () =>
             {
@@ -283,7 +282,7 @@ public class WorldMapView : MonoBehaviour
             title = TextLocalization.Localize(s_tutorialBonusPurposeTitleKey);
             description = TextLocalization.Localize(s_tutorialBonusPurposeKey);
 
-            ModalManager.AddModal(title, description, bonusPurposeAction, 2);
+            ModalManager.AddModal(title, description, bonusPurposeAction, ModalManager.TutorialPriority);
         }
 
         if (!instance.HasSeenTutorialStep(TutorialSteps.FirstGoldCity) && PlayerItemUtils.HasAtLeastOneGoldenCity())
@@ -296,7 +295,7 @@ public class WorldMapView : MonoBehaviour
             string title = TextLocalization.Localize(s_tutorialGoldCityTitleKey);
             string description = TextLocalization.Localize(s_tutorialGoldCityKey);
 
-            ModalManager.AddModal(title, description, acknowledgeAction, 2);
+            ModalManager.AddModal(title, description, acknowledgeAction, ModalManager.TutorialPriority);
         }
     }
     #endregion
@@ -339,9 +338,9 @@ public class WorldMapView : MonoBehaviour
 
             string title = TextLocalization.Localize(s_cupUnlockedKey);
             string description = TextLocalization.Localize(s_cupUnlockedKey + p_cup.ItemId.Substring(p_cup.ItemId.IndexOf("_")));
-            // Int32.MinValue priority; the transition starts when the popup opens and acknowledges
-            // it itself when done.
-            ModalManager.AddModal(title, description, null, Int32.MinValue, () => { StartAnimatedTransition(p_cup, cupIndex); });
+            // Shown first; the transition starts when the popup opens and acknowledges it itself
+            // when done.
+            ModalManager.AddModal(title, description, null, ModalManager.CupUnlockedPriority, () => { StartAnimatedTransition(p_cup, cupIndex); });
         }
     }
 
@@ -614,7 +613,7 @@ public class WorldMapView : MonoBehaviour
     public void OnSnapEnter(ScrollRectSnap.SnapTarget p_target)
     {
         m_currentCup = p_target.Content;
-        System.Boolean hasPlayerItem = PlayerItemContainer.Instance.HasPlayerItem(p_target.Name);
+        bool hasPlayerItem = PlayerItemContainer.Instance.HasPlayerItem(p_target.Name);
         // Names that don't start with a number, such as bonus pages, leave m_lastCupIndex
         // unchanged.
         bool isCup = int.TryParse(p_target.Name.Split('_')[0], out m_currentCupIndex);
@@ -659,7 +658,7 @@ public class WorldMapView : MonoBehaviour
 
     public void OnSnapExit(ScrollRectSnap.SnapTarget p_target)
     {
-        System.Boolean hasPlayerItem = PlayerItemContainer.Instance.HasPlayerItem(p_target.Name);
+        bool hasPlayerItem = PlayerItemContainer.Instance.HasPlayerItem(p_target.Name);
 
         if (hasPlayerItem)
         {
@@ -678,7 +677,7 @@ public class WorldMapView : MonoBehaviour
 
     public void ShowRace(Race p_race)
     {
-        City race = GameItemContainer.Instance.GetGameItem<City>(p_race.CityId);
+        City city = GameItemContainer.Instance.GetGameItem<City>(p_race.CityId);
         Animation anim = m_uiTitle.GetComponent<Animation>();
         AnimationState state = anim["title_in"];
         // Plays the title clip backward from its end, hiding the title while race selection opens.
@@ -691,7 +690,7 @@ public class WorldMapView : MonoBehaviour
         m_raceSelectionView.PlayInAnimation();
 
 
-        m_raceSelectionView.SetupTracks(race);
+        m_raceSelectionView.SetupTracks(city);
         m_raceSelectionView.OnSelectRace(p_race);
         m_raceSelectionView.ToggleRace(p_race);
     }
