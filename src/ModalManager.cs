@@ -10,7 +10,7 @@ using Branevia.HorizonChase.UINavigation.Context;
 
 /// <summary>
 /// ModalManager base class that handle the two basic modals Yes-No and Ok.
-/// The system is simple, just request to create a modal giving the parameters expected. If the message is important and cannot be skiped, DON'T USE this modal!
+/// The system is simple, just request to create a modal giving the parameters expected. If the message is important and cannot be skipped, DON'T USE this modal!
 /// A queue/list is used on order to always display one box at the time.
 /// </summary>
 public class ModalManager : MonoBehaviour
@@ -114,27 +114,27 @@ public class ModalManager : MonoBehaviour
     /// <summary>
     /// Inserts the modal in the sorted list.
     /// </summary>
-    public static void AddModal(string Title, string Description, UnityAction OnClick, int Priority = NormalPriority, UnityAction OnBeforeShowModal = null)
+    public static void AddModal(string p_title, string p_description, UnityAction p_onClick, int p_priority = NormalPriority, UnityAction p_onBeforeShowModal = null)
     {
         if (m_instance != null)
         {
-            ModalMessage message = new ModalMessage(Title, Description, OnBeforeShowModal, OnClick, Priority);
+            ModalMessage message = new ModalMessage(p_title, p_description, p_onBeforeShowModal, p_onClick, p_priority);
             m_instance.AddMessageToList(message);
         }
     }
 
-    public static void AddModal(string Title, string Description, UnityAction OnYes, UnityAction OnNo, int Priority = NormalPriority, UnityAction OnBeforeShowModal = null)
+    public static void AddModal(string p_title, string p_description, UnityAction p_onYes, UnityAction p_onNo, int p_priority = NormalPriority, UnityAction p_onBeforeShowModal = null)
     {
         if (m_instance != null)
         {
             // The message constructor will define if this is a yes/no or ok modal.
-            ModalMessage message = new ModalMessage(Title, Description, OnBeforeShowModal, OnYes, OnNo, Priority);
+            ModalMessage message = new ModalMessage(p_title, p_description, p_onBeforeShowModal, p_onYes, p_onNo, p_priority);
             m_instance.AddMessageToList(message);
         }
     }
 
     /// <summary>
-    /// Must be called once the action given as OnBeforeShowModal is done, so the pending modal can be shown.
+    /// Must be called once the action given as p_onBeforeShowModal is done, so the pending modal can be shown.
     /// </summary>
     public static void Acknowledge()
     {
