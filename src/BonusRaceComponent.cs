@@ -7,7 +7,7 @@ using com.branevia.retroracers.model.item.game.race.ui;
 using UnityEngine;
 using UnityEngine.UI;
 
-public partial class BonusRaceComponent : RaceComponent
+public class BonusRaceComponent : RaceComponent
 {
     [SerializeField]
     protected Texture m_minimapTexture;
@@ -67,9 +67,8 @@ public partial class BonusRaceComponent : RaceComponent
         RaceUIData data = RRMap.GetCachedUIData(p_race.ItemId);
 
         // Notification
-        bool showFlag = true;
         // The new-race flag is always shown for bonus races.
-        m_info.NewRaceFlag.gameObject.SetActive(showFlag);
+        m_info.NewRaceFlag.gameObject.SetActive(true);
 
         // Description
         m_info.Description.SetDescription(TextLocalization.Localize("contract_race"),

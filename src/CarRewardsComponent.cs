@@ -60,16 +60,15 @@ public class CarRewardsComponent : MonoBehaviour
     {
         CarModel rewardCar = RRApplication.Instance.Resources.CarModelList.GetNamedModel(p_carId);
 
-        GameObject go = rewardCar.ModelPrefab;
         m_txtCar.text = TextLocalization.Localize(string.Format("{0}_name", rewardCar.ItemName));
         // A new model is added on each call; earlier instances are not removed here.
-        GameObject carModel = GameObject.Instantiate(rewardCar.ModelPrefab, m_rewardCarTransform, false) as GameObject;
+        GameObject carModel = GameObject.Instantiate(rewardCar.ModelPrefab, m_rewardCarTransform, false);
         // Moving the model to Ignore Raycast keeps it from taking UI or physics raycasts.
         TransformUtils.ChangeLayersRecursively(carModel.transform, LayerMask.NameToLayer("Ignore Raycast"));
 
-        Camera playerCarCamera = m_rewardCarTransform.parent.GetComponentInChildren<Camera>(true);
+        Camera rewardCarCamera = m_rewardCarTransform.parent.GetComponentInChildren<Camera>(true);
         // The camera is moved to a fixed framing for reward cars, whichever model is shown.
-        playerCarCamera.transform.localPosition = new Vector3(0.25f, 1.75f, -6.51f);
+        rewardCarCamera.transform.localPosition = new Vector3(0.25f, 1.75f, -6.51f);
 
         Transform shadowTransform = carModel.transform.Find("shadow");
         if (shadowTransform != null)

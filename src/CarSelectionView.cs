@@ -40,7 +40,7 @@ public class CarSelectionView : MonoBehaviour
 
     private bool m_lastCarSelectedWasValid = true;
 
-    List<CarModel> _extraCars = new List<CarModel>();
+    List<CarModel> m_extraCars = new List<CarModel>();
 
     #region Unity Methods
 
@@ -172,21 +172,21 @@ public class CarSelectionView : MonoBehaviour
             }
         }
 
-        _extraCars.Clear();
+        m_extraCars.Clear();
         for (var i = 0; i < orderedCars.Count; i++)
         {
             if (m_carList.IgnoredCarModelIds.Contains(orderedCars[i].ItemId))
             {
-                _extraCars.Add(orderedCars[i]);
+                m_extraCars.Add(orderedCars[i]);
                 // Decrementing i after the removal re-checks the element that shifted into this
                 // slot.
                 orderedCars.RemoveAt(i--);
             }
         }
 
-        for (var i = 0; i < _extraCars.Count; i++)
+        for (var i = 0; i < m_extraCars.Count; i++)
         {
-            orderedCars.Add(_extraCars[i]);
+            orderedCars.Add(m_extraCars[i]);
         }
 
         for (var i = 0; i < p_models.Count; i++)
@@ -222,17 +222,17 @@ public class CarSelectionView : MonoBehaviour
     public void OnSnapChange(ScrollRectSnap.SnapTarget p_old, ScrollRectSnap.SnapTarget p_new)
     {
         // Strips the "(Clone)" suffix to get the item id.
-        var name = p_new.Name.Split('(')[0];
+        var carId = p_new.Name.Split('(')[0];
         int snapTargetIndex = m_snap.GetSnapTargetIndex(p_new.Name);
         m_goArrowLeft.SetActive(snapTargetIndex > 0);
         m_goArrowRight.SetActive(snapTargetIndex < m_snap.SnapTargets.Count - 1);
 
-        if (PlayerItemContainer.Instance.HasPlayerItem(name))
+        if (PlayerItemContainer.Instance.HasPlayerItem(carId))
         {
-            m_title.text = TextLocalization.Localize(string.Format("{0}_name", name));
-            m_description.text = TextLocalization.Localize(string.Format("{0}_description", name));
-            m_carStatsComponent.OnCarModelChange(name);
-            UserProfilePersistence.Instance.SetLastChosenCar(name);
+            m_title.text = TextLocalization.Localize(string.Format("{0}_name", carId));
+            m_description.text = TextLocalization.Localize(string.Format("{0}_description", carId));
+            m_carStatsComponent.OnCarModelChange(carId);
+            UserProfilePersistence.Instance.SetLastChosenCar(carId);
             if (!m_lastCarSelectedWasValid)
             {
                 m_callOutDisabledCar.OnPointerClick(null);
@@ -250,7 +250,7 @@ public class CarSelectionView : MonoBehaviour
             // StaticData.CarId is still set below either way.
             UserProfilePersistence.Instance.SetLastChosenCar(null);
         }
-        StaticData.CarId = name;
+        StaticData.CarId = carId;
     }
 
     public void OnSnapClick()
@@ -258,9 +258,9 @@ public class CarSelectionView : MonoBehaviour
         // Relies on snap target order matching m_orderedCars, which holds because both are filled
         // in the same loop.
         int i = m_snap.GetCurrentSnapTargetIndex();
-        var CarID = m_orderedCars[i].ItemId;
+        var carId = m_orderedCars[i].ItemId;
 
-        if (!PlayerItemContainer.Instance.HasPlayerItem(CarID))
+        if (!PlayerItemContainer.Instance.HasPlayerItem(carId))
         {
             if (m_lastCarSelectedWasValid)
             {

@@ -92,7 +92,7 @@ public class CarStatsElement : MonoBehaviour
         {
             if (p_upgrade.UpgradeNumbers[i].Type == Type)
             {
-                m_selectedUpgradeValue += (float)p_upgrade.UpgradeNumbers[i].Value;
+                m_selectedUpgradeValue += p_upgrade.UpgradeNumbers[i].Value;
             }
         }
 
