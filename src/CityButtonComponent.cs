@@ -258,8 +258,8 @@ public class CityButtonComponent : MonoBehaviour
         if (city.IsBonus)
         {
             // The bonus shows locked while the player has no item for this city.
-            bool isBonusCompleted = !PlayerItemContainer.Instance.HasPlayerItem(city.ItemId);
-            EnableLockedBonus(isBonusCompleted);
+            bool isBonusLocked = !PlayerItemContainer.Instance.HasPlayerItem(city.ItemId);
+            EnableLockedBonus(isBonusLocked);
 
             m_txtLockedBonusAmount.text = city.TokenCost.ToString();
         }
@@ -322,11 +322,11 @@ public class CityButtonComponent : MonoBehaviour
         return m_trophyTextures[index];
     }
 
-    private void SetNumbers(int p1, int p2)
+    private void SetNumbers(int p_finishedRaces, int p_races)
     {
         if (m_raceRatio != null)
         {
-            m_raceRatio.text = string.Format("{0}/{1}", p1, p2);
+            m_raceRatio.text = string.Format("{0}/{1}", p_finishedRaces, p_races);
         }
     }
 
@@ -350,8 +350,8 @@ public class CityButtonComponent : MonoBehaviour
             return;
         }
 
-        bool hasNotSeenStarDefaultTutorial = !UserProfilePersistence.Instance.HasSeenTutorialStep(TutorialSteps.FirstClickedCity);
-        if (hasNotSeenStarDefaultTutorial)
+        bool hasNotSeenFirstClickedCityTutorial = !UserProfilePersistence.Instance.HasSeenTutorialStep(TutorialSteps.FirstClickedCity);
+        if (hasNotSeenFirstClickedCityTutorial)
         {
             // Delayed so the modal appears after the race selection opens.
             Invoke("ShowFirstClickedCityModal", 0.7f);

@@ -74,10 +74,10 @@ public class CongratulationsView : MonoBehaviour
 
 			CupStatus status = p_completed ? Completed100 : Finished;
 
-			string finishKey = p_completed ? c_cupCompletedKey : c_someCupKey;
-			string completeKey = p_completed ? c_100PercentKey : c_youFinishedKey;
+			string nameKey = p_completed ? c_cupCompletedKey : c_someCupKey;
+			string descriptionKey = p_completed ? c_100PercentKey : c_youFinishedKey;
 
-			status.UpdateLocation(string.Format(TextLocalization.Localize(finishKey), p_cupName), TextLocalization.Localize(completeKey));
+			status.UpdateLocation(string.Format(TextLocalization.Localize(nameKey), p_cupName), TextLocalization.Localize(descriptionKey));
 		}
 	}
 
@@ -208,7 +208,7 @@ public class CongratulationsView : MonoBehaviour
 
 
 		// Full completion check
-		bool HasCompletedCupPro = PlayerItemUtils.HasCompletedCupPro(raceCount, goldTrophies, proScores, proScoresTotal, carsUnlocked, carsTotal, upgradesUnlocked, upgradesTotal);
+		bool hasCompletedCupPro = PlayerItemUtils.HasCompletedCupPro(raceCount, goldTrophies, proScores, proScoresTotal, carsUnlocked, carsTotal, upgradesUnlocked, upgradesTotal);
 
 		// Set Values
 		m_coinCount.text = p_info.Tokens.ToString();
@@ -220,6 +220,6 @@ public class CongratulationsView : MonoBehaviour
 		m_cards.Cars.SetCard(TextLocalization.Localize(c_carsUnlockedKey), carsUnlocked, p_info.CarsTotal);
 		m_cards.Upgrades.SetCard(TextLocalization.Localize(c_upgradesKey), upgradesUnlocked, p_info.UpgradesTotal);
 
-		m_status.SetStatus(HasCompletedCupPro, TextLocalization.Localize(p_cup.ItemName));
+		m_status.SetStatus(hasCompletedCupPro, TextLocalization.Localize(p_cup.ItemName));
 	}
 }

@@ -206,11 +206,11 @@ public class HudController : BaseController
 		SetPosition(p_position, true);
 	}
 
-	private void HandleNitro(int p_numbersLeft)
+	private void HandleNitro(int p_nitrosLeft)
 	{
 		if (m_view != null)
 		{
-			m_view.SetNitroCount(p_numbersLeft);
+			m_view.SetNitroCount(p_nitrosLeft);
 		}
 	}
 

@@ -45,17 +45,14 @@ public class LanguageFontManager : MonoBehaviour {
 			// find all the Texts on the scene
 			Text[] allTexts = Resources.FindObjectsOfTypeAll<Text>();
 			
-			int count = 0;
-			
 			for (int i = 0; i < allTexts.Length; i++)
 			{
-				Text allText = allTexts[i];
+				Text text = allTexts[i];
 
 				// check if its participates in the language rule
-				if (allText.font != null && ShouldOverride(allText.font))
+				if (text.font != null && ShouldOverride(text.font))
 				{
-					allText.font = overrideFont;
-					count++;
+					text.font = overrideFont;
 				}
 
 
@@ -78,8 +75,8 @@ public class LanguageFontManager : MonoBehaviour {
 		}
 
 		// it should not override it
-		int language;
-		return !int.TryParse(fontNameChops[1], out language);
+		int number;
+		return !int.TryParse(fontNameChops[1], out number);
 	}
 
 	[System.Serializable]

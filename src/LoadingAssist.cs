@@ -18,7 +18,7 @@ public class LoadingAssist : MonoBehaviour {
    public void GoToRace(string p_name) {
       Race race = GameItemContainer.Instance.GetGameItem<Race>( p_name );
       if (race == null) {
-         Debug.LogWarning( "[LoadingAssist::GoToScene] Could not load the race provided (" + p_name + ")." );
+         Debug.LogWarning( "[LoadingAssist::GoToRace] Could not load the race provided (" + p_name + ")." );
          return;
       }
       // The race is stored and the cup is saved before the load starts, so the game scene can read

@@ -10,7 +10,7 @@ public class LocalizationInitializer : MonoBehaviour
 	{
 		TextLocalization.Init();
 		
-		// select the language from the user pro`file
+		// select the language from the user profile
 		if (UserProfilePersistence.Instance.UserProfile != null)
 		{
 			TextLocalization.SelectLanguage(UserProfilePersistence.Instance.UserProfile.SelectedLanguage);

@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class OptionsView : MonoBehaviour
 {
-    #region ioutspector references
+    #region inspector references
     
     public EventTrigger m_musicOnTrigger;
     public EventTrigger m_musicOffTrigger;

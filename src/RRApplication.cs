@@ -54,9 +54,9 @@ public class RRApplication : MonoBehaviour
 
         // The easter egg handler is only subscribed after this fixed UTC moment has passed.
         DateTime now = DateTime.UtcNow;
-        DateTime valentinesDay = new DateTime( 2015, 10, 28, 0, 0, 0 );
+        DateTime easterEggStartDate = new DateTime( 2015, 10, 28, 0, 0, 0 );
 
-        if( now > valentinesDay )
+        if( now > easterEggStartDate )
         {
             onInitializationComplete += ActivateEasterEgg;
         }

@@ -37,10 +37,10 @@ public class RaceSelectionComponent : MonoBehaviour
 
         for (int i = 0; i < m_raceButtons.Count; i++)
         {
-            var race = m_raceButtons[i];
-            race.Initialize(this);
+            var raceButton = m_raceButtons[i];
+            raceButton.Initialize(this);
 
-            activeNavControls.Add(race.NavControl);
+            activeNavControls.Add(raceButton.NavControl);
         }
 
         m_navContext.SetControls(activeNavControls, m_bottomNavControls);
@@ -59,7 +59,7 @@ public class RaceSelectionComponent : MonoBehaviour
         // A count mismatch leaves every button untouched and the group stays hidden.
         if (p_raceList.Count != m_raceButtons.Count)
         {
-            Debug.LogError("[CityTracksView::ShowTracks] Number of races in race list is different to the number of IMapRaceViews found in hierarchy.");
+            Debug.LogError("[RaceSelectionComponent::ShowTracks] Number of races in race list is different to the number of RaceComponents found in hierarchy.");
             return;
         }
 
@@ -92,7 +92,7 @@ public class RaceSelectionComponent : MonoBehaviour
         {
             if (m_raceButtons[i].race == p_race)
             {
-                RaceComponent race = m_raceButtons[i];
+                RaceComponent raceButton = m_raceButtons[i];
 
                 ToggleGroup[] toggleGroups = GetComponentsInChildren<ToggleGroup>(true);
                 for (int j = 0; j < toggleGroups.Length; j++)
@@ -101,7 +101,7 @@ public class RaceSelectionComponent : MonoBehaviour
                     // the race isn't toggled.
                     if (toggleGroups[j].gameObject == gameObject)
                     {
-                        race.ToggleRace(toggleGroups[j]);
+                        raceButton.ToggleRace(toggleGroups[j]);
                         break;
                     }
                 }

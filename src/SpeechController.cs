@@ -131,7 +131,7 @@ public class SpeechController : BaseController
 		DisplayMessage(SpeechType.overtake);
 	}
 
-	private void HandleOnNitro(int p_numbersLeft)
+	private void HandleOnNitro(int p_nitrosLeft)
 	{
 		DisplayMessage(SpeechType.nitro);
 	}
@@ -219,12 +219,12 @@ public class SpeechController : BaseController
 		return m_availableSpeechKeys[p_speechType].Count > 0;
 	}
 
-	private void InitializeKeyList(List<string> m_keyList, SpeechType p_speechType, int p_valueCount)
+	private void InitializeKeyList(List<string> p_keyList, SpeechType p_speechType, int p_valueCount)
 	{
 		string carId = RRApplication.Instance.Game.PlayerCar.PlayerView.CarModelId;
 		for (int i = 1; i <= p_valueCount; i++)
 		{
-			m_keyList.Add(BuildSpeechString(p_speechType, carId, i));
+			p_keyList.Add(BuildSpeechString(p_speechType, carId, i));
 		}
 	}
 

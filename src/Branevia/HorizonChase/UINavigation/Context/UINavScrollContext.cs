@@ -30,8 +30,8 @@ namespace Branevia.HorizonChase.UINavigation.Context
             // The target comes from the sibling index over the last index. For example, item 2 of
             // 5 children gives 2/4 = 0.5. With one child it is 0.
             int index = p_targetRect.transform.GetSiblingIndex();
-            int childCount = m_scroll.content.transform.childCount - 1;
-            float targetPosition = childCount > 0 ? (float)index / childCount : 0f;
+            int lastIndex = m_scroll.content.transform.childCount - 1;
+            float targetPosition = lastIndex > 0 ? (float)index / lastIndex : 0f;
             while (true) {
                 // The lerp eases the position toward the target, and the loop ends once it is
                 // within 0.0005.
