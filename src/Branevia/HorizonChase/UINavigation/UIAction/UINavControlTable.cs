@@ -22,7 +22,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction {
 			if (oldControl == null)
 				return null;
 			
-			if (m_wrapControls || hasMoreControlsBefore(CurrentRow.CurrentIndex))
+			if (m_wrapControls || HasMoreControlsBefore(CurrentRow.CurrentIndex))
 				CurrentRow.NavigateBackwards();
 
 			CheckControlChange(oldControl);
@@ -34,7 +34,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction {
 			if (oldControl == null)
 				return null;
 
-			if (m_wrapControls || hasMoreControlsAfter(CurrentRow.CurrentIndex))
+			if (m_wrapControls || HasMoreControlsAfter(CurrentRow.CurrentIndex))
 				CurrentRow.NavigateForwards();
 
 			CheckControlChange(oldControl);
@@ -115,7 +115,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction {
 		/// Null entries are gaps, so a move is allowed only when a real control exists on that
 		/// side.
 		/// </summary>
-		private bool hasMoreControlsBefore(int p_index){
+		private bool HasMoreControlsBefore(int p_index){
 			for (int i = p_index - 1; i >= 0; i--) {
 				if (CurrentRow.Controls[i] != null)
 					return true;
@@ -123,7 +123,7 @@ namespace Branevia.HorizonChase.UINavigation.UIAction {
 			return false;
 		}
 
-		private bool hasMoreControlsAfter(int p_index){
+		private bool HasMoreControlsAfter(int p_index){
 			for (int i = p_index + 1; i < CurrentRow.Size; i++) {
 				if (CurrentRow.Controls[i] != null)
 					return true;
