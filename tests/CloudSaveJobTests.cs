@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J17: the profile is kept on the device and in the cloud copy, and merged.</summary>
+    /// <summary>The profile is kept on the device and in the cloud copy, and merged.</summary>
     public class CloudSaveJobTests : GameTest
     {
         private string CloudFile

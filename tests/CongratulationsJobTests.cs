@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J9: the congratulations screen for a finished or 100% completed cup, and the progress rules it shows.</summary>
+    /// <summary>The congratulations screen for a finished or 100% completed cup, and the progress rules it shows.</summary>
     public class CongratulationsJobTests : GameTest
     {
         private const string c_california = "01_california";

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J21: the easter egg's card viewer.</summary>
+    /// <summary>The easter egg's card viewer.</summary>
     public class EasterEggJobTests : GameTest
     {
         private static void Click(string p_path, float p_wait)

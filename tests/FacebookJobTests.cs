@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J18: the friends' times on a race read back from the leaderboard, and a refused log-in.</summary>
+    /// <summary>The friends' times on a race read back from the leaderboard, and a refused log-in.</summary>
     public class FacebookJobTests : GameTest
     {
         [Fact]

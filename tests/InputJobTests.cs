@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J13: the input type choice on the race's controls screen, the schemes the race reads, and the pad's helpers.</summary>
+    /// <summary>The input type choice on the race's controls screen, the schemes the race reads, and the pad's helpers.</summary>
     public class InputJobTests : GameTest
     {
         private const string c_schemes = "IngameUI/Controls/InputSelection/Schemes/Content/";

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J3, J4, J8 (map side), J13 (map menus), J14 (on the map) and J16 (map HUD): the world map scene.</summary>
+    /// <summary>The world map scene: cups, cities, races, cars and upgrades, the map's menus, pop-ups and HUD.</summary>
     public class MapJobTests : GameTest
     {
         private const string c_california = "Canvas/WorldMap/Cups/Content/01_california/";

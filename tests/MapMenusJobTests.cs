@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The map's menus: J11 options, J12 language and fonts, J19 purchase and restore, J20 special events, J18's options part.</summary>
+    /// <summary>The map's menus: options, language and fonts, purchase and restore, special events, Facebook in the options.</summary>
     public class MapMenusJobTests : GameTest
     {
         private static UserProfile DeviceCopy()

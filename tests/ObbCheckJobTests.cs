@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J24: the expansion-file check before the title.</summary>
+    /// <summary>The expansion-file check before the title.</summary>
     public class ObbCheckJobTests : GameTest
     {
         private string MainObb

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J13: the pad navigates the race's pause menu, confirmation and results, and the map's options, event banner and promo.</summary>
+    /// <summary>The pad navigates the race's pause menu, confirmation and results, and the map's options, event banner and promo.</summary>
     public class PadNavigationJobTests : GameTest
     {
         /// <summary>A pad button or key, then time for the nav context to take it and change.</summary>

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J16: signed out, reports wait in a queue for a later sign-in.</summary>
+    /// <summary>Play-services: signed out, reports wait in a queue for a later sign-in.</summary>
     public class PlayServicesJobTests : GameTest
     {
         private JsonElement Record

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J21, J22 and J23: the easter egg heart, the co-driver's speech and the menus' sounds, the tutorial race.</summary>
+    /// <summary>The easter egg heart, the co-driver's speech and the menus' sounds, the tutorial race.</summary>
     public class RaceExtrasJobTests : GameTest
     {
         private const string c_outOfNitros = "\"No nitro left!\"  (IngameUI/Speech/Left/Text)";

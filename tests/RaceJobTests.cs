@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J5, J6, J7, J10 and the race end of J16 and J18: the race driven from the keyboard, running out of fuel, the
+    /// <summary>The race driven from the keyboard, running out of fuel, the
     /// results with their unlocks, share and Facebook post, the play-services reports, and the pause menu.</summary>
     public class RaceJobTests : GameTest
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J15: the session and unlock analytics of the telemetry manager.</summary>
+    /// <summary>The session and unlock analytics of the telemetry manager.</summary>
     public class TelemetryManagerJobTests : GameTest
     {
         private static string[] Events

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J1 and J2: the launch (splash, sign-in, profile, validation, title menu) and the start button.</summary>
+    /// <summary>The launch (splash, sign-in, profile, validation, title menu) and the start button.</summary>
     public class TitleJobTests : GameTest
     {
         private static UserProfile DeviceCopy()
