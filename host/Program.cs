@@ -68,13 +68,13 @@ namespace Host
                 switch (words[0])
                 {
                     case "key":
-                        string[] key = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                        string[] held = key[0].Split('+');
+                        string[] keyArgs = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        string[] held = keyArgs[0].Split('+');
                         Array.ForEach(held, Player.Hold);
-                        Player.Run(key.Length > 1 ? Seconds(key[1]) : 0f);
+                        Player.Run(keyArgs.Length > 1 ? Seconds(keyArgs[1]) : 0f);
                         Array.ForEach(held, Player.Release);
                         // A press of one frame takes its frame; a key held for seconds and named again at once stays down between.
-                        if (key.Length == 1)
+                        if (keyArgs.Length == 1)
                         {
                             Player.Frame();
                         }

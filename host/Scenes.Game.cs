@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.game.upgrade;
-using com.branevia.retroracers.model.item.player.race;
 using Branevia.HorizonChase.UINavigation.Context;
 using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;

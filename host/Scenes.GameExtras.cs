@@ -5,6 +5,7 @@ using Branevia.HorizonChase.UINavigation.Context;
 using Branevia.HorizonChase.UINavigation.UIAction;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 
 namespace Host
@@ -25,7 +26,7 @@ namespace Host
 
             // The co-driver, in the right bubble, cheers the overtakes and the lead; the driver says the rest.
             SpeechController speech = p_app.AddComponent<SpeechController>();
-            UnityEngine.StandIn.Player.Fill(speech);
+            Player.Fill(speech);
             Wire(speech, "m_rightSpeechKeys", GameItemContainer.Instance.GetItemsOfType<CarModel>()
                 .SelectMany(c => new[] { "overtake1", "overtake2", "overtake3", "first_place" }.Select(l => "speech_" + c.ItemId + "_" + l)).ToList());
 

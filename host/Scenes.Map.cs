@@ -4,7 +4,6 @@ using System.Linq;
 using Branevia.HorizonChase.UINavigation.Context;
 using Branevia.HorizonChase.UINavigation.UIAction;
 using com.branevia.retroracers.menu.map;
-using com.branevia.retroracers.model.item.game.city;
 using com.branevia.retroracers.model.item.game.cup;
 using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.game.race.ui;
@@ -301,19 +300,18 @@ namespace Host
             CarStatsComponent stats = New("Stats", go.transform, typeof(CarStatsComponent)).GetComponent<CarStatsComponent>();
             Wire(stats, "m_elements", new List<CarStatsElement>
             {
-                Stat(stats.transform, "Acceleration", typeof(MaxAccelerationCarStatsElement), 0, new Vector2(20f, 45f)),
-                Stat(stats.transform, "Nitro", typeof(CarStatsElement), 1, new Vector2(0f, 120f)),
-                Stat(stats.transform, "Speed", typeof(CarStatsElement), 2, new Vector2(150f, 300f)),
-                Stat(stats.transform, "Handling", typeof(CarStatsElement), 3, new Vector2(0.5f, 1.5f)),
-                Stat(stats.transform, "Fuel", typeof(CarStatsElement), 4, new Vector2(80f, 140f)),
+                Stat(stats.transform, "Acceleration", typeof(MaxAccelerationCarStatsElement), UpgradeType.ZeroToMaxSpeed, new Vector2(20f, 45f)),
+                Stat(stats.transform, "Nitro", typeof(CarStatsElement), UpgradeType.MaxNitroSpeed, new Vector2(0f, 120f)),
+                Stat(stats.transform, "Speed", typeof(CarStatsElement), UpgradeType.MaxSpeed, new Vector2(150f, 300f)),
+                Stat(stats.transform, "Handling", typeof(CarStatsElement), UpgradeType.TurnStrength, new Vector2(0.5f, 1.5f)),
+                Stat(stats.transform, "Fuel", typeof(CarStatsElement), UpgradeType.TankCapacity, new Vector2(80f, 140f)),
             });
             Wire(view, "m_carStatsComponent", stats);
             Add("UpgradeManager", p_selection.root, typeof(UpgradeManager));
             New("Upgrades", go.transform);
             foreach (Upgrade upgrade in GameItemContainer.Instance.GetItemsOfType<Upgrade>())
             {
-                string id = upgrade.ItemId;
-                Add(id, go.transform.Find("Upgrades"), typeof(Button)).GetComponent<Button>().onClick.AddListener(() => stats.OnUpgradeClick(id));
+                Add(upgrade.ItemId, go.transform.Find("Upgrades"), typeof(Button)).GetComponent<Button>().onClick.AddListener(() => stats.OnUpgradeClick(upgrade.ItemId));
             }
             GameObject race = NavButton("Race", go.transform, p_view.OnRaceClick);
             GameObject back = NavButton("Back", go.transform, null, typeof(EventTrigger));
@@ -326,10 +324,10 @@ namespace Host
             return go;
         }
 
-        private static CarStatsElement Stat(Transform p_stats, string p_name, Type p_type, int p_upgradeType, Vector2 p_minMax)
+        private static CarStatsElement Stat(Transform p_stats, string p_name, Type p_type, UpgradeType p_upgradeType, Vector2 p_minMax)
         {
             CarStatsElement element = (CarStatsElement)New(p_name, p_stats, p_type).GetComponent(p_type);
-            Wire(element, "Type", (UpgradeType)p_upgradeType);
+            Wire(element, "Type", p_upgradeType);
             Wire(element, "MinMax", p_minMax);
             MenuLabel("Label", element.transform, "stat_" + p_name.ToLowerInvariant());
             Wire(element, "m_txtInfo", AddText("Value", element.transform, string.Empty));

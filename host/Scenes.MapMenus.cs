@@ -86,8 +86,8 @@ namespace Host
             GameObject row = MenuLabel(p_name, p_parent, "options_" + p_name.ToLower()).gameObject;
             GameObject on = Add("On", row.transform, typeof(Button), typeof(EventTrigger));
             GameObject off = Add("Off", row.transform, typeof(Button), typeof(EventTrigger));
-            MenuTrigger(on, () => { p_change(false); on.SetActive(false); off.SetActive(true); });
-            MenuTrigger(off, () => { p_change(true); off.SetActive(false); on.SetActive(true); });
+            Trigger(on, () => { p_change(false); on.SetActive(false); off.SetActive(true); });
+            Trigger(off, () => { p_change(true); off.SetActive(false); on.SetActive(true); });
             (p_on ? off : on).SetActive(false);
             Wire(p_view, p_field + "OnTrigger", on.GetComponent<EventTrigger>());
             Wire(p_view, p_field + "OffTrigger", off.GetComponent<EventTrigger>());
@@ -143,7 +143,7 @@ namespace Host
             Trigger(Add("Close", offer.transform, typeof(Button), typeof(EventTrigger), typeof(UINavControl)), () => offer.SetActive(false), context.RequestRevertContext);
             Context(offer, UINavContextId.UnlockPopup, offer.transform.Find("Close").gameObject).SetControls(NavRow(offer.transform, "Buy Close"));
             offer.SetActive(false);
-            MenuTrigger(offers, controller.ActivateUnlockPopUp);
+            Trigger(offers, controller.ActivateUnlockPopUp);
             offers.GetComponents<Component>().ToList().ForEach(Player.Fill);
             Wire(UnityEngine.Object.FindObjectOfType(typeof(RRMap).Assembly.GetType("F2PManager")), "m_callTrigger", offers.GetComponent<EventTrigger>());
             foreach (CityButtonComponent city in Resources.FindObjectsOfTypeAll<CityButtonComponent>())
@@ -187,14 +187,6 @@ namespace Host
         {
             p_button.GetComponent<Button>().onClick.AddListener(p_action);
             return p_button;
-        }
-
-        /// <summary>An event trigger's click entry, as the scene gives it.</summary>
-        private static void MenuTrigger(GameObject p_trigger, UnityAction p_action)
-        {
-            EventTrigger.Entry entry = new EventTrigger.Entry();
-            entry.callback.AddListener(p_data => p_action());
-            p_trigger.GetComponent<EventTrigger>().triggers.Add(entry);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Branevia.HorizonChase.UINavigation.UIAction;
+using com.branevia.retroracers.model.item.game.race;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
@@ -30,7 +31,7 @@ namespace Host
             {
                 Player.Register(scene.Key, Builder(scene.Key));
             }
-            foreach (com.branevia.retroracers.model.item.game.race.Race race in GameItemContainer.Instance.GetItemsOfType<com.branevia.retroracers.model.item.game.race.Race>())
+            foreach (Race race in GameItemContainer.Instance.GetItemsOfType<Race>())
             {
                 Player.Register(race.ItemId, Builder(race.ItemId));
             }
@@ -39,7 +40,7 @@ namespace Host
         /// <summary>The scene's builder, a race's by its id, then its nav controls' highlights; null for a scene the game has not built.</summary>
         public static Action Builder(string p_scene)
         {
-            Action builder = s_builders.TryGetValue(p_scene, out Action known) ? known : GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.race.Race>(p_scene) != null ? Game : null;
+            Action builder = s_builders.TryGetValue(p_scene, out Action known) ? known : GameItemContainer.Instance.GetGameItem<Race>(p_scene) != null ? Game : null;
             return builder == null ? null : () => { builder(); Highlights(); };
         }
 
