@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net.Http;
 using LeaderboardServerStandIn;
-using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 

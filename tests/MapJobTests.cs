@@ -1,4 +1,3 @@
-using System.Linq;
 using com.branevia.retroracers.model.item.game.race;
 using com.branevia.retroracers.model.item.game.upgrade;
 using com.branevia.retroracers.model.item.player.race;

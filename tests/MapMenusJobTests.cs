@@ -273,7 +273,7 @@ namespace Game.Tests
             Assert.Equal(string.Empty, Application.loadedLevelName);
 
             UserProfilePersistence.Instance.SetUnlockedFullGame(true, UserProfile.UnlockMode.MobileUnlock);
-            UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(new com.branevia.retroracers.model.item.player.race.PlayerRace(GameItemContainer.Instance.GetGameItem<com.branevia.retroracers.model.item.game.race.Race>("niteroi_01")), true);
+            UserProfilePersistence.Instance.AddPlayerRaceToUserProfile(new PlayerRace(GameItemContainer.Instance.GetGameItem<Race>("niteroi_01")), true);
             Launcher.Start("niteroi_01");
             Assert.Equal("niteroi_01", Application.loadedLevelName);
         }

@@ -2,7 +2,6 @@
 // given a clip plays it for its length and then sends the clip's end event to the object's components, as an animation event does,
 // and a bool given objects shows them while it is set, as its state's clip does.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
